@@ -1,0 +1,90 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class 派蒙 : 角色基类
+{
+    public int lightTime = 1;
+    public int growTime = 180;
+    public float 第一次生成原石的时间;
+    public float 每次生成原石的时间;
+    public bool canGrow;
+
+    protected override void OnInitForPlace()
+    {
+        Invoke("StartBorn", 第一次生成原石的时间 + Random.Range(0, 5f));
+        if (canGrow)
+        {
+            Invoke("Grow", growTime);
+        }
+    }
+
+    void StartBorn()
+    {
+        if (Singleton<LevelManager>.Instance.CurrLVState != LevelState.Fight)
+        {
+            return;
+        }
+        // 置灰状态持续进行
+        StartCoroutine(WaitAndColorChange());
+    }
+
+    private IEnumerator WaitAndColorChange()
+    {
+        // 等待置灰状态结束
+        while (isFrozing || dazed || isHiding)
+        {
+            yield return null;
+        }
+        StartCoroutine(Light(lightTime));
+        yield return new WaitForSeconds(lightTime);
+        InstantiatePrimogem();
+        Invoke("StartBorn", 每次生成原石的时间 + Random.Range(0, 5f));
+    }
+
+    void InstantiatePrimogem()
+    {
+        Singleton<ObjectPoolManager>.Instance.GetObject(Singleton<GameManager>.Instance.GameConf.原石.name, Singleton<GameManager>.Instance.GameConf.原石).GetComponent<原石>().Init(transform.position);
+    }
+
+    protected override void SKL_Q()
+    {
+        StartCoroutine(CreatePaimogem_Q());
+    }
+
+    IEnumerator CreatePaimogem_Q()
+    {
+        for (int i = 0; i < 6; i++)
+        {
+            Singleton<ObjectPoolManager>.Instance.GetObject(Singleton<GameManager>.Instance.GameConf.原石.name, Singleton<GameManager>.Instance.GameConf.原石).GetComponent<原石>().Init(transform.position);
+            yield return new WaitForSeconds(0.1f);
+        }
+        Grow();
+    }
+
+    void Grow()
+    {
+        Singleton<ObjectPoolManager>.Instance.GetObject("派蒙进化特效", Singleton<GameManager>.Instance.GameConf.派蒙进化特效).GetComponent<光效>().Init(transform.position, "character", this);
+        GameObject tmpChar = null;
+        foreach (GameObject obj in Singleton<GameManager>.Instance.GameConf.Character)
+        {
+            if (obj.name == "大派蒙")
+            {
+                tmpChar = obj;
+            }
+        }
+        CharInfoItem tmpItem = null;
+        foreach (CharInfoItem item in Singleton<GameManager>.Instance.CharInfo.CharInfoList)
+        {
+            if (item.Name == "大派蒙")
+            {
+                tmpItem = item;
+            }
+        }
+        角色基类 大派蒙 = Singleton<ObjectPoolManager>.Instance.GetObject(tmpChar.name, tmpChar).GetComponent<角色基类>();
+        大派蒙.InitForCreate();
+        大派蒙.InitForPlace(CurrGrid, tmpItem);
+        大派蒙.GetComponent<SpriteRenderer>().sortingLayerName = "Character";
+        Dead(false);
+    }
+}

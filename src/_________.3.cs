@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class 大型风史莱姆的风弹 : 子弹基类
+{
+    protected override Element Element => Element.风;
+    protected override int elementAmount => 1;
+    protected override int poiseDamage => 1;
+
+    protected override void OnHitChar(角色基类 character)
+    {
+        Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.史莱姆攻击, 0.5f);
+        GoToPool();
+    }
+}
