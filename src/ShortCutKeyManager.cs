@@ -1,5 +1,4 @@
 using GameLogic.Hall;
-using GameLogic.Map;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

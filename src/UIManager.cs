@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using GameLogic.Map;
 using UnityEngine.SceneManagement;
 using GameLogic.Hall;
 using UIFrameWork;

@@ -52,7 +52,7 @@ public class 砂糖 : 角色基类
         }
         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.砂糖A, 0.8f);
         砂糖的风灵 jianqi = Singleton<ObjectPoolManager>.Instance.GetObject("砂糖的风灵", Singleton<GameManager>.Instance.GameConf.砂糖的风灵).GetComponent<砂糖的风灵>();
-        jianqi.Init(普攻伤害, transform.position + createArrowOffsetPos, 500, (int)CurrGrid.Point.y, false, targetAkuma.transform.position, this);
+        jianqi.Init(普攻伤害, transform.position + createArrowOffsetPos, 500, (int)CurrGrid.Point.y, false, targetAkuma.transform.position, this, null);
     }
 
     void SKL_E(Vector3 targetPos)

@@ -64,7 +64,7 @@ public class 派蒙 : 角色基类
 
     void Grow()
     {
-        Singleton<ObjectPoolManager>.Instance.GetObject("派蒙进化特效", Singleton<GameManager>.Instance.GameConf.派蒙进化特效).GetComponent<光效>().Init(transform.position, "character", this);
+        Singleton<ObjectPoolManager>.Instance.GetObject("派蒙进化特效", Singleton<GameManager>.Instance.GameConf.派蒙进化特效).GetComponent<光效>().Init(transform.position, "character", this, null, 0);
         GameObject tmpChar = null;
         foreach (GameObject obj in Singleton<GameManager>.Instance.GameConf.Character)
         {
@@ -82,7 +82,7 @@ public class 派蒙 : 角色基类
             }
         }
         角色基类 大派蒙 = Singleton<ObjectPoolManager>.Instance.GetObject(tmpChar.name, tmpChar).GetComponent<角色基类>();
-        大派蒙.InitForCreate();
+        大派蒙.InitForCreate(true, CurrGrid.Position);
         大派蒙.InitForPlace(CurrGrid, tmpItem);
         大派蒙.GetComponent<SpriteRenderer>().sortingLayerName = "Character";
         Dead(false);

@@ -218,7 +218,7 @@ public class 旅行者 : 角色基类
         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.风主E, 0.5f);
         风主E特效 z = Singleton<ObjectPoolManager>.Instance.GetObject("风主E特效", Singleton<GameManager>.Instance.GameConf.风主E特效).GetComponent<风主E特效>();
         int dmg = (int)(atk_E * AtkBonus_E);
-        z.Init(dmg, targetPos, 300, (int)CurrGrid.Point.y, false, targetPos + Vector3.right, this);
+        z.Init(dmg, targetPos, 300, (int)CurrGrid.Point.y, false, targetPos + Vector3.right, this, null);
         if (Singleton<BagManager>.Instance.currConstellation.TryGetValue("四方之风的记忆", out int num))
         {
             if (num >= 6)
@@ -229,7 +229,7 @@ public class 旅行者 : 角色基类
                     {
                         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.风主E, 0.5f);
                         风主E特效 z2 = Singleton<ObjectPoolManager>.Instance.GetObject("风主E特效", Singleton<GameManager>.Instance.GameConf.风主E特效).GetComponent<风主E特效>();
-                        z2.Init(dmg, targetPos + new Vector3(0, i*1.4f), 250, (int)CurrGrid.Point.y + i, false, targetPos + new Vector3(1, i * 1.4f), this);
+                        z2.Init(dmg, targetPos + new Vector3(0, i*1.4f), 250, (int)CurrGrid.Point.y + i, false, targetPos + new Vector3(1, i * 1.4f), this, null);
                     }
                 }
             }
@@ -337,7 +337,7 @@ public class 旅行者 : 角色基类
         {
             return;
         }
-        if (targetGrid.Type == 格子组件.GridTyoe.Normal)
+        if (targetGrid.Type == GridType.Default)
         {
             StartCoroutine(SmoothMoveToGrid(targetGrid));
         }

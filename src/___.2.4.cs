@@ -59,9 +59,9 @@ public class 迪卢克 : 角色基类
                    transform.position + new Vector3(-0.8f, 0),
                    "character",
                    this,
-                   hurtValue: 普攻伤害,
-                   attackNum: 1,
-                   poiseDamage: 3);
+                   null, atk: 普攻伤害,
+                   hurtlineNum: 1,
+                   maxAtn: 3);
             }
         }
     }
@@ -80,9 +80,9 @@ public class 迪卢克 : 角色基类
                     transform.position + new Vector3(0.45f, 0),
                     "character",
                     this,
-                    hurtValue: E1伤害,
-                    attackNum: 1,
-                    poiseDamage: 999);
+                    null, atk: E1伤害,
+                    hurtlineNum: 1,
+                    maxAtn: 999);
                 e1.canHurtAir = true;
 
                 counter_E = 1;
@@ -96,9 +96,9 @@ public class 迪卢克 : 角色基类
                     transform.position + new Vector3(0.96f, 0),
                     "character",
                     this,
-                    hurtValue: E2伤害,
-                    attackNum: 3,
-                    poiseDamage: 999);
+                    null, atk: E2伤害,
+                    hurtlineNum: 3,
+                    maxAtn: 999);
                 e2.canHurtAir = true;
 
                 counter_E = 2;
@@ -112,9 +112,9 @@ public class 迪卢克 : 角色基类
                     transform.position + new Vector3(0.86f, 0.34f),
                     "character",
                     this,
-                    hurtValue: E3伤害,
-                    attackNum: 1,
-                    poiseDamage: 999);
+                    null, atk: E3伤害,
+                    hurtlineNum: 1,
+                    maxAtn: 999);
                 e3.canHurtAir = true;
 
                 counter_E = 0;
@@ -133,9 +133,9 @@ public class 迪卢克 : 角色基类
             transform.position,
             "character",
             this,
-            hurtValue: Q伤害,
-            attackNum: 3,
-            poiseDamage: 999);
+            null, atk: Q伤害,
+            hurtlineNum: 3,
+            maxAtn: 999);
         q.canHurtAir = true;
 
     }

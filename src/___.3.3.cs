@@ -49,6 +49,6 @@ public class 迪奥娜 : 蓄力弓角色基类
         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.迪奥娜Q);
 
         Singleton<ObjectPoolManager>.Instance.GetObject("迪奥娜Q子弹", Singleton<GameManager>.Instance.GameConf.迪奥娜Q子弹).GetComponent<迪奥娜Q子弹>().
-            Init(Q伤害, transform.position, 500, (int)CurrGrid.Point.y, true, targetPos, this);
+            Init(Q伤害, transform.position, 500, (int)CurrGrid.Point.y, true, targetPos, this, null);
     }
 }

@@ -64,7 +64,7 @@ public class 小派蒙 : 角色基类
 
     void DoGrow(string target = "派蒙")
     {
-        Singleton<ObjectPoolManager>.Instance.GetObject("派蒙进化特效", Singleton<GameManager>.Instance.GameConf.派蒙进化特效).GetComponent<光效>().Init(transform.position, "character", this);
+        Singleton<ObjectPoolManager>.Instance.GetObject("派蒙进化特效", Singleton<GameManager>.Instance.GameConf.派蒙进化特效).GetComponent<光效>().Init(transform.position, "character", this, null, 0);
         GameObject tmpChar = null;
         foreach (GameObject obj in Singleton<GameManager>.Instance.GameConf.Character)
         {

@@ -25,7 +25,7 @@ public class 诺艾尔 : 角色基类
         if (transform.Find("诺艾尔的护盾") == null)
         {
             光效 shield = Singleton<ObjectPoolManager>.Instance.GetObject("诺艾尔的护盾", Singleton<GameManager>.Instance.GameConf.诺艾尔的护盾).GetComponent<光效>();
-            shield.Init(transform.position + ShieldOffPos, "character", this);
+            shield.Init(transform.position + ShieldOffPos, "character", this, null, 0);
             shield.transform.SetParent(transform);
         }
     }

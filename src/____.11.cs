@@ -635,7 +635,7 @@ public abstract class 角色基类 : MonoBehaviour
                 }
                 if (GO != null)
                 {
-                    Instantiate(GO).GetComponent<扩散特效>().Init(transform.position, "character", this, null, range: 100f, amount: 3, time: 10, ef: "扩散");
+                    Instantiate(GO).GetComponent<扩散特效>().Init(transform.position, "character", this, null, atk: 100f, hurtlineNum: 3, maxAtn: 10, hurtType: "扩散");
                     元素反应文字管理器.Instance.ShowText("扩散", transform.position);
                 }
                 break;
@@ -752,7 +752,7 @@ public abstract class 角色基类 : MonoBehaviour
         if (dazed == true) return;
         dazed = true;
         光效 dazedEF = Singleton<ObjectPoolManager>.Instance.GetObject("眩晕特效", Singleton<GameManager>.Instance.GameConf.眩晕特效).GetComponent<光效>();
-        dazedEF.Init(HealthBar.transform.position + new Vector3(0, 0.2f), "character", this, null, destroyTime: 0,maxAmount:999,efName:"usual");
+        dazedEF.Init(HealthBar.transform.position + new Vector3(0, 0.2f), "character", this, null, atk: 0,maxAtn:999,hurtType:"usual");
         dazedEF.transform.SetParent(transform);
         StartCoroutine(RecoverFromDazed(dazedEF, time));
     }
@@ -830,7 +830,7 @@ public abstract class 角色基类 : MonoBehaviour
         {
             Singleton<AudioManager>.Instance.PlayVoice(Resources.Load<AudioClip>("音频/角色语音/" + name + "大招"), 0.7f);
         }
-        Singleton<ObjectPoolManager>.Instance.GetObject("元素爆发特效", Singleton<GameManager>.Instance.GameConf.元素爆发特效).GetComponent<光效>().Init(transform.position, "character", this, null, destroyTime: 0, maxAmount: 999, efName: "usual");
+        Singleton<ObjectPoolManager>.Instance.GetObject("元素爆发特效", Singleton<GameManager>.Instance.GameConf.元素爆发特效).GetComponent<光效>().Init(transform.position, "character", this, null, atk: 0, maxAtn: 999, hurtType: "usual");
         Invoke(nameof(EndSKL_Q), 2);
     }
     /// <summary>

@@ -56,7 +56,7 @@ public class 安柏_侦察骑士 : 蓄力弓角色基类
             下落火元素箭 火元素箭 = Singleton<ObjectPoolManager>.Instance.GetObject("下落火元素箭", Singleton<GameManager>.Instance.GameConf.下落火元素箭).GetComponent<下落火元素箭>();
             火元素箭.targetPos_ = targetPos;
             Vector3 position = new Vector3(targetPos.x + Random.Range(-2f, 2f), 15f);
-            火元素箭.Init(普通攻击伤害, position, 800, (int)targetGrid.Point.y, false, position + Vector3.down, this);
+            火元素箭.Init(普通攻击伤害, position, 800, (int)targetGrid.Point.y, false, position + Vector3.down, this, null);
             yield return new WaitForSeconds(0.03f);
         }
     }

@@ -58,7 +58,7 @@ public class 迪卢克_殷红终夜 : 角色基类
         {
             Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.双手剑击中, 0.5f);
             Singleton<ObjectPoolManager>.Instance.GetObject("双手剑挥砍特效_火", Singleton<GameManager>.Instance.GameConf.双手剑挥砍特效_火).GetComponent<双手剑挥砍特效>().Init(
-                transform.position, "character", this, hurtValue: 普攻伤害, attackNum: 1, poiseDamage: 3);
+                transform.position, "character", this, null, atk: 普攻伤害, hurtlineNum: 1, maxAtn: 3);
         }
     }
 
@@ -71,7 +71,7 @@ public class 迪卢克_殷红终夜 : 角色基类
                 迪卢克E特效 spe1 = Singleton<ObjectPoolManager>.Instance.GetObject("迪卢克spE1特效", Singleton<GameManager>.Instance.GameConf.迪卢克spE1特效).GetComponent<迪卢克E特效>();
                 spe1.Init(
                     transform.position + new Vector3(0.45f, 0),
-                    "character", this, hurtValue: E1伤害, attackNum: 1, poiseDamage: 999);
+                    "character", this, null, atk: E1伤害, hurtlineNum: 1, maxAtn: 999);
                 spe1.canHurtAir = true;
                 break;
             case 4:
@@ -79,7 +79,7 @@ public class 迪卢克_殷红终夜 : 角色基类
                 迪卢克E特效 spe2 = Singleton<ObjectPoolManager>.Instance.GetObject("迪卢克spE2特效", Singleton<GameManager>.Instance.GameConf.迪卢克spE2特效).GetComponent<迪卢克E特效>();
                 spe2.Init(
                     transform.position + new Vector3(0.96f, 0),
-                    "character", this, hurtValue: E2伤害, attackNum: 3, poiseDamage: 999);
+                    "character", this, null, atk: E2伤害, hurtlineNum: 3, maxAtn: 999);
                 spe2.canHurtAir = true;
                 break;
             case 6:
@@ -87,7 +87,7 @@ public class 迪卢克_殷红终夜 : 角色基类
                 迪卢克E特效 spe3 = Singleton<ObjectPoolManager>.Instance.GetObject("迪卢克spE3特效", Singleton<GameManager>.Instance.GameConf.迪卢克spE3特效).GetComponent<迪卢克E特效>();
                 spe3.Init(
                     transform.position + new Vector3(0.86f, 0.34f),
-                    "character", this, hurtValue: E3伤害, attackNum: 1, poiseDamage: 999);
+                    "character", this, null, atk: E3伤害, hurtlineNum: 1, maxAtn: 999);
                 spe3.canHurtAir = true;
                 attackNum = 0;
                 ApplyAttackSpeedBuff(0.3f, 6);
@@ -119,7 +119,7 @@ public class 迪卢克_殷红终夜 : 角色基类
     {
         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.迪卢克Q);
         迪卢克Q特效 q = Singleton<ObjectPoolManager>.Instance.GetObject("迪卢克spQ特效", Singleton<GameManager>.Instance.GameConf.迪卢克spQ特效).GetComponent<迪卢克Q特效>();
-        q.Init(transform.position, "character", this, hurtValue: Q伤害, attackNum: 3, poiseDamage: 999);
+        q.Init(transform.position, "character", this, null, atk: Q伤害, hurtlineNum: 3, maxAtn: 999);
         q.canHurtAir = true;
 
         StartCoroutine(AtkBonusUp(0.5f, 10));

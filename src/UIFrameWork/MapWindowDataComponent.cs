@@ -1,4 +1,3 @@
-using Town;
 using UIFrameWork;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,0 +1,280 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>
+    /// The host's command language, one command a line (`#` starts a comment):
+    /// wait S, click PATH, slider PATH V, toggle PATH on|off, key NAME, mouse X Y, press left|right,
+    /// drag PATH X Y, show [PATH], tree [PATH], quit. PATH is object names joined by `/` from a
+    /// root object, or a name found anywhere among active objects (a trailing "(Clone)" may be left
+    /// out). An unknown command or PATH prints one error line.
+    /// </summary>
+    public class Commands
+    {
+        readonly TextWriter output;
+
+        public Commands(TextWriter output)
+        {
+            this.output = output;
+            EngineDriver.LogHandler = line => output.WriteLine(line);
+        }
+
+        /// <summary>Runs every line until quit, the end of input or Application.Quit.</summary>
+        public void RunAll(TextReader input)
+        {
+            string line;
+            while (!EngineDriver.QuitRequested && (line = input.ReadLine()) != null)
+                if (!Run(line))
+                    break;
+        }
+
+        /// <summary>Runs one line; false once the game has quit.</summary>
+        public bool Run(string line)
+        {
+            int hash = line.IndexOf('#');
+            if (hash >= 0)
+                line = line.Substring(0, hash);
+            string[] a = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (a.Length == 0)
+                return !EngineDriver.QuitRequested;
+            try
+            {
+                Execute(a);
+            }
+            catch (CommandError e)
+            {
+                output.WriteLine("error: " + e.Message);
+            }
+            catch (Exception e)
+            {
+                output.WriteLine("error: " + line.Trim() + ": " + e.GetType().Name + ": " + e.Message);
+            }
+            return !EngineDriver.QuitRequested;
+        }
+
+        class CommandError : Exception
+        {
+            public CommandError(string message) : base(message) { }
+        }
+
+        void Execute(string[] a)
+        {
+            switch (a[0])
+            {
+                case "wait":
+                    Args(a, 2);
+                    EngineDriver.Run(Number(a[1]));
+                    break;
+                case "click":
+                    Args(a, 2);
+                    Click(Find(a[1]));
+                    EngineDriver.Step();
+                    break;
+                case "slider":
+                    Args(a, 3);
+                    Need<Slider>(Find(a[1])).value = Number(a[2]);
+                    EngineDriver.Step();
+                    break;
+                case "toggle":
+                    Args(a, 3);
+                    if (a[2] != "on" && a[2] != "off")
+                        throw new CommandError("toggle takes on or off, not '" + a[2] + "'");
+                    Need<Toggle>(Find(a[1])).isOn = a[2] == "on";
+                    EngineDriver.Step();
+                    break;
+                case "key":
+                    Args(a, 2);
+                    if (!Enum.TryParse(a[1], true, out KeyCode key))
+                        throw new CommandError("unknown key '" + a[1] + "'");
+                    EngineDriver.PressKey(key);
+                    EngineDriver.Step();
+                    break;
+                case "mouse":
+                    Args(a, 3);
+                    MoveMouse(Number(a[1]), Number(a[2]));
+                    break;
+                case "press":
+                    Args(a, 2);
+                    if (a[1] != "left" && a[1] != "right")
+                        throw new CommandError("press takes left or right, not '" + a[1] + "'");
+                    EngineDriver.PressMouse(a[1] == "left" ? 0 : 1);
+                    EngineDriver.Step();
+                    break;
+                case "drag":
+                    Args(a, 4);
+                    Drag(Find(a[1]), Number(a[2]), Number(a[3]));
+                    break;
+                case "show":
+                    Show(a.Length > 1 ? Find(a[1]) : null);
+                    break;
+                case "tree":
+                    foreach (GameObject go in a.Length > 1 ? new[] { Find(a[1]) } : Roots())
+                        Tree(go, 0);
+                    break;
+                case "quit":
+                    Application.Quit();
+                    break;
+                default:
+                    throw new CommandError("unknown command '" + a[0] + "'");
+            }
+        }
+
+        static void Args(string[] a, int count)
+        {
+            if (a.Length != count)
+                throw new CommandError(a[0] + " takes " + (count - 1) + " argument(s)");
+        }
+
+        static float Number(string s)
+        {
+            if (!float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float v))
+                throw new CommandError("not a number: '" + s + "'");
+            return v;
+        }
+
+        static T Need<T>(GameObject go) where T : Component
+        {
+            T c = go.GetComponent<T>();
+            if (c == null)
+                throw new CommandError(Path(go) + " has no " + typeof(T).Name);
+            return c;
+        }
+
+        /// <summary>Button → onClick when interactable; else every IPointerClickHandler on it.</summary>
+        static void Click(GameObject go)
+        {
+            Button button = go.GetComponent<Button>();
+            if (button != null && button.interactable)
+            {
+                button.onClick.Invoke();
+                return;
+            }
+            var handlers = go.GetComponents<Component>().OfType<IPointerClickHandler>().ToList();
+            if (button == null && handlers.Count == 0)
+                throw new CommandError(Path(go) + " has no Button or click handler");
+            foreach (IPointerClickHandler h in handlers)
+                h.OnPointerClick(Pointer());
+        }
+
+        static void MoveMouse(float x, float y)
+        {
+            Camera cam = Camera.main;
+            if (cam == null)
+                throw new CommandError("no main camera");
+            EngineDriver.SetMouseScreenPosition(cam.WorldToScreenPoint(new Vector3(x, y, 0)));
+        }
+
+        /// <summary>Begin-drag on the object, drag to world (x, y), end the drag there; one frame each.</summary>
+        static void Drag(GameObject go, float x, float y)
+        {
+            var components = go.GetComponents<Component>();
+            if (!components.OfType<IBeginDragHandler>().Any() && !components.OfType<IDragHandler>().Any())
+                throw new CommandError(Path(go) + " has no drag handler");
+            foreach (IBeginDragHandler h in components.OfType<IBeginDragHandler>())
+                h.OnBeginDrag(Pointer());
+            EngineDriver.Step();
+            MoveMouse(x, y);
+            foreach (IDragHandler h in components.OfType<IDragHandler>())
+                h.OnDrag(Pointer());
+            EngineDriver.Step();
+            foreach (IEndDragHandler h in components.OfType<IEndDragHandler>())
+                h.OnEndDrag(Pointer());
+            EngineDriver.Step();
+        }
+
+        static PointerEventData Pointer()
+        {
+            return new PointerEventData(null)
+            {
+                position = Input.mousePosition,
+                button = PointerEventData.InputButton.Left,
+            };
+        }
+
+        /// <summary>The active scene's name, then "path: text" for each active Text or TMP text.</summary>
+        void Show(GameObject under)
+        {
+            output.WriteLine("scene: " + SceneManager.GetActiveScene().name);
+            foreach (GameObject go in under != null ? Active(under) : Roots().SelectMany(Active))
+                foreach (Component c in go.GetComponents<Component>())
+                {
+                    string text = c is Text t ? t.text : c is TMP_Text tmp ? tmp.text : null;
+                    if (text != null)
+                        output.WriteLine(Path(go) + ": " + text.Replace("\r", "").Replace("\n", "\\n"));
+                }
+        }
+
+        void Tree(GameObject go, int depth)
+        {
+            var names = go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name);
+            output.WriteLine(new string(' ', depth * 2) + go.name + " [" + string.Join(", ", names) + "]");
+            foreach (GameObject child in Children(go).Where(c => c.activeSelf))
+                Tree(child, depth + 1);
+        }
+
+        /// <summary>The live root objects that are active, scene and DontDestroyOnLoad.</summary>
+        static IEnumerable<GameObject> Roots()
+        {
+            return EngineDriver.AllRootObjects().Where(g => g != null && g.activeSelf).ToList();
+        }
+
+        static IEnumerable<GameObject> Children(GameObject go)
+        {
+            var list = new List<GameObject>();
+            for (int i = 0; i < go.transform.childCount; i++)
+                list.Add(go.transform.GetChild(i).gameObject);
+            return list;
+        }
+
+        /// <summary>The object and its active descendants, depth first.</summary>
+        static IEnumerable<GameObject> Active(GameObject go)
+        {
+            yield return go;
+            foreach (GameObject child in Children(go).Where(c => c.activeSelf))
+                foreach (GameObject g in Active(child))
+                    yield return g;
+        }
+
+        static string Path(GameObject go)
+        {
+            string path = go.name;
+            for (Transform t = go.transform.parent; t != null; t = t.parent)
+                path = t.name + "/" + path;
+            return path;
+        }
+
+        static bool Named(GameObject go, string name)
+        {
+            return go.name == name || go.name == name + "(Clone)";
+        }
+
+        /// <summary>
+        /// The active object at path: names joined by '/' from a root object, or whose first name
+        /// is found anywhere among active objects (so a single name finds the first such object).
+        /// </summary>
+        public static GameObject Find(string path)
+        {
+            string[] names = path.Split('/');
+            IEnumerable<GameObject> starts = Roots().Where(g => Named(g, names[0]))
+                .Concat(Roots().SelectMany(Active).Where(g => Named(g, names[0])));
+            foreach (GameObject start in starts)
+            {
+                GameObject go = start;
+                for (int i = 1; i < names.Length && go != null; i++)
+                    go = Children(go).FirstOrDefault(c => c.activeSelf && Named(c, names[i]));
+                if (go != null)
+                    return go;
+            }
+            throw new CommandError("no active object at '" + path + "'");
+        }
+    }
+}

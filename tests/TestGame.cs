@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// The game started as the host starts it: engine and game statics reset, assets and scenes
+    /// registered, the save in a fresh temp folder, scene 0 loaded; commands run through the host's
+    /// interpreter and their output (with Debug.Log lines) collected.
+    /// </summary>
+    public sealed class TestGame : IDisposable
+    {
+        public readonly string SaveDir;
+        public readonly StringWriter Output = new StringWriter();
+        readonly Commands commands;
+
+        public TestGame()
+        {
+            EngineDriver.Reset();
+            ResetStatics();
+            SaveDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Boot.Setup(Boot.DataDir, SaveDir);
+            commands = new Commands(Output);
+            Boot.Start();
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(SaveDir))
+                Directory.Delete(SaveDir, true);
+        }
+
+        /// <summary>Runs the lines as host commands; returns what they printed.</summary>
+        public string Run(params string[] lines)
+        {
+            var before = Output.ToString().Length;
+            foreach (string line in lines)
+                commands.Run(line);
+            return Output.ToString().Substring(before);
+        }
+
+        /// <summary>Game statics that outlive the engine's objects (Unity would start a new process).</summary>
+        static void ResetStatics()
+        {
+            FGameMain.GameWatch._initialized = false;
+            FGameMain.GameWatch.mMainManager = null;
+            typeof(FGameMain.GameWatch).GetField("_pause", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+            FToolBox.EventMain.Dispose();
+            typeof(GameEnter).GetField("_ins", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            var worlds = (System.Collections.IList)typeof(WorldManager).GetField("Worlds", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            worlds.Clear();
+            typeof(UnityEngine.SceneManagement.SceneManager).GetField("sceneLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+    }
+}
