@@ -16,7 +16,7 @@ namespace Host
     /// wait S, click PATH, slider PATH V, toggle PATH on|off, key NAME, mouse X Y, press left|right,
     /// drag PATH X Y, show [PATH], tree [PATH], quit. PATH is object names joined by `/` from a
     /// root object, or a name found anywhere among active objects (a trailing "(Clone)" may be left
-    /// out). An unknown command or PATH prints one error line.
+    /// out; a later name "X[n]" picks the n-th child named X). An unknown command or PATH prints one error line.
     /// </summary>
     public class Commands
     {
@@ -257,6 +257,15 @@ namespace Host
             return go.name == name || go.name == name + "(Clone)";
         }
 
+        /// <summary>The active child of that name; "name[n]" is the n-th (from 0) of several of that name.</summary>
+        static GameObject Child(GameObject go, string name)
+        {
+            int index = 0, open = name.LastIndexOf('[');
+            if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out index))
+                name = name.Substring(0, open);
+            return Children(go).Where(c => c.activeSelf && Named(c, name)).Skip(index).FirstOrDefault();
+        }
+
         /// <summary>
         /// The active object at path: names joined by '/' from a root object, or whose first name
         /// is found anywhere among active objects (so a single name finds the first such object).
@@ -270,7 +279,7 @@ namespace Host
             {
                 GameObject go = start;
                 for (int i = 1; i < names.Length && go != null; i++)
-                    go = Children(go).FirstOrDefault(c => c.activeSelf && Named(c, names[i]));
+                    go = Child(go, names[i]);
                 if (go != null)
                     return go;
             }

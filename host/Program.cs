@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using UnityEngine;
 
 namespace Host
 {
@@ -12,6 +13,8 @@ namespace Host
             Boot.Start();
             using (TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In)
                 new Commands(Console.Out).RunAll(input);
+            // The end of input closes the player's window: the game gets its quit messages and PlayerPrefs are written.
+            Application.Quit();
         }
     }
 }

@@ -13,10 +13,10 @@ namespace Host
         public static readonly (string Name, Action Build)[] BuildOrder =
         {
             ("开始界面", Start),
-            ("关卡", () => Common()),
-            ("图鉴", () => Common()),
-            ("教程", () => Common()),
-            ("地图", () => Common()),
+            ("关卡", () => { Common(); LevelScene.Build(); }),
+            ("图鉴", () => { Common(); OtherScenes.Gallery(); }),
+            ("教程", () => { Common(); OtherScenes.Tutorial(); }),
+            ("地图", () => { Common(); OtherScenes.Map(); }),
         };
 
         public static void Register()
@@ -51,13 +51,17 @@ namespace Host
         }
 
         /// <summary>
-        /// 开始界面: GameEnter with its children uiCamera and UIRoot (where UIModule puts the
-        /// windows; UIModule keeps GameEnter's root across scene loads).
+        /// 开始界面: BagManager (loads the save before any window reads it), GameEnter with its
+        /// children uiCamera and UIRoot (where UIModule puts the windows; UIModule keeps GameEnter's
+        /// root across scene loads), and the buttons wired to OpenHallWindow.
         /// </summary>
         static void Start()
         {
             Common();
+            Builder.Object("BagManager", null, false, typeof(BagManager));
             Builder.Object("GameEnter", null, false, typeof(GameEnter));
+            Windows.OpenHallButtons();
+            OtherScenes.Start();
         }
     }
 }

@@ -67,12 +67,8 @@ public class BagManager : Singleton<BagManager>
             return;
         }
         Load();
-        SceneManager.sceneLoaded += (scene, mode) => Instance.ApplyVolumes();
-    }
-
-    private void Start()
-    {
         ApplySettings();
+        SceneManager.sceneLoaded += (scene, mode) => Instance.ApplyVolumes();
     }
 
     private void Load()

@@ -4,4 +4,8 @@
 public enum CardState
 {
     CanPlace,
+    //冷却中
+    CD,
+    //原石不足
+    NotEnoughPrimogem,
 }

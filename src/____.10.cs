@@ -37,7 +37,7 @@ public abstract class 子弹基类 : MonoBehaviour
         this.hurtType = hurtType;
         this.character = character;
         this.akuma = akuma;
-        this.master = master;
+        this.master = master && akuma == null;
         GetComponent<SpriteRenderer>().sortingOrder = (5 - lineNum) * 100 - 1;
         GetComponent<SpriteRenderer>().color = Color.white;
         if (isShoot)

@@ -641,7 +641,7 @@ public abstract class 角色基类 : MonoBehaviour
                 break;
         }
 
-        元素反应管理器.Instance.ElementalReactions(element, 1, 0, null, this);
+        元素反应管理器.Instance.ElementalReactions(element, 1, 0, null, this, obj: 1);
         元素反应管理器.Instance.ElementLogoUpdate(ElementLogoColumn, ElementOnBody);
     }
     public void StartElementBonusUp(Element element, float bonus, float time) // 角色元素伤害加成的改动

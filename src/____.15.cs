@@ -20,19 +20,19 @@ public class 设置面板 : MonoBehaviour
 
     public void ShowESC()
     {
-        if (SceneManager.GetActiveScene().name != "关卡")
+        if (SceneManager.GetActiveScene().name != "关卡" && this == null)
         {
             return;
         }
-        if (Singleton<LevelManager>.Instance.CurrLVState == LevelState.Defeat)
+        if (SceneManager.GetActiveScene().name == "关卡" && Singleton<LevelManager>.Instance.CurrLVState == LevelState.Defeat)
         {
             return;
         }
-        if (Singleton<LevelManager>.Instance.CurrLVState == LevelState.Victory)
+        if (SceneManager.GetActiveScene().name == "关卡" && Singleton<LevelManager>.Instance.CurrLVState == LevelState.Victory)
         {
             return;
         }
-        if(Singleton<LevelManager>.Instance.CurrLVState == LevelState.Out)
+        if(SceneManager.GetActiveScene().name == "关卡" && Singleton<LevelManager>.Instance.CurrLVState == LevelState.Out)
         {
             return;
         }

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 魔物护盾的基类（木盾、深渊法师的元素护盾），元素部分与魔物基类相同
+/// 魔物护盾的基类（木盾、深渊法师的元素护盾）：持盾魔物的子物体，先于魔物承受攻击，
+/// 元素附着与反应同魔物基类，生命值归零时破碎
 /// </summary>
 public abstract class 盾牌基类 : MonoBehaviour
 {
@@ -15,6 +16,11 @@ public abstract class 盾牌基类 : MonoBehaviour
     public int ElementTimer = 0;
     private 血条 HealthBar;
 
+    /// <summary>
+    /// 护盾血条颜色对应的元素
+    /// </summary>
+    protected abstract string BarElement { get; }
+
     public float Hp
     {
         get
@@ -24,13 +30,15 @@ public abstract class 盾牌基类 : MonoBehaviour
         set
         {
             hp = Mathf.Min(value, MaxHp);
-            if (HealthBar != null)
-            {
-                HealthBar.UpdateBar(Mathf.Max(hp, 0), MaxHp, null);
-            }
             if (hp <= 0)
             {
+                hp = 0;
                 Break();
+                return;
+            }
+            if (HealthBar != null && HealthBar.gameObject.activeInHierarchy)
+            {
+                HealthBar.UpdateBar(hp, MaxHp, null);
             }
         }
     }
@@ -50,6 +58,16 @@ public abstract class 盾牌基类 : MonoBehaviour
         ElementOnBody.Clear();
         ElementTimer = 0;
         Hp = maxHp;
+        CancelInvoke();
+        InvokeRepeating(nameof(ReduceElementTime), 5f, 5f);
+    }
+
+    private void ReduceElementTime()
+    {
+        if (ElementTimer > 0)
+        {
+            ElementTimer--;
+        }
     }
 
     public void InitHealthBar()
@@ -57,19 +75,27 @@ public abstract class 盾牌基类 : MonoBehaviour
         if (HealthBar == null)
         {
             HealthBar = Instantiate(Singleton<GameManager>.Instance.GameConf.血条, UIManager.Instance.transform).GetComponent<血条>();
-            HealthBar.Init(gameObject, Vector3.zero, ElementOnBody.Count > 0 ? ElementOnBody[0].ToString() : "物理");
+            HealthBar.Init(gameObject, Vector3.zero, BarElement);
         }
-        HealthBar.gameObject.SetActive(true);
+        HealthBar.gameObject.SetActive(hp > 0);
         HealthBar.UpdateBar(hp, MaxHp, null);
     }
 
     public void OnHurt(float hurtValue, Element hurtElement, int elementAmount, int poiseDamage)
     {
+        if (hp <= 0)
+        {
+            return;
+        }
         Hp -= hurtValue;
     }
 
     public void Treat(float treatAmount)
     {
+        if (hp <= 0)
+        {
+            return;
+        }
         Hp += treatAmount;
     }
 
@@ -77,11 +103,23 @@ public abstract class 盾牌基类 : MonoBehaviour
     void Break()
     {
         ElementOnBody.Clear();
+        if (akuma != null)
+        {
+            元素反应管理器.Instance.ElementLogoUpdate(akuma.ElementLogoColumn, akuma.ElementOnBody);
+        }
         if (HealthBar != null)
         {
             HealthBar.gameObject.SetActive(false);
         }
         gameObject.SetActive(false);
+    }
+
+    private void OnDestroy()
+    {
+        if (HealthBar != null)
+        {
+            Destroy(HealthBar.gameObject);
+        }
     }
 
     public IEnumerator Frozen()
@@ -95,7 +133,10 @@ public abstract class 盾牌基类 : MonoBehaviour
     public void FrozenCancel()
     {
         if (ElementOnBody.Contains(Element.冻结)) { ElementOnBody.Remove(Element.冻结); }
-        元素反应管理器.Instance.ElementLogoUpdate(akuma.ElementLogoColumn, ElementOnBody);
+        if (akuma != null)
+        {
+            元素反应管理器.Instance.ElementLogoUpdate(akuma.ElementLogoColumn, ElementOnBody);
+        }
         GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
     }
 
@@ -112,6 +153,9 @@ public abstract class 盾牌基类 : MonoBehaviour
         }
         if (ElementOnBody.Contains(Element.雷)) { ElementOnBody.Remove(Element.雷); }
         if (ElementOnBody.Contains(Element.水)) { ElementOnBody.Remove(Element.水); }
-        元素反应管理器.Instance.ElementLogoUpdate(akuma.ElementLogoColumn, ElementOnBody);
+        if (akuma != null)
+        {
+            元素反应管理器.Instance.ElementLogoUpdate(akuma.ElementLogoColumn, ElementOnBody);
+        }
     }
 }

@@ -20,11 +20,12 @@ namespace Tests
         public readonly StringWriter Output = new StringWriter();
         readonly Commands commands;
 
-        public TestGame()
+        /// <param name="saveDir">An earlier game's SaveDir to start again on its save (a restart), else a fresh folder.</param>
+        public TestGame(string saveDir = null)
         {
             EngineDriver.Reset();
             ResetStatics();
-            SaveDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            SaveDir = saveDir ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Boot.Setup(Boot.DataDir, SaveDir);
             commands = new Commands(Output);
             Boot.Start();

@@ -1,0 +1,98 @@
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Issue 8: the start scene's own buttons, the scenes 地图, 图鉴 and 教程, the old shop, shortcut keys, window mode.</summary>
+    public class SceneTests
+    {
+        static string Scene => SceneManager.GetActiveScene().name;
+
+        [Fact]
+        public void StartSceneButtonsOpenSettingsAndLeadToTheirScenes()
+        {
+            using var game = new TestGame();
+            设置面板 panel = GameObject.Find("开始场景管理器").GetComponent<开始场景管理器>().SetPanel;
+            game.Run("click Set");
+            Assert.True(panel.gameObject.activeSelf && panel.children.activeSelf);
+            Assert.Equal(1, Time.timeScale);
+            game.Run("click Set");
+            Assert.False(panel.gameObject.activeSelf);
+
+            game.Run("click MonsterGuide", "wait 0.5");
+            Assert.Equal("图鉴", Scene);
+            Assert.True(Singleton<PlayerManager>.Instance.akumaOrCharGuide);
+            game.Run("click ReturnToStart", "wait 0.5", "click Tutorial", "wait 0.5");
+            Assert.Equal("教程", Scene);
+            game.Run("click ReturnToStart", "wait 0.5", "click EnterGame", "wait 0.5");
+            Assert.Equal("地图", Scene);
+            game.Run("click ReturnToStart", "wait 0.5", "click Quit");
+            Assert.True(EngineDriver.QuitRequested);
+        }
+
+        [Fact]
+        public void GalleryAndTutorialScenesShowWhatIsOwnedAndReturn()
+        {
+            using var game = new TestGame();
+            game.Run("click CharacterGuide", "wait 0.5");
+            Assert.Equal("图鉴", Scene);
+            var cards = 图鉴管理器.Instance.Group.GetComponentsInChildren<角色卡片>().Select(c => c.name);
+            Assert.Equal(new[] { "派蒙(Clone)", "安柏(Clone)" }, cards);
+            game.Run("click 安柏");
+            Assert.Equal("安柏", 图鉴管理器.Instance.Name.text);
+            Assert.StartsWith("冷却时间：", 图鉴管理器.Instance.CD.text);
+            game.Run("click ReturnToMap", "wait 0.5");
+            Assert.Equal("地图", Scene);
+
+            Singleton<BagManager>.Instance.AddTutorial("护盾");
+            game.Run("click ReturnToStart", "wait 0.5", "click Tutorial", "wait 0.5", "click 教程条目");
+            Assert.Equal("护盾", 教程管理器.Instance.Name.text);
+            Assert.True(教程管理器.Instance.image.gameObject.activeSelf);
+            game.Run("click ReturnToMap", "wait 0.5");
+            Assert.Equal("地图", Scene);
+        }
+
+        [Fact]
+        public void OldShopListsGoodsAndSellsEachOnceForMora()
+        {
+            using var game = new TestGame();
+            game.Run("click EnterGame", "wait 0.5", "click Shop", "wait 0.1");
+            商店管理器 shop = 商店管理器.Instance;
+            Assert.Equal(16, shop.Group.transform.childCount);
+            BagManager bag = Singleton<BagManager>.Instance;
+            bag.MoraNum.Value = 3500;
+
+            game.Run("click 商店管理器/Group/商品[0]", "click BuyButton");
+            Assert.Equal("迪卢克卡片", shop.Name.text);
+            Assert.Contains("迪卢克", bag.currCharacter);
+            Assert.Equal(500, bag.MoraNum.Value);
+            Assert.Equal("已购买", shop.BuyButton.GetComponentInChildren<TextMeshProUGUI>().text);
+            game.Run("click BuyButton", "click 商店管理器/Group/商品[4]", "click BuyButton");
+            Assert.Equal(500, bag.MoraNum.Value);
+            Assert.DoesNotContain("试作斩岩", bag.currGoods);
+
+            game.Run("click 商店管理器/ReturnToMap", "wait 0.5");
+            Assert.Equal("地图", Scene);
+        }
+
+        [Fact]
+        public void WindowModeAndSizeAreKeptAcrossStarts()
+        {
+            var first = new TestGame();
+            Assert.True(Screen.fullScreen);
+            first.Run("click OptionButton", "toggle IsWindowToggle on", "quit");
+            Assert.False(Screen.fullScreen);
+            int width = Screen.width, height = Screen.height;
+
+            using var second = new TestGame(first.SaveDir);
+            Assert.False(Screen.fullScreen);
+            Assert.Equal((width, height), (Screen.width, Screen.height));
+            second.Run("click OptionButton");
+            Assert.True(GameObject.Find("IsWindowToggle").GetComponent<Toggle>().isOn);
+        }
+    }
+}
