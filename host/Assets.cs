@@ -32,6 +32,7 @@ namespace Host
                 item.image = Resources.Load<Sprite>("图片/UI/商品/" + item.Name);
             ByType[typeof(GameConf)] = Prefabs.MakeGameConf(dataDir);
             OtherScenes.Prefabs((GameConf)ByType[typeof(GameConf)]);
+            Modes.Register(dataDir, (GameConf)ByType[typeof(GameConf)]);
             Windows.Register();
         }
 

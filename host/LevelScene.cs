@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 
 namespace Host
@@ -79,6 +78,7 @@ namespace Host
                 (UI + "VictoryPanel/ReturnToMapButton", "UIManager", "ReturnToMapButton", null),
                 (UI + "ChooseBuffPanel/ConfirmButton", UI + "ChooseBuffPanel", "Confirm", null),
                 (UI + "TutorialPanel/CloseButton", UI + "TutorialPanel", "Close", null),
+                (UI + "RewardPanel/CloseButton", UI + "RewardPanel", "Close", null),
             };
             return rows
                 .Concat(Elements.Select(e => (Team + "/ChooseElementPanel/ChooseElementGroup/" + e, Team, "SetElement", (object)e)))
@@ -86,7 +86,7 @@ namespace Host
         }
 
         /// <summary>Card bar slots Card0… (the most cards a team takes).</summary>
-        public const int CardSlots = 10;
+        const int CardSlots = 10;
 
         public static void Build()
         {
@@ -111,28 +111,12 @@ namespace Host
             GameObject.Find(UI + "ConveyerBelt").SetActive(false);
         }
 
-        /// <summary>荧: 旅行者 with its shadow, melee detector, weapon and weapon sprites, on cell (0, 2).</summary>
+        /// <summary>荧: a copy of GameConf's 旅行者 prefab on cell (0, 2), with a sprite for each weapon.</summary>
         static void Traveller()
         {
-            GameObject go = Builder.Object("荧", null, false, typeof(SortingGroup), typeof(Animator), typeof(BoxCollider2D));
-            go.tag = "Char";
-            go.transform.position = new Vector3(-5.55f, -1.1f, 0);
-            var travller = (旅行者)Builder.Add(go, typeof(旅行者), false, 0, false);
-            Builder.Object("shadow", go.transform, false, typeof(SpriteRenderer));
-            Builder.Object("body", go.transform, false, typeof(SpriteRenderer));
-            GameObject detector = Builder.Object("Detectors", go.transform, false, typeof(BoxCollider2D), typeof(挥砍范围));
-            detector.transform.localPosition = new Vector3(0.7f, 0, 0);
-            detector.GetComponent<BoxCollider2D>().size = new Vector2(1.4f, 1f);
-            travller.Detectors = detector.GetComponent<挥砍范围>();
-            GameObject weapon = Builder.Object("Weapon", go.transform, false, typeof(SpriteRenderer));
-            travller.Weapon = (武器)Builder.Add(weapon, typeof(武器), false, 0, false);
-            travller.Weapon.travller = travller;
-            travller.WeaponsSp = Assets.Info<WeaponInfo>().WeaponInfoList.Select(w => Resources.Load<Sprite>("图片/武器/" + w.Name)).ToList();
-            travller.maxHp = 1500;
-            travller.普攻间隔 = 1f;
-            travller.普攻伤害 = 80;
-            travller.E伤害 = 150;
-            travller.E冷却 = 6f;
+            GameObject go = UnityEngine.Object.Instantiate(Assets.Info<GameConf>().旅行者, new Vector3(-5.55f, -1.1f, 0), Quaternion.identity, null);
+            go.name = "荧";
+            go.GetComponent<旅行者>().WeaponsSp = Assets.Info<WeaponInfo>().WeaponInfoList.Select(w => Resources.Load<Sprite>("图片/武器/" + w.Name)).ToList();
         }
 
         /// <summary>UIManager on its canvas: panels from its fields, the parts above, 血条, card bar slots.</summary>

@@ -31,6 +31,15 @@ namespace Host
         }
 
         /// <summary>
+        /// 关卡: ShortCutKeyManager (a DontDestroyOnLoad singleton: once a level has been played its
+        /// keys keep being read in every scene).
+        /// </summary>
+        public static void Level()
+        {
+            Builder.Object("ShortCutKeyManager", null, false, typeof(ShortCutKeyManager));
+        }
+
+        /// <summary>
         /// 地图: 地图场景管理器 with ReturnToStart, and the old shop (商店管理器), a panel hidden
         /// until the Shop button shows it; its ReturnToMap reloads the map, closing it.
         /// </summary>
@@ -66,11 +75,12 @@ namespace Host
         }
 
         /// <summary>
-        /// A 设置面板's own wiring: the sliders and the two switch buttons call its methods, and
-        /// each switch button has the child "Icon" it shows on and off.
+        /// The start scene's 设置面板 wiring: the sliders and the two switch buttons call its methods,
+        /// each switch button has the child "Icon" it shows on and off, ContinueButton closes it.
         /// </summary>
-        public static void WireSetPanel(设置面板 panel)
+        static void WireSetPanel(设置面板 panel)
         {
+            Button(panel.children.transform, "ContinueButton", panel.ShowESC);
             foreach (Button b in new[] { panel.ShowHurtNumButton, panel.ShowHealthBarButton })
                 if (b.transform.Find("Icon") == null)
                     Builder.Object("Icon", b.transform, false);
@@ -104,9 +114,9 @@ namespace Host
             return Builder.Object(typeof(T).Name, null, false, typeof(T)).GetComponent<T>();
         }
 
-        static void Button(Component owner, string name, UnityAction action)
+        static void Button(Component parent, string name, UnityAction action)
         {
-            Builder.Object(name, owner.transform, false, typeof(Button)).GetComponent<Button>().onClick.AddListener(action);
+            Builder.Object(name, parent.transform, false, typeof(Button)).GetComponent<Button>().onClick.AddListener(action);
         }
     }
 }

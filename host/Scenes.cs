@@ -13,7 +13,7 @@ namespace Host
         public static readonly (string Name, Action Build)[] BuildOrder =
         {
             ("开始界面", Start),
-            ("关卡", () => { Common(); LevelScene.Build(); }),
+            ("关卡", () => { Common(); LevelScene.Build(); OtherScenes.Level(); Modes.Level(); }),
             ("图鉴", () => { Common(); OtherScenes.Gallery(); }),
             ("教程", () => { Common(); OtherScenes.Tutorial(); }),
             ("地图", () => { Common(); OtherScenes.Map(); }),

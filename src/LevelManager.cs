@@ -15,14 +15,25 @@ public class LevelManager : Singleton<LevelManager>
     public string currLevelName;
     //当前波次
     public int currWave;
-    //深境螺旋得分
-    public int Score;
+    //深境螺旋得分（计分器显示）
+    public int Score
+    {
+        get { return score; }
+        set
+        {
+            score = value;
+            UIManager.Instance.score.Set(score);
+        }
+    }
+    private int score;
     //Boss阶段
     public int BossStage;
     //地脉镇石的最大完整度
     public int MaxCompleteness = 3;
     //开局原石
     public int StartPrimogemNum = 150;
+    //元素爆发能量上限（每关从0开始积攒）
+    public float MaxChargeValue = 100;
     //开战后第一波魔物到来前的时间
     public float FirstWaveTime = 10f;
 
@@ -42,6 +53,10 @@ public class LevelManager : Singleton<LevelManager>
         {
             completeness = value;
             UIManager.Instance.UpdateMonolithCompleteness(completeness, MaxCompleteness);
+            if (completeness <= 0 && currLVState == LevelState.Fight)
+            {
+                CurrLVState = LevelState.Defeat;
+            }
         }
     }
 
@@ -66,10 +81,16 @@ public class LevelManager : Singleton<LevelManager>
                     UIManager.Instance.StartButton.gameObject.SetActive(true);
                     break;
                 case LevelState.Fight:
-                    魔物刷新管理器.Instance.StartCoroutine(魔物刷新管理器.Instance.StartCreateAkuma(FirstWaveTime));
+                    // BOSS关的魔物由风魔龙召唤
+                    if (!levelInfoItem.Mode.Contains("BOSS"))
+                        魔物刷新管理器.Instance.StartCoroutine(魔物刷新管理器.Instance.StartCreateAkuma(FirstWaveTime));
                     break;
                 case LevelState.Victory:
                     VictoryAction?.Invoke();
+                    Victory();
+                    break;
+                case LevelState.Defeat:
+                    Defeat();
                     break;
                 case LevelState.Out:
                     // 离开关卡：清理子弹、特效、原石等，并清空本关登记的委托
@@ -78,6 +99,7 @@ public class LevelManager : Singleton<LevelManager>
                     VictoryAction = null;
                     break;
             }
+            ModeState(value);
         }
     }
 
@@ -111,6 +133,8 @@ public class LevelManager : Singleton<LevelManager>
         player.NewCards = new List<int>();
         player.TimeSpeed = 1;
         player.PrimogemNum = StartPrimogemNum;
+        player.maxChargeValue = MaxChargeValue;
+        player.ChargingValue = 0;
 
         UIManager ui = UIManager.Instance;
         ui.CardPanel_MonolithCompletness_LVInfoPanel(false);
@@ -143,7 +167,118 @@ public class LevelManager : Singleton<LevelManager>
         yield return null;
         UIManager.Instance.TeamConfPanel.UpdateCards();
         魔物刷新管理器.Instance.UpdateAkumaShow();
+        yield return ModeScreens();
         镜头管理器.Instance.StartMove();
+    }
+
+    /// <summary>
+    /// 胜利：记入通关进度（绝境模式带*）并存档；首次通关且关卡有奖励时出现宝箱（打开后显示胜利面板），否则直接显示胜利面板。
+    /// 深境螺旋另有结算
+    /// </summary>
+    private void Victory()
+    {
+        if (currLevelName.Contains("深境螺旋"))
+        {
+            return;
+        }
+        BagManager bag = Singleton<BagManager>.Instance;
+        GameConf conf = Singleton<GameManager>.Instance.GameConf;
+        bool firstClear = !bag.currLevel.Contains(currLevelName) && !bag.currLevel.Contains(currLevelName + "*");
+        bag.AddLevel(Singleton<PlayerManager>.Instance.challengeMode ? currLevelName + "*" : currLevelName);
+        bag.SaveByJson();
+        Singleton<AudioManager>.Instance.PlayEFAudio(conf.胜利);
+        if (firstClear && !string.IsNullOrEmpty(levelInfoItem.RewardName))
+        {
+            Singleton<AudioManager>.Instance.PlayEFAudio(conf.宝箱出现);
+            Instantiate(conf.宝箱).transform.position = new Vector3(Camera.main.transform.position.x, 0);
+        }
+        else
+        {
+            UIManager.Instance.VictoryPanel.Show();
+        }
+    }
+
+    /// <summary>
+    /// 失败：地脉镇石被摧毁或旅行者战败，显示失败面板（淡入后时间停止）
+    /// </summary>
+    private void Defeat()
+    {
+        if (UIManager.Instance.DefeatedPanel.gameObject.activeSelf)
+        {
+            return;
+        }
+        Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.失败);
+        UIManager.Instance.DefeatedPanel.Defeated();
+    }
+
+    /// <summary>
+    /// 镜头右移前：无尽入口（Id 1000）先显示深境螺旋界面，选了无尽模式（界面收起）才继续；
+    /// 深境螺旋的每一间先选一个Buff，确认后（选择Buff面板收起）才继续
+    /// </summary>
+    private IEnumerator ModeScreens()
+    {
+        GameObject screen = null;
+        if (currLevelId == 1000)
+        {
+            UIManager.Instance.SpiralAbyssPanel.Show(true);
+            screen = UIManager.Instance.SpiralAbyssPanel.gameObject;
+        }
+        else if (currLevelName.Contains("深境螺旋"))
+        {
+            UIManager.Instance.ChooseBuffPanel.Show(true);
+            screen = UIManager.Instance.ChooseBuffPanel.gameObject;
+        }
+        while (screen != null && screen.activeSelf)
+        {
+            yield return null;
+        }
+    }
+
+    /// <summary>
+    /// 各模式随关卡状态要做的事：准备时Buff的开局效果，BOSS关风魔龙入场（入场动画结束时开战）；
+    /// 开战时御风而行落下风种子，深境螺旋显示分数并开始倒计时（到0时胜利），无尽模式开始正计时；
+    /// 深境螺旋胜利时结算；结束时停止计时
+    /// </summary>
+    private void ModeState(LevelState state)
+    {
+        string mode = levelInfoItem.Mode;
+        UIManager ui = UIManager.Instance;
+        switch (state)
+        {
+            case LevelState.Prepare:
+                Buff管理器.Instance.OnPrepare();
+                if (mode.Contains("BOSS"))
+                {
+                    魔物刷新管理器.Instance.CreateAkuma("风魔龙", false, 2, Vector2.zero);
+                    GameObject.Find("风魔龙").GetComponent<Animator>().Play("风魔龙入场");
+                }
+                break;
+            case LevelState.Fight:
+                if (mode.Contains("BOSS"))
+                {
+                    ui.StartButton.gameObject.SetActive(false);
+                }
+                if (mode.Contains("御风而行"))
+                {
+                    场地机关管理器.Instance.MiniGame_WindWalk();
+                }
+                bool abyss = currLevelName.Contains("深境螺旋");
+                if (abyss || currLevelId == 1000)
+                {
+                    ui.timer.gameObject.SetActive(true);
+                    ui.timer.SwitchToCountdown(abyss);
+                    ui.score.gameObject.SetActive(abyss);
+                }
+                break;
+            case LevelState.Victory:
+            case LevelState.Defeat:
+                ui.timer.PauseTimer();
+                if (state == LevelState.Victory && currLevelName.Contains("深境螺旋"))
+                {
+                    ui.SpiralAbyssVictoryPanel.Show();
+                }
+                break;
+        }
     }
 
     // 添加关卡结束监听器

@@ -37,7 +37,8 @@ public abstract class 子弹基类 : MonoBehaviour
         this.hurtType = hurtType;
         this.character = character;
         this.akuma = akuma;
-        this.master = master && akuma == null;
+        master = master && akuma == null;
+        this.master = master;
         GetComponent<SpriteRenderer>().sortingOrder = (5 - lineNum) * 100 - 1;
         GetComponent<SpriteRenderer>().color = Color.white;
         if (isShoot)

@@ -29,6 +29,8 @@ public class 角色卡片 : MonoBehaviour, IPointerClickHandler
     public bool CanChoose = true;
     //关卡指定的卡，不能移出卡片栏
     public bool isLocked;
+    //传送带上的卡：不耗原石、没有冷却，放置后用掉
+    public bool onBelt;
     //队伍配置面板中的卡槽
     private Transform slot;
     //剩余冷却时间
@@ -99,7 +101,7 @@ public class 角色卡片 : MonoBehaviour, IPointerClickHandler
             return;
         }
         LevelState state = Singleton<LevelManager>.Instance.CurrLVState;
-        bool inBar = UIManager.Instance.CardBar.ChosenCards.Contains(this);
+        bool inBar = onBelt || UIManager.Instance.CardBar.ChosenCards.Contains(this);
         if (state == LevelState.TeamConf)
         {
             Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.点击卡片);
@@ -167,7 +169,7 @@ public class 角色卡片 : MonoBehaviour, IPointerClickHandler
 
     private void Update()
     {
-        if (UIManager.Instance == null || !UIManager.Instance.CardBar.ChosenCards.Contains(this))
+        if (UIManager.Instance == null || !(onBelt || UIManager.Instance.CardBar.ChosenCards.Contains(this)))
         {
             return;
         }
@@ -179,7 +181,7 @@ public class 角色卡片 : MonoBehaviour, IPointerClickHandler
         {
             cardState = CardState.CD;
         }
-        else if (Singleton<PlayerManager>.Instance.PrimogemNum < charInfoItem.Primogem)
+        else if (!onBelt && Singleton<PlayerManager>.Instance.PrimogemNum < Buff管理器.Instance.Cost(charInfoItem.Primogem))
         {
             cardState = CardState.NotEnoughPrimogem;
         }
@@ -187,7 +189,7 @@ public class 角色卡片 : MonoBehaviour, IPointerClickHandler
         {
             cardState = CardState.CanPlace;
         }
-        maskCD.fillAmount = cardState == CardState.CD ? cdTimer / charInfoItem.CD : cardState == CardState.NotEnoughPrimogem ? 1 : 0;
+        maskCD.fillAmount = cardState == CardState.CD ? cdTimer / Buff管理器.Instance.CD(charInfoItem.CD) : cardState == CardState.NotEnoughPrimogem ? 1 : 0;
         maskCDTime.text = cardState == CardState.CD ? System.Math.Ceiling(cdTimer).ToString() : "";
 
         //被其它卡片替下（UIManager.CurrCard）
@@ -254,16 +256,23 @@ public class 角色卡片 : MonoBehaviour, IPointerClickHandler
         {
             old.Dead(false);
         }
-        Singleton<PlayerManager>.Instance.PrimogemNum -= charInfoItem.Primogem;
+        if (!onBelt)
+        {
+            Singleton<PlayerManager>.Instance.PrimogemNum -= Buff管理器.Instance.Cost(charInfoItem.Primogem);
+        }
         角色基类 placed = character;
         character = null;
         UIManager.Instance.CurrCard = null;
         角色管理器.Instance.OnCancelCard?.Invoke();
         placed.InitForPlace(grid, charInfoItem);
         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.角色放置);
-        if (!UIManager.Instance.noCDMode)
+        if (onBelt)
         {
-            cdTimer = charInfoItem.CD;
+            Destroy(gameObject);
+        }
+        else if (!UIManager.Instance.noCDMode)
+        {
+            cdTimer = Buff管理器.Instance.CD(charInfoItem.CD);
             cardState = CardState.CD;
         }
     }

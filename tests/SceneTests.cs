@@ -20,7 +20,7 @@ namespace Tests
             game.Run("click Set");
             Assert.True(panel.gameObject.activeSelf && panel.children.activeSelf);
             Assert.Equal(1, Time.timeScale);
-            game.Run("click Set");
+            game.Run("click ContinueButton");
             Assert.False(panel.gameObject.activeSelf);
 
             game.Run("click MonsterGuide", "wait 0.5");
@@ -35,10 +35,10 @@ namespace Tests
         }
 
         [Fact]
-        public void GalleryAndTutorialScenesShowWhatIsOwnedAndReturn()
+        public void GalleryFromTheLevelAndTutorialSceneShowWhatIsOwnedAndReturn()
         {
             using var game = new TestGame();
-            game.Run("click CharacterGuide", "wait 0.5");
+            game.Run("click EnterButton", "click 1-1", "wait 3", "key Escape", "click ToGuideButton", "wait 0.5");
             Assert.Equal("图鉴", Scene);
             var cards = 图鉴管理器.Instance.Group.GetComponentsInChildren<角色卡片>().Select(c => c.name);
             Assert.Equal(new[] { "派蒙(Clone)", "安柏(Clone)" }, cards);
@@ -77,6 +77,40 @@ namespace Tests
 
             game.Run("click 商店管理器/ReturnToMap", "wait 0.5");
             Assert.Equal("地图", Scene);
+        }
+
+        [Fact]
+        public void ShortcutKeysPauseAndSetSpeedInAFightAndCheatKeysStayClosed()
+        {
+            using var game = new TestGame();
+            game.Run("click EnterButton", "click 1-1", "wait 3", "click 安柏", "click ConfirmButton", "wait 3", "click StartButton");
+            LevelManager level = Singleton<LevelManager>.Instance;
+            Assert.Equal(LevelState.Fight, level.CurrLVState);
+            设置面板 panel = UIManager.Instance.SetPanel;
+
+            game.Run("key RightArrow");
+            Assert.Equal(2, Time.timeScale);
+            Assert.True(UIManager.Instance.Speed2.activeSelf);
+            game.Run("key Space");
+            Assert.True(panel.gameObject.activeSelf && !panel.children.activeSelf);
+            Assert.Equal(0, Time.timeScale);
+            game.Run("key Space");
+            Assert.Equal(2, Time.timeScale);
+            game.Run("key LeftArrow", "key Escape");
+            Assert.True(panel.gameObject.activeSelf && panel.children.activeSelf);
+            Assert.Equal(0, Time.timeScale);
+            game.Run("key Escape");
+            Assert.Equal(1, Time.timeScale);
+
+            BagManager bag = Singleton<BagManager>.Instance;
+            PlayerManager player = Singleton<PlayerManager>.Instance;
+            int levels = bag.currLevel.Count, chars = bag.currCharacter.Count, primogems = player.PrimogemNum, id = Singleton<GameManager>.Instance.CurrLVID;
+            game.Run("key F1", "key F2", "key F4", "key F5", "key F6", "wait 0.5");
+            Assert.Equal(LevelState.Fight, level.CurrLVState);
+            Assert.Equal((levels, chars, 0, 0), (bag.currLevel.Count, bag.currCharacter.Count, bag.MoraNum.Value, level.Score));
+            Assert.True(player.PrimogemNum < primogems + 10000);
+            Assert.False(UIManager.Instance.noCDMode);
+            Assert.Equal(id, Singleton<GameManager>.Instance.CurrLVID);
         }
 
         [Fact]

@@ -1,0 +1,345 @@
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Issue 5 items 2-6: pickups, waves, combat, the AddElement fault, burst, retreat, speed, pause and settings.</summary>
+    public class FightTests
+    {
+        static PlayerManager Player => Singleton<PlayerManager>.Instance;
+        static GameConf Conf => Singleton<GameManager>.Instance.GameConf;
+        static 魔物基类[] Akumas => 魔物管理器.Instance.akumas.ToArray();
+
+        /// <summary>
+        /// Level 1-1 entered from the hall (after own changes the bag) with the given team (CharInfo Id,
+        /// name; default 派蒙 and 安柏) and the fight started.
+        /// </summary>
+        static TestGame Fight(int seed, System.Action<BagManager> own = null, params (int Id, string Name)[] team)
+        {
+            var game = new TestGame();
+            Random.InitState(seed);
+            own?.Invoke(Singleton<BagManager>.Instance);
+            game.Run("click HallWindow/EnterButton", "click 1-1", "wait 3");
+            foreach (var (id, name) in team.Length > 0 ? team : new[] { (0, "派蒙"), (3, "安柏") })
+                game.Run($"click Group/Card{id}/{name}");
+            game.Run("click ConfirmButton", "wait 2", "click StartButton");
+            return game;
+        }
+
+        /// <summary>Takes the bar's card and presses on the middle row's cell of that column.</summary>
+        static 角色基类 Place(TestGame game, int barIndex, string name, int column)
+        {
+            game.Run($"click CardsGroup/Card{barIndex}/{name}", "mouse " + X(column) + " -1.1", "press left");
+            return 网格管理器.Instance.GridList.First(g => g.Point == new Vector2(column, 2)).currCharacter.Last();
+        }
+
+        static string X(int column) => (-5.55f + 1.4f * column).ToString(CultureInfo.InvariantCulture);
+
+        static 魔物基类 Spawn(string name, float x)
+        {
+            魔物刷新管理器.Instance.CreateAkuma(name, false, 2, new Vector2(x, 0));
+            return Akumas.Last();
+        }
+
+        // Issue 5, 2
+        [Fact]
+        public void PrimogemsFlyToTheBarWhileMoraAndOrbsAreCounted()
+        {
+            using var game = Fight(1);
+            Place(game, 0, "派蒙", 1);
+            Assert.Equal(100, Player.PrimogemNum);
+            game.Run("wait 11.6");
+            Assert.Equal(150, Player.PrimogemNum);
+            Assert.Contains("PrimogemNumText: 150", game.Run("show CardBar"));
+            原石 gem = Object.FindObjectOfType<原石>();
+            Vector3 bar = UIManager.Instance.CardBar.transform.Find("原石").position;
+            float before = Vector3.Distance(gem.transform.position, bar);
+            game.Run("wait 0.5");
+            Assert.True(Vector3.Distance(gem.transform.position, bar) < before);
+            game.Run("wait 1.5");
+            Assert.True(gem == null);
+
+            ObjectPoolManager.Instance.GetObject(Conf.摩拉.name, Conf.摩拉).GetComponent<摩拉>().Init(Vector3.zero, 25);
+            ObjectPoolManager.Instance.GetObject(Conf.元素晶球.name, Conf.元素晶球).GetComponent<元素晶球>().Init(Vector3.zero, 3);
+            game.Run("wait 0.6");
+            Assert.Equal(25, Singleton<BagManager>.Instance.MoraNum.Value);
+            Assert.Contains("MoraNumText: 25", game.Run("show UIManager"));
+            Assert.Equal(3, Player.ChargingValue);
+        }
+
+        // Issue 5, 3
+        [Fact]
+        public void AWaveSpawnsGoblinsThatWalkBiteAndDie()
+        {
+            using var game = Fight(2);
+            角色基类 paimon = Place(game, 0, "派蒙", 6);
+            Place(game, 1, "安柏", 3);
+            game.Run("wait 14.5");
+            Assert.Equal(1, Singleton<LevelManager>.Instance.currWave);
+            魔物基类[] wave = Akumas;
+            Assert.NotEmpty(wave);
+            Assert.All(wave, a => Assert.True(a.name == "丘丘人" && a.CurrGrid.Point.y == 2 && a.transform.position.x > 8));
+            float x = wave[0].transform.position.x;
+            game.Run("wait 8");
+            Assert.Equal(x - 1.4f, wave[0].transform.position.x, 0);
+            Assert.Contains(wave, a => a.Hp < a.maxHp);
+            game.Run("wait 40");
+            Assert.Contains(wave, a => a == null);
+            Assert.True(paimon.Hp < 300);
+        }
+
+        // Issue 5, 3
+        [Fact]
+        public void AShooterStopsAimsAndShootsAlongItsLane()
+        {
+            using var game = Fight(3);
+            角色基类 paimon = Place(game, 0, "派蒙", 1);
+            魔物基类 shooter = Spawn("射手丘丘人", 7.5f);
+            game.Run("wait 1.5");
+            Assert.Equal(AkumaState.Aim, shooter.CurrState);
+            game.Run("wait 5");
+            Assert.InRange(shooter.transform.position.x, 7.2f, 7.5f);
+            Assert.True(paimon.Hp <= 240 && paimon.Hp % 30 == 0);
+        }
+
+        // Issue 5, 4
+        [Fact]
+        public void ArrowsAndSlashesHitThroughShieldsWithNumbersAndBars()
+        {
+            using var game = Fight(4);
+            Place(game, 1, "安柏", 3);
+            魔物基类 goblin = Spawn("木盾丘丘人", 3);
+            魔物基类 nearTraveller = Spawn("丘丘人", -4.6f);
+            game.Run("wait 3");
+            Assert.True(goblin.Shield.Hp < goblin.Shield.MaxHp);
+            Assert.Equal(goblin.maxHp, goblin.Hp);
+            Assert.True(nearTraveller.Hp < nearTraveller.maxHp);
+            goblin.Shield.OnHurt(goblin.Shield.MaxHp, Element.物理, 1, 1);
+            Assert.False(goblin.Shield.gameObject.activeSelf);
+            game.Run("wait 1.5");
+            Assert.True(goblin.Hp < goblin.maxHp);
+            string shown = game.Run("show 血条");
+            Assert.Matches(@"伤害数字\(Clone\)/Text: (50|75!)", shown);
+            血条 bar = UIManager.Instance.transform.Find("血条").gameObject.GetComponentsInChildren<血条>().First(b => b.gameObject.activeSelf);
+            Player.showHealthBar = false;
+            game.Run("wait 0.1");
+            Assert.False(bar.整体.activeSelf);
+        }
+
+        // Issue 5, 5
+        [Fact]
+        public void BennettsFieldPutsFireOnTheCharactersNearby()
+        {
+            using var game = Fight(5, bag => bag.AddCharCard("班尼特"), (3, "安柏"), (17, "班尼特"));
+            Player.PrimogemNum = 1000;
+            角色基类 amber = Place(game, 0, "安柏", 3);
+            Place(game, 1, "班尼特", 4);
+            game.Run("wait 1.5");
+            Assert.Contains(Element.火, amber.ElementOnBody);
+            Assert.True(amber.buffs.ContainsKey("班尼特鼓舞领域"));
+            Assert.Equal(1.5f, amber.atkBonus, 2);
+            Assert.Empty(网格管理器.Instance.GridList[4].currCharacter);
+        }
+
+        // Issue 5, 6: burst
+        [Fact]
+        public void BurstByKeyClickOrDragSpendsEnergy()
+        {
+            using var game = Fight(6, bag => bag.AddLevel("1-3"));
+            角色基类 amber = Place(game, 1, "安柏", 3);
+            Player.ChargingValue = 100;
+            game.Run("key Q", "mouse " + X(3) + " -1.1", "press left");
+            Assert.Equal(60, Player.ChargingValue);
+            Assert.True(amber.isQing);
+            game.Run("wait 2.5");
+            Assert.False(amber.isQing);
+            game.Run("click ElementalBurstIcon", "press left");
+            Assert.Equal(20, Player.ChargingValue);
+            game.Run("drag ElementalBurstIcon " + X(3) + " -1.1");
+            Assert.Equal(20, Player.ChargingValue);
+            Assert.Contains("需要40点能量", game.Run("show Tips"));
+        }
+
+        // Issue 5, 6: retreat; rule: refunds by goods
+        [Fact]
+        public void RetreatByTabClickOrDragRefundsByTheGoodsOwned()
+        {
+            using var game = Fight(7, null, (3, "安柏"));
+            Player.PrimogemNum = 1000;
+            var bag = Singleton<BagManager>.Instance;
+            foreach (var (goods, refund, how) in new[] { ("", 0, "key Tab"), ("简易派蒙搜身器", 10, "click PaimonRetreat"), ("精致派蒙搜身器", 20, "drag"), ("豪华派蒙搜身器", 30, "key Tab") })
+            {
+                if (goods != "")
+                    bag.AddGood(goods);
+                UIManager.Instance.noCDMode = true;
+                Place(game, 0, "安柏", 3);
+                int before = Player.PrimogemNum;
+                game.Run(how == "drag" ? "drag PaimonRetreat " + X(3) + " -1.1" : how);
+                if (how != "drag")
+                    game.Run("mouse " + X(3) + " -1.1", "press left");
+                game.Run("wait 2.5");
+                Assert.Empty(网格管理器.Instance.GridList[3].currCharacter);
+                Assert.Equal(before + refund, Player.PrimogemNum);
+            }
+        }
+
+        // Issue 5, 6: speed, pause, settings; rule: speed ignored outside a fight
+        [Fact]
+        public void SpeedPauseAndSettingsInTheLevel()
+        {
+            using var game = new TestGame();
+            game.Run("click HallWindow/EnterButton", "click 1-1", "wait 3", "key RightArrow");
+            Assert.Equal(1, Time.timeScale);
+            game.Run("click Group/Card3/安柏", "click ConfirmButton", "wait 2", "click StartButton", "key RightArrow");
+            Assert.Equal((2f, true), (Time.timeScale, UIManager.Instance.Speed2.activeSelf));
+            game.Run("click SpeedButton");
+            Assert.Equal(1, Time.timeScale);
+            game.Run("click SpeedButton", "key Space");
+            设置面板 panel = UIManager.Instance.SetPanel;
+            Assert.Equal((0f, true, false), (Time.timeScale, panel.gameObject.activeSelf, panel.children.activeSelf));
+            game.Run("key Space", "key LeftArrow");
+            Assert.Equal(1, Time.timeScale);
+
+            game.Run("key Escape");
+            Assert.Equal((0f, true), (Time.timeScale, panel.children.activeSelf));
+            game.Run("slider bgmSlider 0.25", "click ShowHurtNumButton", "click ShowHealthBarButton");
+            Assert.Equal(0.25f, Singleton<AudioManager>.Instance.bgmAudioSource.volume);
+            Assert.False(Player.showHurtNum || Player.showHealthBar);
+            game.Run("key Escape");
+            Assert.Equal(1, Time.timeScale);
+            角色基类 amber = Place(game, 0, "安柏", 3);
+            amber.Hurt(10);
+            game.Run("wait 0.1");
+            Assert.Null(UIManager.Instance.GetComponentInChildren<伤害数字>());
+        }
+
+        // Rule: damage = atk × bonuses × crit × (1 − defence) × (1 − resistance); crit only on usual hits; 1/10 on characters for 超载.
+        [Fact]
+        public void DamageAppliesBonusCritDefenceAndResistance()
+        {
+            using var game = Fight(8);
+            角色基类 amber = Place(game, 1, "安柏", 3);
+            魔物基类 goblin = Spawn("丘丘人", 8);
+            amber.atkBonus = 1.2f;
+            amber.critRate = 1;
+            goblin.DefBonus = 0.2f;
+            goblin.ElementDamageDef[Element.物理] = 0.25f;
+            var calc = 伤害计算器.Instance;
+            Assert.Equal((108f, true), Round(calc.HurtAkuma(100, Element.物理, 0, amber, goblin, "usual")));
+            Assert.Equal((72f, false), Round(calc.HurtAkuma(100, Element.物理, 0, amber, goblin, "碎冰")));
+            Assert.Equal(20f, calc.HurtChara(200, Element.火, 0, amber, goblin, "超载"));
+        }
+
+        static (float, bool) Round((float Value, bool Crit) r) => ((float)System.Math.Round(r.Value, 2), r.Crit);
+
+        // Rule: each reaction's result on an enemy.
+        [Fact]
+        public void ReactionsOnAnEnemy()
+        {
+            using var game = Fight(9);
+            var react = 元素反应管理器.Instance;
+            魔物基类 Hit(Element first, Element second)
+            {
+                魔物管理器.Instance.ClearAkuma();
+                魔物基类 a = Spawn("丘丘人", 8);
+                react.ElementalReactions(first, 1, 0, a);
+                react.ElementalReactions(second, 1, 0, a);
+                return a;
+            }
+            魔物基类 frozen = Hit(Element.水, Element.冰);
+            Assert.True(frozen.isFrozen && frozen.ElementOnBody.SequenceEqual(new[] { Element.冻结 }));
+            react.ElementalReactions(Element.岩, 1, 0, frozen);
+            Assert.Equal(frozen.maxHp - 400, frozen.Hp);
+            Assert.False(frozen.isFrozen);
+
+            魔物基类 charged = Hit(Element.水, Element.雷);
+            game.Run("wait 3.2");
+            Assert.Equal(charged.maxHp - 450, charged.Hp);
+            Assert.Empty(charged.ElementOnBody);
+
+            魔物基类 overloaded = Hit(Element.火, Element.雷);
+            game.Run("wait 0.1");
+            Assert.Empty(overloaded.ElementOnBody);
+            Assert.Equal(overloaded.maxHp - 200, overloaded.Hp);
+
+            魔物基类 superconducted = Hit(Element.冰, Element.雷);
+            game.Run("wait 0.1");
+            Assert.Empty(superconducted.ElementOnBody);
+            Assert.Equal(-0.25f, superconducted.ElementDamageDef[Element.物理]);
+
+            魔物基类 swirled = Hit(Element.火, Element.风);
+            魔物基类 neighbour = Spawn("丘丘人", 9);
+            game.Run("wait 0.1");
+            Assert.Empty(swirled.ElementOnBody);
+            Assert.Equal(new[] { Element.火 }, neighbour.ElementOnBody);
+
+            魔物基类 wet = Spawn("水史莱姆", 8);
+            Assert.Equal(150f, 伤害计算器.Instance.HurtAkuma(100, Element.火, 1, null, wet, "usual").Item1);
+            Assert.Contains("蒸发", game.Run("show 血条"));
+        }
+
+        // Rule: each reaction's result on a character (applied with AddElement, as fields and enemies do).
+        [Fact]
+        public void ReactionsOnACharacter()
+        {
+            using var game = Fight(10);
+            Player.PrimogemNum = 1000;
+            UIManager.Instance.noCDMode = true;
+            角色基类 Hit(int column, Element first, Element second)
+            {
+                角色基类 c = Place(game, 1, "安柏", column);
+                c.AddElement(first);
+                c.AddElement(second);
+                return c;
+            }
+            角色基类 frozen = Hit(2, Element.水, Element.冰);
+            Assert.True(frozen.isFrozing && frozen.ElementOnBody.SequenceEqual(new[] { Element.冻结 }));
+            角色基类 charged = Hit(4, Element.雷, Element.水);
+            game.Run("wait 3.2");
+            Assert.Equal(300 - 45, charged.Hp);
+            角色基类 overloaded = Hit(6, Element.火, Element.雷);
+            game.Run("wait 0.2");
+            Assert.Empty(overloaded.ElementOnBody);
+            Assert.Equal(300 - 20, overloaded.Hp);
+            角色基类 melted = Hit(8, Element.冰, Element.火);
+            Assert.Empty(melted.ElementOnBody);
+            Assert.Contains("融化", game.Run("show 血条"));
+        }
+
+        // Rule: shields absorb before HP (a character's shields, last added first).
+        [Fact]
+        public void ShieldsAbsorbBeforeHp()
+        {
+            using var game = Fight(11);
+            Singleton<Buff管理器>.Instance.buffList.Add("新手保护期");
+            角色基类 amber = Place(game, 1, "安柏", 3);
+            Assert.Equal(90, amber.shileds["新手保护期"]);
+            amber.Hurt(60);
+            Assert.Equal((300f, 30f), (amber.Hp, amber.shileds["新手保护期"]));
+            amber.Hurt(60);
+            Assert.Equal(270, amber.Hp);
+            Assert.Empty(amber.shileds);
+        }
+
+        // Rule: the battle track changes by wave within the level's list; the buff list lives for a run.
+        [Fact]
+        public void BattleMusicByWaveAndBuffsForARun()
+        {
+            using var game = Fight(12);
+            Assert.Equal("光辉的涨落1", Singleton<AudioManager>.Instance.bgmAudioSource.clip.name);
+            Singleton<LevelManager>.Instance.currWave = 5;
+            魔物刷新管理器.Instance.PlayBGMbyWave();
+            Assert.Equal("光辉的涨落4", Singleton<AudioManager>.Instance.bgmAudioSource.clip.name);
+
+            Singleton<Buff管理器>.Instance.buffList.Add("激情互秒");
+            UIManager.Instance.RePlayButton();
+            game.Run("wait 3");
+            Assert.Contains("激情互秒", Singleton<Buff管理器>.Instance.buffList);
+            UIManager.Instance.ReturnToStartButton();
+            game.Run("wait 1");
+            Assert.Empty(Singleton<Buff管理器>.Instance.buffList);
+        }
+    }
+}
