@@ -25,8 +25,7 @@ namespace Tests
         /// <summary>Enters the level of that Id as a map button does, takes 安柏 and starts the fight at double speed.</summary>
         static void Fight(TestGame game, int id)
         {
-            地图场景管理器.StartLV(id);
-            game.Run("wait 3");
+            game.Enter(id);
             game.Run(TeamAndFight);
         }
 

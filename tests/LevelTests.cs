@@ -24,13 +24,6 @@ namespace Tests
         static readonly string[] TeamAndFight =
             { "click Group/Card0/派蒙", "click Group/Card3/安柏", "click ConfirmButton", "wait 2", "click StartButton" };
 
-        /// <summary>Enters the level of that Id as a map button does and waits for the camera.</summary>
-        static void Enter(TestGame game, int id)
-        {
-            地图场景管理器.StartLV(id);
-            game.Run("wait 3");
-        }
-
         // Issue 4, 1-2
         [Fact]
         public void EnteringTheFirstLevelFromTheMapPreparesGridTravellerAndTeamPanel()
@@ -152,7 +145,7 @@ namespace Tests
         public void TeamSlotsFollowTheMode()
         {
             using var game = new TestGame();
-            Enter(game, 15);
+            game.Enter(15);
             Assert.Equal(LevelState.TeamConf, Level.CurrLVState);
             Assert.Equal(new[] { "派蒙", "安柏", "兔兔伯爵" }, TeamCards().Concat(BarCards()).ToArray());
             角色卡片 locked = BarCard("兔兔伯爵");
@@ -162,7 +155,7 @@ namespace Tests
 
             UIManager.Instance.ReturnToStartButton();
             game.Run("wait 0.5");
-            Enter(game, 14);
+            game.Enter(14);
             game.Run("wait 2");
             Assert.Equal(LevelState.Prepare, Level.CurrLVState);
             Assert.Equal(Singleton<ModeManager>.Instance.LimitionInfo["1-15"], BarCards());

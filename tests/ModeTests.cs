@@ -14,20 +14,13 @@ namespace Tests
         static 网格 Cell(float x, float y) => 网格管理器.Instance.GetGridByWorldPos(new Vector2(x, y));
         static 角色卡片[] Belt() => UI.ConveyerBelt.gameObject.GetComponentsInChildren<角色卡片>();
 
-        /// <summary>Enters the level of that Id as the map does and waits for the camera.</summary>
-        static void Enter(TestGame game, int id)
-        {
-            地图场景管理器.StartLV(id);
-            game.Run("wait 3");
-        }
-
         // Issue 7, 1
         [Fact]
         public void ConveyorBeltBringsFreeCardsThatArePlacedLikeAnyCard()
         {
             using var game = new TestGame();
             Random.InitState(3);
-            Enter(game, 9);
+            game.Enter(9);
             Assert.Equal(LevelState.Prepare, Level.CurrLVState);
             Assert.True(UI.ConveyerBelt.gameObject.activeSelf);
             Assert.False(UI.CardBar.gameObject.activeSelf);
@@ -49,7 +42,7 @@ namespace Tests
         public void BeltDrawsFollowTheLevelWeights()
         {
             using var game = new TestGame();
-            Enter(game, 9);
+            game.Enter(9);
             Random.InitState(7);
             var counts = Enumerable.Range(0, 20000).Select(_ => UI.ConveyerBelt.DrawCard().Name).GroupBy(n => n).ToDictionary(g => g.Key, g => g.Count());
             var items = Singleton<ModeManager>.Instance.conveyerBeltLevelInfo.Find(l => l.levelName == "1-10").conveyerBeltInfo;
@@ -64,7 +57,7 @@ namespace Tests
         public void IndestructibleFixesPrimogemsAndRefundsInFullBeforeTheFight()
         {
             using var game = new TestGame();
-            Enter(game, 12);
+            game.Enter(12);
             Assert.Equal((LevelState.TeamConf, 4000), (Level.CurrLVState, Player.PrimogemNum));
             game.Run("click Group/Card3/安柏", "click ConfirmButton", "wait 2");
             game.Run("click CardsGroup/Card0/安柏", "mouse -4.15 -1.1", "press left", "wait 0.1");
@@ -81,7 +74,7 @@ namespace Tests
         {
             using var game = new TestGame();
             Random.InitState(1);
-            Enter(game, 19);
+            game.Enter(19);
             风魔龙 boss = GameObject.Find("风魔龙").GetComponent<风魔龙>();
             Assert.Equal((LevelState.Prepare, 1), (Level.CurrLVState, Level.BossStage));
             Assert.NotNull(GameObject.Find("Boss血条(Clone)"));
@@ -119,7 +112,7 @@ namespace Tests
         {
             using var game = new TestGame();
             Random.InitState(2);
-            Enter(game, 16);
+            game.Enter(16);
             game.Run("click Group/Card0/派蒙", "click ConfirmButton", "wait 2", "click StartButton", "wait 1.1");
             风种子 seed = Object.FindObjectOfType<风种子>();
             网格 cell = 网格管理器.Instance.GetGridByWorldPos(seed.transform.position);
@@ -191,7 +184,7 @@ namespace Tests
         public void BuffManagerAppliesCostCooldownAndColumnEffects()
         {
             using var game = new TestGame();
-            Enter(game, 0);
+            game.Enter(0);
             Singleton<Buff管理器>.Instance.buffList.AddRange(new[] { "速战速决", "右支左绌" });
             game.Run("click Group/Card3/安柏", "click ConfirmButton", "wait 2", "click StartButton");
             Player.PrimogemNum = 1000;
@@ -209,7 +202,7 @@ namespace Tests
         public void StarsCountTheThresholdsReached()
         {
             using var game = new TestGame();
-            Enter(game, 1004);
+            game.Enter(1004);
             foreach (var (score, stars) in new[] { (399, "☆☆☆"), (400, "★☆☆"), (700, "★★☆"), (999, "★★☆"), (1000, "★★★") })
             {
                 Level.Score = score;

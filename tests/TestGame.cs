@@ -46,6 +46,13 @@ namespace Tests
             return Output.ToString().Substring(before);
         }
 
+        /// <summary>Enters the level of that Id as a map button does and waits for the camera.</summary>
+        public void Enter(int id)
+        {
+            地图场景管理器.StartLV(id);
+            Run("wait 3");
+        }
+
         /// <summary>Game statics that outlive the engine's objects (Unity would start a new process).</summary>
         static void ResetStatics()
         {
