@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Host
@@ -146,8 +147,10 @@ namespace Host
         {
             if (type == typeof(string))
                 return "";
-            if (type == typeof(Sprite) || type == typeof(AudioClip))
-                return Placeholder(type, name);
+            if (type == typeof(Sprite))
+                return Resources.Load<Sprite>(name);
+            if (type == typeof(AudioClip))
+                return Resources.Load<AudioClip>(name);
             if (type.IsArray)
                 return Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
@@ -177,10 +180,10 @@ namespace Host
             return null;
         }
 
-        /// <summary>A blank Sprite or AudioClip named name (what the engine gives for an unknown path).</summary>
-        public static UnityEngine.Object Placeholder(Type type, string name)
+        /// <summary>The object's Button (added if missing) calls action, as an Inspector On Click entry.</summary>
+        public static void Click(GameObject go, UnityAction action)
         {
-            return type == typeof(Sprite) ? Resources.Load<Sprite>(name) : (UnityEngine.Object)Resources.Load<AudioClip>(name);
+            ((Button)Add(go, typeof(Button), false)).onClick.AddListener(action);
         }
 
         /// <summary>The game's class of that name (`·` written `_`), or null.</summary>

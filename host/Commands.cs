@@ -149,17 +149,11 @@ namespace Host
             return c;
         }
 
-        /// <summary>Button → onClick when interactable; else every IPointerClickHandler on it.</summary>
+        /// <summary>Every IPointerClickHandler on it (a Button raises onClick when interactable).</summary>
         static void Click(GameObject go)
         {
-            Button button = go.GetComponent<Button>();
-            if (button != null && button.interactable)
-            {
-                button.onClick.Invoke();
-                return;
-            }
             var handlers = go.GetComponents<Component>().OfType<IPointerClickHandler>().ToList();
-            if (button == null && handlers.Count == 0)
+            if (handlers.Count == 0)
                 throw new CommandError(Path(go) + " has no Button or click handler");
             foreach (IPointerClickHandler h in handlers)
                 h.OnPointerClick(Pointer());
@@ -193,11 +187,7 @@ namespace Host
 
         static PointerEventData Pointer()
         {
-            return new PointerEventData(null)
-            {
-                position = Input.mousePosition,
-                button = PointerEventData.InputButton.Left,
-            };
+            return new PointerEventData(null);
         }
 
         /// <summary>The active scene's name, then "path: text" for each active Text or TMP text.</summary>

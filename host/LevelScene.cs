@@ -34,8 +34,6 @@ namespace Host
             ("TeamConfPanel/image", null, new[] { typeof(Image) }),
             ("TeamConfPanel/ChooseElementButton", "Text", new[] { typeof(TextMeshProUGUI) }),
             ("TeamConfPanel/ChooseWeaponButton", "Text", new[] { typeof(TextMeshProUGUI) }),
-            ("SetPanel/ShowHurtNumButton", "Icon", new[] { typeof(Image) }),
-            ("SetPanel/ShowHealthBarButton", "Icon", new[] { typeof(Image) }),
             ("", "SpeedButton", new[] { typeof(倍速按钮) }),
         };
 
@@ -59,13 +57,6 @@ namespace Host
                 (Team + "/ChooseElementPanel/CloseButton", Team, "ChooseElement", false),
                 (Team + "/ChooseWeaponButton", Team, "ChooseWeapon", true),
                 (Team + "/ChooseWeaponPanel/CloseButton", Team, "ChooseWeapon", false),
-                (Set + "/bgmSlider", Set, "UpdateBGMVolumes", null),
-                (Set + "/effectSlider", Set, "UpdateEFVolumes", null),
-                (Set + "/modeSlider", Set, "UpdateMode", null),
-                (Set + "/voiceSlider", Set, "UpdateVoice", null),
-                (Set + "/ShowHurtNumButton", Set, "ShowHurtNumSwitch", null),
-                (Set + "/ShowHealthBarButton", Set, "ShowHealthBarSwitch", null),
-                (Set + "/children/ContinueButton", Set, "ShowESC", null),
                 (Set + "/children/RePlayButton", "UIManager", "RePlayButton", null),
                 (Set + "/children/ReturnToMapButton", "UIManager", "ReturnToMapButton", null),
                 (Set + "/children/ReturnToStartButton", "UIManager", "ReturnToStartButton", null),
@@ -103,7 +94,9 @@ namespace Host
             Builder.Add(GameObject.Find("Main Camera"), typeof(镜头管理器), false);
             Builder.Object("地脉镇石", null, false, typeof(SpriteRenderer)).transform.position = new Vector3(-7f, -1.1f, 0);
             Traveller();
-            队伍配置面板 team = BuildUI().TeamConfPanel;
+            UIManager ui = BuildUI();
+            队伍配置面板 team = ui.TeamConfPanel;
+            OtherScenes.WireSetPanel(ui.SetPanel);
             foreach (var (control, target, method, arg) in Listeners())
                 Listen(control, target, method, arg);
             team.ChooseElementPanel.SetActive(false);
@@ -175,7 +168,7 @@ namespace Host
             if (slider != null)
                 slider.onValueChanged.AddListener(v => m.Invoke(receiver, args));
             else
-                ((Button)Builder.Add(at, typeof(Button), false)).onClick.AddListener(() => m.Invoke(receiver, args));
+                Builder.Click(at, () => m.Invoke(receiver, args));
         }
     }
 }

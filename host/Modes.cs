@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Host
@@ -45,26 +44,21 @@ namespace Host
             dialogue.Name.transform.SetParent(dialogue.Panel.transform, false);
             dialogue.Text.transform.SetParent(dialogue.Panel.transform, false);
             JsonConvert.PopulateObject(dialogues, dialogue);
-            Click(dialogue.Panel, dialogue.Next);
+            Builder.Click(dialogue.Panel, dialogue.Next);
 
             深境螺旋界面 abyss = ui.SpiralAbyssPanel;
             foreach (int floor in Assets.Info<LevelInfo>().LevelInfoList.Where(l => l.Name.StartsWith("深境螺旋") && l.Name.EndsWith("-1"))
                 .Select(l => int.Parse(l.Name.Substring(4, l.Name.IndexOf('-') - 4))))
-                Click(Builder.Object("深境螺旋" + floor, abyss.Group.transform, false), () => abyss.EnterFloor(floor));
-            Click(Builder.Object("EndlessButton", abyss.transform, false), () => abyss.Show(false));
+                Builder.Click(Builder.Object("深境螺旋" + floor, abyss.Group.transform, false), () => abyss.EnterFloor(floor));
+            Builder.Click(Builder.Object("EndlessButton", abyss.transform, false), () => abyss.Show(false));
             ui.timer.countdownDuration = 180;
             ui.timer.gameObject.SetActive(false);
             ui.score.gameObject.SetActive(false);
 
             深境螺旋结算面板 end = ui.SpiralAbyssVictoryPanel;
-            Click(end.NextLevelButton, ui.NextLevelButton);
-            Click(Builder.Object("RePlayButton", end.transform, false), ui.RePlayButton);
-            Click(Builder.Object("ReturnToMapButton", end.transform, false), ui.ReturnToMapButton);
-        }
-
-        static void Click(GameObject go, UnityAction action)
-        {
-            ((Button)Builder.Add(go, typeof(Button), false)).onClick.AddListener(action);
+            Builder.Click(end.NextLevelButton, ui.NextLevelButton);
+            Builder.Click(Builder.Object("RePlayButton", end.transform, false), ui.RePlayButton);
+            Builder.Click(Builder.Object("ReturnToMapButton", end.transform, false), ui.ReturnToMapButton);
         }
     }
 

@@ -75,15 +75,15 @@ namespace Host
         }
 
         /// <summary>
-        /// The start scene's 设置面板 wiring: the sliders and the two switch buttons call its methods,
+        /// The 设置面板 wiring (start scene and 关卡): the sliders and the two switch buttons call its methods,
         /// each switch button has the child "Icon" it shows on and off, ContinueButton closes it.
         /// </summary>
-        static void WireSetPanel(设置面板 panel)
+        public static void WireSetPanel(设置面板 panel)
         {
             Button(panel.children.transform, "ContinueButton", panel.ShowESC);
             foreach (Button b in new[] { panel.ShowHurtNumButton, panel.ShowHealthBarButton })
                 if (b.transform.Find("Icon") == null)
-                    Builder.Object("Icon", b.transform, false);
+                    Builder.Object("Icon", b.transform, false, typeof(Image));
             panel.bgmSlider.onValueChanged.AddListener(v => panel.UpdateBGMVolumes());
             panel.effectSlider.onValueChanged.AddListener(v => panel.UpdateEFVolumes());
             panel.voiceSlider.onValueChanged.AddListener(v => panel.UpdateVoice());
@@ -116,7 +116,7 @@ namespace Host
 
         static void Button(Component parent, string name, UnityAction action)
         {
-            Builder.Object(name, parent.transform, false, typeof(Button)).GetComponent<Button>().onClick.AddListener(action);
+            Builder.Click(Builder.Object(name, parent.transform, false), action);
         }
     }
 }

@@ -43,9 +43,6 @@ namespace Host
             GameObject cam = Builder.Object("Main Camera", null, false, typeof(Camera));
             cam.tag = "MainCamera";
             cam.transform.position = new Vector3(0, 0, -10);
-            Camera camera = cam.GetComponent<Camera>();
-            camera.orthographic = true;
-            camera.orthographicSize = 5;
             GameObject canvas = Builder.Object("Canvas", null, false, typeof(RectTransform), typeof(Canvas));
             canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1920, 1080);
         }

@@ -3,7 +3,6 @@ using System.Reflection;
 using UIFrameWork;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.UI;
 
 namespace Host
 {
@@ -54,7 +53,7 @@ namespace Host
         {
             var open = Builder.Object("OpenHallWindow", null, false, typeof(OpenHallWindow)).GetComponent<OpenHallWindow>();
             foreach (UnityAction action in new UnityAction[] { open.OpenInstructionWindow, open.OpenGalleryWindow, open.OpenShopWindow })
-                Builder.Object(action.Method.Name, open.transform, false, typeof(Button)).GetComponent<Button>().onClick.AddListener(action);
+                Builder.Click(Builder.Object(action.Method.Name, open.transform, false), action);
         }
     }
 }

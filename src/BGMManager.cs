@@ -13,10 +13,6 @@ public class BGMManager : Singleton<BGMManager>
     public void PlayBGMInFighting(int bgmNum)
     {
         List<AudioClip> tracks = LevelTracks();
-        if (tracks == null || tracks.Count == 0)
-        {
-            return;
-        }
         Singleton<AudioManager>.Instance.PlayBGM(tracks[System.Math.Clamp(bgmNum, 1, tracks.Count) - 1]);
     }
 
@@ -24,15 +20,11 @@ public class BGMManager : Singleton<BGMManager>
     {
         GameConf conf = Singleton<GameManager>.Instance.GameConf;
         LevelInfoItem level = Singleton<LevelManager>.Instance.levelInfoItem;
-        if (level == null)
-        {
-            return conf.光辉的涨落;
-        }
-        if (level.Mode != null && level.Mode.Contains("BOSS"))
+        if (level.Mode.Contains("BOSS"))
         {
             return conf.终天的闭幕曲;
         }
-        if (level.Name != null && level.Name.Contains("深境螺旋"))
+        if (level.Name.Contains("深境螺旋"))
         {
             return conf.无数的逆境;
         }

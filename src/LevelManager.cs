@@ -115,6 +115,7 @@ public class LevelManager : Singleton<LevelManager>
 
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
+        StopAllCoroutines();
         if (scene.name != "关卡")
         {
             return;

@@ -10,10 +10,6 @@ public class 图鉴卡片 : MonoBehaviour, IPointerClickHandler
 {
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (图鉴管理器.Instance == null)
-        {
-            return;
-        }
         int id = int.Parse(transform.parent.name.Substring("Card".Length));
         Sprite sp = transform.Find("图片").GetComponent<Image>().sprite;
         if (Singleton<PlayerManager>.Instance.akumaOrCharGuide)

@@ -4,30 +4,28 @@ using UIFrameWork;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Tests.Managers;
 
 namespace Tests
 {
     /// <summary>Issue 6: defeat, victory, the chest and reward, the buttons after a level, the progress gates.</summary>
     public class EndTests
     {
-        static LevelManager Level => Singleton<LevelManager>.Instance;
-        static BagManager Bag => Singleton<BagManager>.Instance;
-        static UIManager UI => UIManager.Instance;
-
         /// <summary>The live bullets (pooled under the ObjectPoolManager, which outlives the scene).</summary>
         static 子弹基类[] Bullets() => Singleton<ObjectPoolManager>.Instance.gameObject.GetComponentsInChildren<子弹基类>();
 
         static string SaveFile(TestGame game) => File.ReadAllText(Path.Combine(game.SaveDir, "save.json"));
 
-        static readonly string[] TeamAndFight =
-            { "click Group/Card3/安柏", "click ConfirmButton", "wait 2", "click StartButton", "click SpeedButton" };
-
         /// <summary>Enters the level of that Id as a map button does, takes 安柏 and starts the fight at double speed.</summary>
         static void Fight(TestGame game, int id)
         {
-            game.Enter(id);
-            game.Run(TeamAndFight);
+            game.Fight(id, "Card3/安柏");
+            game.Run("click SpeedButton");
         }
+
+        /// <summary>After a level reloads in place: takes 安柏 and starts the fight at double speed.</summary>
+        static readonly string[] TeamAndFight =
+            { "click Group/Card3/安柏", "click ConfirmButton", "wait 2", "click StartButton", "click SpeedButton" };
 
         /// <summary>Runs frames until the level is in that state (at most the given seconds).</summary>
         static void WaitFor(TestGame game, LevelState state, int seconds)
@@ -118,7 +116,7 @@ namespace Tests
 
             Level.CurrLVState = LevelState.Victory;
             game.Run("click VictoryPanel/NextLevelButton", "wait 3");
-            Assert.Equal((1, "1-2"), (Singleton<GameManager>.Instance.CurrLVID, Level.currLevelName));
+            Assert.Equal((1, "1-2"), (Game.CurrLVID, Level.currLevelName));
             game.Run("key Escape", "click SetPanel/children/ToGuideButton", "wait 2");
             Assert.Equal("图鉴", SceneManager.GetActiveScene().name);
         }
@@ -143,11 +141,11 @@ namespace Tests
         public void ChallengeClearsAreMarkedReplayKeepsTheLevelAndTheChestComesOnce()
         {
             using var game = new TestGame();
-            Singleton<PlayerManager>.Instance.challengeMode = true;
+            Player.challengeMode = true;
             Fight(game, 18);
             Level.CurrLVState = LevelState.Victory;
             game.Run("click 宝箱", "click RewardPanel/CloseButton", "click VictoryPanel/RePlayButton", "wait 3");
-            Assert.Equal((18, "1-19"), (Singleton<GameManager>.Instance.CurrLVID, Level.currLevelName));
+            Assert.Equal((18, "1-19"), (Game.CurrLVID, Level.currLevelName));
             game.Run(TeamAndFight);
             Level.CurrLVState = LevelState.Victory;
             Assert.Null(GameObject.Find("宝箱(Clone)"));

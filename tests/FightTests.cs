@@ -2,29 +2,26 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.Managers;
 
 namespace Tests
 {
     /// <summary>Issue 5 items 2-6: pickups, waves, combat, the AddElement fault, burst, retreat, speed, pause and settings.</summary>
     public class FightTests
     {
-        static PlayerManager Player => Singleton<PlayerManager>.Instance;
-        static GameConf Conf => Singleton<GameManager>.Instance.GameConf;
+        static GameConf Conf => Game.GameConf;
         static 魔物基类[] Akumas => 魔物管理器.Instance.akumas.ToArray();
 
         /// <summary>
-        /// Level 1-1 entered from the hall (after own changes the bag) with the given team (CharInfo Id,
-        /// name; default 派蒙 and 安柏) and the fight started.
+        /// Level 1-1 entered (after own changes the bag) with the given team (slot and name; default 派蒙
+        /// and 安柏) and the fight started.
         /// </summary>
-        static TestGame Fight(int seed, System.Action<BagManager> own = null, params (int Id, string Name)[] team)
+        static TestGame Fight(int seed, System.Action<BagManager> own = null, params string[] team)
         {
             var game = new TestGame();
             Random.InitState(seed);
-            own?.Invoke(Singleton<BagManager>.Instance);
-            game.Run("click HallWindow/EnterButton", "click 1-1", "wait 3");
-            foreach (var (id, name) in team.Length > 0 ? team : new[] { (0, "派蒙"), (3, "安柏") })
-                game.Run($"click Group/Card{id}/{name}");
-            game.Run("click ConfirmButton", "wait 2", "click StartButton");
+            own?.Invoke(Bag);
+            game.Fight(0, team.Length > 0 ? team : new[] { "Card0/派蒙", "Card3/安柏" });
             return game;
         }
 
@@ -54,7 +51,7 @@ namespace Tests
             Assert.Equal(150, Player.PrimogemNum);
             Assert.Contains("PrimogemNumText: 150", game.Run("show CardBar"));
             原石 gem = Object.FindObjectOfType<原石>();
-            Vector3 bar = UIManager.Instance.CardBar.transform.Find("原石").position;
+            Vector3 bar = UI.CardBar.transform.Find("原石").position;
             float before = Vector3.Distance(gem.transform.position, bar);
             game.Run("wait 0.5");
             Assert.True(Vector3.Distance(gem.transform.position, bar) < before);
@@ -64,7 +61,7 @@ namespace Tests
             ObjectPoolManager.Instance.GetObject(Conf.摩拉.name, Conf.摩拉).GetComponent<摩拉>().Init(Vector3.zero, 25);
             ObjectPoolManager.Instance.GetObject(Conf.元素晶球.name, Conf.元素晶球).GetComponent<元素晶球>().Init(Vector3.zero, 3);
             game.Run("wait 0.6");
-            Assert.Equal(25, Singleton<BagManager>.Instance.MoraNum.Value);
+            Assert.Equal(25, Bag.MoraNum.Value);
             Assert.Contains("MoraNumText: 25", game.Run("show UIManager"));
             Assert.Equal(3, Player.ChargingValue);
         }
@@ -77,7 +74,7 @@ namespace Tests
             角色基类 paimon = Place(game, 0, "派蒙", 6);
             Place(game, 1, "安柏", 3);
             game.Run("wait 14.5");
-            Assert.Equal(1, Singleton<LevelManager>.Instance.currWave);
+            Assert.Equal(1, Level.currWave);
             魔物基类[] wave = Akumas;
             Assert.NotEmpty(wave);
             Assert.All(wave, a => Assert.True(a.name == "丘丘人" && a.CurrGrid.Point.y == 2 && a.transform.position.x > 8));
@@ -122,7 +119,7 @@ namespace Tests
             Assert.True(goblin.Hp < goblin.maxHp);
             string shown = game.Run("show 血条");
             Assert.Matches(@"伤害数字\(Clone\)/Text: (50|75!)", shown);
-            血条 bar = UIManager.Instance.transform.Find("血条").gameObject.GetComponentsInChildren<血条>().First(b => b.gameObject.activeSelf);
+            血条 bar = UI.transform.Find("血条").gameObject.GetComponentsInChildren<血条>().First(b => b.gameObject.activeSelf);
             Player.showHealthBar = false;
             game.Run("wait 0.1");
             Assert.False(bar.整体.activeSelf);
@@ -132,7 +129,7 @@ namespace Tests
         [Fact]
         public void BennettsFieldPutsFireOnTheCharactersNearby()
         {
-            using var game = Fight(5, bag => bag.AddCharCard("班尼特"), (3, "安柏"), (17, "班尼特"));
+            using var game = Fight(5, bag => bag.AddCharCard("班尼特"), "Card3/安柏", "Card17/班尼特");
             Player.PrimogemNum = 1000;
             角色基类 amber = Place(game, 0, "安柏", 3);
             Place(game, 1, "班尼特", 4);
@@ -166,14 +163,14 @@ namespace Tests
         [Fact]
         public void RetreatByTabClickOrDragRefundsByTheGoodsOwned()
         {
-            using var game = Fight(7, null, (3, "安柏"));
+            using var game = Fight(7, null, "Card3/安柏");
             Player.PrimogemNum = 1000;
-            var bag = Singleton<BagManager>.Instance;
+            var bag = Bag;
             foreach (var (goods, refund, how) in new[] { ("", 0, "key Tab"), ("简易派蒙搜身器", 10, "click PaimonRetreat"), ("精致派蒙搜身器", 20, "drag"), ("豪华派蒙搜身器", 30, "key Tab") })
             {
                 if (goods != "")
                     bag.AddGood(goods);
-                UIManager.Instance.noCDMode = true;
+                UI.noCDMode = true;
                 Place(game, 0, "安柏", 3);
                 int before = Player.PrimogemNum;
                 game.Run(how == "drag" ? "drag PaimonRetreat " + X(3) + " -1.1" : how);
@@ -190,17 +187,23 @@ namespace Tests
         public void SpeedPauseAndSettingsInTheLevel()
         {
             using var game = new TestGame();
-            game.Run("click HallWindow/EnterButton", "click 1-1", "wait 3", "key RightArrow");
+            game.Enter(0);
+            game.Run("key RightArrow");
             Assert.Equal(1, Time.timeScale);
             game.Run("click Group/Card3/安柏", "click ConfirmButton", "wait 2", "click StartButton", "key RightArrow");
-            Assert.Equal((2f, true), (Time.timeScale, UIManager.Instance.Speed2.activeSelf));
+            Assert.Equal((2f, true), (Time.timeScale, UI.Speed2.activeSelf));
             game.Run("click SpeedButton");
             Assert.Equal(1, Time.timeScale);
             game.Run("click SpeedButton", "key Space");
-            设置面板 panel = UIManager.Instance.SetPanel;
+            设置面板 panel = UI.SetPanel;
             Assert.Equal((0f, true, false), (Time.timeScale, panel.gameObject.activeSelf, panel.children.activeSelf));
             game.Run("key Space", "key LeftArrow");
             Assert.Equal(1, Time.timeScale);
+            角色基类 amber = Place(game, 0, "安柏", 3);
+            amber.Hurt(10);
+            game.Run("wait 0.1");
+            Assert.NotNull(UI.GetComponentInChildren<伤害数字>());
+            game.Run("wait 1");
 
             game.Run("key Escape");
             Assert.Equal((0f, true), (Time.timeScale, panel.children.activeSelf));
@@ -209,10 +212,9 @@ namespace Tests
             Assert.False(Player.showHurtNum || Player.showHealthBar);
             game.Run("key Escape");
             Assert.Equal(1, Time.timeScale);
-            角色基类 amber = Place(game, 0, "安柏", 3);
             amber.Hurt(10);
             game.Run("wait 0.1");
-            Assert.Null(UIManager.Instance.GetComponentInChildren<伤害数字>());
+            Assert.Null(UI.GetComponentInChildren<伤害数字>());
         }
 
         // Rule: damage = atk × bonuses × crit × (1 − defence) × (1 − resistance); crit only on usual hits; 1/10 on characters for 超载.
@@ -286,7 +288,7 @@ namespace Tests
         {
             using var game = Fight(10);
             Player.PrimogemNum = 1000;
-            UIManager.Instance.noCDMode = true;
+            UI.noCDMode = true;
             角色基类 Hit(int column, Element first, Element second)
             {
                 角色基类 c = Place(game, 1, "安柏", column);
@@ -329,15 +331,15 @@ namespace Tests
         {
             using var game = Fight(12);
             Assert.Equal("光辉的涨落1", Singleton<AudioManager>.Instance.bgmAudioSource.clip.name);
-            Singleton<LevelManager>.Instance.currWave = 5;
+            Level.currWave = 5;
             魔物刷新管理器.Instance.PlayBGMbyWave();
             Assert.Equal("光辉的涨落4", Singleton<AudioManager>.Instance.bgmAudioSource.clip.name);
 
             Singleton<Buff管理器>.Instance.buffList.Add("激情互秒");
-            UIManager.Instance.RePlayButton();
+            UI.RePlayButton();
             game.Run("wait 3");
             Assert.Contains("激情互秒", Singleton<Buff管理器>.Instance.buffList);
-            UIManager.Instance.ReturnToStartButton();
+            UI.ReturnToStartButton();
             game.Run("wait 1");
             Assert.Empty(Singleton<Buff管理器>.Instance.buffList);
         }

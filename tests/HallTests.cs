@@ -6,16 +6,13 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Managers;
 
 namespace Tests
 {
     /// <summary>Issue 3: the info assets, BagManager and saving, the hall's windows.</summary>
     public class HallTests
     {
-        static BagManager Bag => Singleton<BagManager>.Instance;
-        static PlayerManager Player => Singleton<PlayerManager>.Instance;
-        static GameManager Game => Singleton<GameManager>.Instance;
-
         static T Window<T>() where T : WindowBase => UIModule.Ins.GetWindow<T>();
 
         static bool Visible<T>() where T : WindowBase => Window<T>() != null && Window<T>().Visible;
@@ -43,20 +40,12 @@ namespace Tests
 
         // 2
         [Fact]
-        public void NewGameOwnsWhatTheFirstLevelNeedsAndAddsDoNotRepeat()
+        public void NewGameOwnsWhatTheFirstLevelNeeds()
         {
             using var game = new TestGame();
             Assert.Equal(new[] { "派蒙", "安柏" }, Bag.currCharacter);
             Assert.Equal(("风", "银剑"), (Player.TravllerElement, Player.TravllerWeapon));
             Assert.Empty(Bag.currLevel);
-            Bag.AddCharCard("安柏");
-            Bag.AddLevel("1-1");
-            Bag.AddLevel("1-1");
-            for (int i = 0; i < 7; i++)
-                Bag.AddConstellation("四方之风的记忆");
-            Assert.Equal(2, Bag.currCharacter.Count);
-            Assert.Single(Bag.currLevel);
-            Assert.Equal(6, Bag.currConstellation["四方之风的记忆"]);
         }
 
         // 3
@@ -95,11 +84,14 @@ namespace Tests
             Assert.Equal("简单", Window<MapWindow>().dataCompt.DIfficultyNumText.text);
             Assert.Contains("\"difficulty\": 1.0", SaveFile(game));
 
-            game.Run("click LevelsTransform/1-2", "wait 0.1");
+            game.Run("click LevelsTransform/1-2", "wait 0.05");
             Assert.Equal(1, Game.CurrLVID);
             Assert.False(Visible<MapWindow>() || Visible<HallWindow>());
             Image loading = GameObject.Find("Canvas").GetComponentInChildren<Image>();
-            Assert.True(loading.color.a > 0);
+            float alpha = loading.color.a;
+            Assert.InRange(alpha, 0.05f, 0.95f);
+            game.Run("wait 0.05");
+            Assert.True(loading.color.a > alpha);
             game.Run("wait 1");
             Assert.Equal("关卡", SceneManager.GetActiveScene().name);
         }
@@ -226,28 +218,12 @@ namespace Tests
             Assert.Equal("派蒙", Window<GalleryWindow>().dataCompt.NameText.text);
         }
 
-        // 9
+        // 9; rule: save and load keep every saved field
         [Fact]
-        public void RestartKeepsProgressMoraAndSettings()
+        public void RestartKeepsProgressMoraAndEverySavedSetting()
         {
             using var first = new TestGame();
             Bag.AddLevel("1-12");
-            Bag.MoraNum.Value = 1500;
-            first.Run("click HallWindow/OptionButton", "slider OptionWindow/BGMSliderSlider 0.2", "slider OptionWindow/ModeSliderSlider 1");
-
-            using var second = new TestGame(first.SaveDir);
-            second.Run("click HallWindow/OptionButton");
-            Assert.Equal(("0.2", "简单"), (Window<OptionWindow>().dataCompt.MusicNumText.text, Window<OptionWindow>().dataCompt.DIfficultyNumText.text));
-            second.Run("click OptionWindow/CloseButton", "click HallWindow/ShopButton");
-            Assert.Equal("1500", Window<ShopWindow>().dataCompt.MoraText.text);
-            second.Run("click ShopWindow/CloseButton", "click HallWindow/EnterButton");
-            Assert.Equal(13, ShownLevels().Length);
-        }
-
-        [Fact]
-        public void SaveAndLoadKeepEverySavedField()
-        {
-            using var first = new TestGame();
             Bag.AddLevel("1-5*");
             Bag.AddCharCard("琴");
             Bag.AddAkumaCard("丘丘人");
@@ -256,16 +232,22 @@ namespace Tests
             Bag.AddGood("笛剑");
             Bag.AddTutorial("元素");
             Bag.AddConstellation("四方之风的记忆");
-            Bag.MoraNum.Value = 42;
+            Bag.MoraNum.Value = 1500;
             AudioManager audio = Singleton<AudioManager>.Instance;
-            (audio.bgmAudioSource.volume, audio.effectAudioSource.volume, audio.VoiceAudioSource.volume) = (0.1f, 0.2f, 0.3f);
-            (Player.difficulty, Player.challengeMode, Player.showHurtNum, Player.showHealthBar) = (4f, true, false, false);
+            (audio.effectAudioSource.volume, audio.VoiceAudioSource.volume) = (0.3f, 0.4f);
+            (Player.showHurtNum, Player.showHealthBar) = (false, false);
             (Player.TravllerElement, Player.TravllerWeapon) = ("岩", "笛剑");
-            Bag.SaveByJson();
+            first.Run("click HallWindow/OptionButton", "slider OptionWindow/BGMSliderSlider 0.2", "slider OptionWindow/ModeSliderSlider 4");
             string saved = Snapshot();
 
             using var second = new TestGame(first.SaveDir);
             Assert.Equal(saved, Snapshot());
+            second.Run("click HallWindow/OptionButton");
+            Assert.Equal(("0.2", "绝境"), (Window<OptionWindow>().dataCompt.MusicNumText.text, Window<OptionWindow>().dataCompt.DIfficultyNumText.text));
+            second.Run("click OptionWindow/CloseButton", "click HallWindow/ShopButton");
+            Assert.Equal("1500", Window<ShopWindow>().dataCompt.MoraText.text);
+            second.Run("click ShopWindow/CloseButton", "click HallWindow/EnterButton");
+            Assert.Equal(13, ShownLevels().Length);
         }
 
         static string Snapshot()

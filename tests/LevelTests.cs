@@ -3,33 +3,27 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Tests.Managers;
 
 namespace Tests
 {
     /// <summary>Issue 4 (entering a level, preparation, choosing the team) and issue 5 item 1 (placing characters).</summary>
     public class LevelTests
     {
-        static LevelManager Level => Singleton<LevelManager>.Instance;
-        static PlayerManager Player => Singleton<PlayerManager>.Instance;
         static List<网格> Grids => 网格管理器.Instance.GridList;
-        static 旅行者 Traveller => GameObject.Find("荧").GetComponent<旅行者>();
 
         // Cards by name in the team panel's slots (slot Card{Id}) and in the card bar.
         static string[] TeamCards() =>
-            UIManager.Instance.TeamConfPanel.Group.GetComponentsInChildren<角色卡片>().Select(c => c.charInfoItem.Name).ToArray();
-        static string[] BarCards() => UIManager.Instance.CardBar.ChosenCards.Select(c => c.charInfoItem.Name).ToArray();
-        static 角色卡片 BarCard(string name) => UIManager.Instance.CardBar.ChosenCards.First(c => c.charInfoItem.Name == name);
-
-        static readonly string[] EnterFirstLevel = { "click HallWindow/EnterButton", "click 1-1", "wait 3" };
-        static readonly string[] TeamAndFight =
-            { "click Group/Card0/派蒙", "click Group/Card3/安柏", "click ConfirmButton", "wait 2", "click StartButton" };
+            UI.TeamConfPanel.Group.GetComponentsInChildren<角色卡片>().Select(c => c.charInfoItem.Name).ToArray();
+        static string[] BarCards() => UI.CardBar.ChosenCards.Select(c => c.charInfoItem.Name).ToArray();
+        static 角色卡片 BarCard(string name) => UI.CardBar.ChosenCards.First(c => c.charInfoItem.Name == name);
 
         // Issue 4, 1-2
         [Fact]
         public void EnteringTheFirstLevelFromTheMapPreparesGridTravellerAndTeamPanel()
         {
             using var game = new TestGame();
-            game.Run(EnterFirstLevel);
+            game.Run("click HallWindow/EnterButton", "click 1-1", "wait 3");
             Assert.Equal("关卡", SceneManager.GetActiveScene().name);
             Assert.Equal(LevelState.TeamConf, Level.CurrLVState);
             Assert.Equal(("1-1", "普通", 150), (Level.currLevelName, Player.mode, Player.PrimogemNum));
@@ -39,8 +33,8 @@ namespace Tests
             Assert.Equal(new[] { "派蒙", "安柏" }, TeamCards());
             Assert.NotNull(GameObject.Find("丘丘人"));
             Assert.Equal(2.5f, Camera.main.transform.position.x, 2);
-            Assert.Equal("3 / 3", UIManager.Instance.MonolithCompletenessText.text);
-            Assert.Equal("1-1", UIManager.Instance.LVInfoPanel.levelNumText.text);
+            Assert.Equal("3 / 3", UI.MonolithCompletenessText.text);
+            Assert.Equal("1-1", UI.LVInfoPanel.levelNumText.text);
         }
 
         // Issue 4, 3
@@ -48,7 +42,7 @@ namespace Tests
         public void ChoosingTwoCardsAndStartingBeginsTheFight()
         {
             using var game = new TestGame();
-            game.Run(EnterFirstLevel);
+            game.Enter(0);
             game.Run("click Group/Card0/派蒙", "click Group/Card3/安柏", "click CardsGroup/Card0/派蒙", "click Group/Card0/派蒙");
             Assert.Equal(new[] { "安柏", "派蒙" }, BarCards());
             Assert.Contains("Name: 派蒙", game.Run("show TeamConfPanel"));
@@ -56,10 +50,10 @@ namespace Tests
             Assert.Equal(LevelState.Prepare, Level.CurrLVState);
             Assert.Equal(new List<int> { 3, 0 }, Player.LastCards);
             Assert.Null(GameObject.Find("丘丘人"));
-            Assert.True(UIManager.Instance.StartButton.gameObject.activeSelf);
+            Assert.True(UI.StartButton.gameObject.activeSelf);
             game.Run("click StartButton");
             Assert.Equal(LevelState.Fight, Level.CurrLVState);
-            Assert.False(UIManager.Instance.StartButton.gameObject.activeSelf);
+            Assert.False(UI.StartButton.gameObject.activeSelf);
         }
 
         // Issue 4, 4
@@ -71,20 +65,20 @@ namespace Tests
             game.Run("wait 1");
             Assert.NotNull(GameObject.Find("Places_LevelName(Clone)"));
             game.Run("wait 2");
-            Assert.True(UIManager.Instance.TutorialPanel.gameObject.activeSelf);
-            Assert.Equal("队伍配置", UIManager.Instance.TutorialPanel.Name.text);
-            Assert.Contains("队伍配置", Singleton<BagManager>.Instance.currTutorial);
+            Assert.True(UI.TutorialPanel.gameObject.activeSelf);
+            Assert.Equal("队伍配置", UI.TutorialPanel.Name.text);
+            Assert.Contains("队伍配置", Bag.currTutorial);
             game.Run("click TutorialPanel/CloseButton");
 
-            UIManager.Instance.ShowTutorialEntries("元素");
-            UIManager.Instance.ShowTutorialEntries("元素");
-            Assert.Single(UIManager.Instance.gameObject.GetComponentsInChildren<教程条目>());
+            UI.ShowTutorialEntries("元素");
+            UI.ShowTutorialEntries("元素");
+            Assert.Single(UI.gameObject.GetComponentsInChildren<教程条目>());
             game.Run("click 教程条目");
-            Assert.Equal("元素", UIManager.Instance.TutorialPanel.Name.text);
+            Assert.Equal("元素", UI.TutorialPanel.Name.text);
             Assert.Equal(0, Time.timeScale);
             game.Run("click TutorialPanel/CloseButton");
             Assert.Equal(1, Time.timeScale);
-            Assert.Empty(UIManager.Instance.gameObject.GetComponentsInChildren<教程条目>());
+            Assert.Empty(UI.gameObject.GetComponentsInChildren<教程条目>());
         }
 
         // Issue 5, 1
@@ -92,16 +86,15 @@ namespace Tests
         public void PlacingAmberSpendsPrimogemsAndCoolsTheCardDown()
         {
             using var game = new TestGame();
-            game.Run(EnterFirstLevel);
-            game.Run(TeamAndFight);
+            game.Fight(0, "Card0/派蒙", "Card3/安柏");
             角色卡片 card = BarCard("安柏");
             game.Run("click CardsGroup/Card1/安柏", "mouse -4.15 -1.1", "wait 0.1");
-            Assert.Same(card, UIManager.Instance.CurrCard);
+            Assert.Same(card, UI.CurrCard);
             Assert.Equal(-4.15f, GameObject.Find("安柏").transform.position.x, 2);
             game.Run("press left");
             Assert.Equal(50, Player.PrimogemNum);
             Assert.Equal("安柏", Grids[1].currCharacter.Single().name);
-            Assert.Null(UIManager.Instance.CurrCard);
+            Assert.Null(UI.CurrCard);
             Assert.Equal(CardState.CD, card.CardState);
             Assert.Contains("Card1/安柏(Clone)/Mask_CDTime: 7", game.Run("wait 0.5", "show CardBar"));
             game.Run("wait 7.5");
@@ -113,8 +106,7 @@ namespace Tests
         public void TravellerMovesToAClickedCellAfterBeingSelected()
         {
             using var game = new TestGame();
-            game.Run(EnterFirstLevel);
-            game.Run(TeamAndFight);
+            game.Fight(0, "Card0/派蒙", "Card3/安柏");
             game.Run("mouse -5.55 -1.1", "press left", "mouse -2.75 -1.1", "press left", "wait 1");
             Assert.Equal(-2.75f, Traveller.transform.position.x, 2);
             Assert.Same(Traveller, Grids[2].CurrTraveller);
@@ -128,7 +120,7 @@ namespace Tests
         public void GridRowsAndAirColumnsFollowTheLevelName()
         {
             using var game = new TestGame();
-            game.Run(EnterFirstLevel);
+            game.Enter(0);
             网格管理器 grids = 网格管理器.Instance;
             foreach (var (name, rows, air) in new[] { ("1-1", "2", ""), ("1-2", "123", ""), ("1-5", "01234", ""), ("1-20", "01234", "6789") })
             {
@@ -153,13 +145,13 @@ namespace Tests
             Assert.Equal(new[] { "兔兔伯爵" }, BarCards());
             Assert.True(locked.isLocked);
 
-            UIManager.Instance.ReturnToStartButton();
+            UI.ReturnToStartButton();
             game.Run("wait 0.5");
             game.Enter(14);
             game.Run("wait 2");
             Assert.Equal(LevelState.Prepare, Level.CurrLVState);
             Assert.Equal(Singleton<ModeManager>.Instance.LimitionInfo["1-15"], BarCards());
-            Assert.All(UIManager.Instance.CardBar.ChosenCards, c => Assert.True(c.isLocked));
+            Assert.All(UI.CardBar.ChosenCards, c => Assert.True(c.isLocked));
         }
 
         // Rules: no placing on the traveller, Air or disabled cells, or another character, or without primogems;
@@ -168,12 +160,11 @@ namespace Tests
         public void PlacementIsRefusedWhereTheCardCannotGo()
         {
             using var game = new TestGame();
-            Singleton<BagManager>.Instance.AddCharCard("安柏·侦察骑士");
-            Singleton<BagManager>.Instance.AddCharCard("诺艾尔");
-            game.Run(EnterFirstLevel);
-            game.Run("click Group/Card3/安柏", "click Group/Card4/安柏·侦察骑士", "click Group/Card9/诺艾尔", "click ConfirmButton", "wait 2", "click StartButton");
+            Bag.AddCharCard("安柏·侦察骑士");
+            Bag.AddCharCard("诺艾尔");
+            game.Fight(0, "Card3/安柏", "Card4/安柏·侦察骑士", "Card9/诺艾尔");
             Player.PrimogemNum = 1000;
-            UIManager.Instance.noCDMode = true;
+            UI.noCDMode = true;
             Grids[1].Type = GridType.Air;
             Grids[2].canPlace = false;
             game.Run("click CardsGroup/Card0/安柏", "mouse -5.55 -1.1", "press left", "mouse -4.15 -1.1", "press left", "mouse -2.75 -1.1", "press left");
@@ -181,7 +172,7 @@ namespace Tests
             Assert.Equal(1000, Player.PrimogemNum);
             game.Run("mouse -1.35 -1.1", "press left", "click CardsGroup/Card2/诺艾尔", "press left", "press right");
             Assert.Equal("安柏", Grids[3].currCharacter.Single().name);
-            Assert.Null(UIManager.Instance.CurrCard);
+            Assert.Null(UI.CurrCard);
             game.Run("mouse 0.05 -1.1", "click CardsGroup/Card1/安柏·侦察骑士", "press left");
             Assert.Empty(Grids[4].currCharacter);
             game.Run("mouse -1.35 -1.1", "press left", "click CardsGroup/Card2/诺艾尔", "mouse 0.05 -1.1", "press left");
@@ -194,7 +185,7 @@ namespace Tests
             Player.PrimogemNum = 50;
             game.Run("wait 0.1", "click CardsGroup/Card0/安柏");
             Assert.Equal(CardState.NotEnoughPrimogem, BarCard("安柏").CardState);
-            Assert.Null(UIManager.Instance.CurrCard);
+            Assert.Null(UI.CurrCard);
         }
     }
 }

@@ -1,16 +1,13 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.Managers;
 
 namespace Tests
 {
     /// <summary>Issue 7: level modes, the boss, wind-walk, endless and challenge, the spiral abyss.</summary>
     public class ModeTests
     {
-        static LevelManager Level => Singleton<LevelManager>.Instance;
-        static PlayerManager Player => Singleton<PlayerManager>.Instance;
-        static UIManager UI => UIManager.Instance;
-        static 旅行者 Traveller => GameObject.Find("荧").GetComponent<旅行者>();
         static 网格 Cell(float x, float y) => 网格管理器.Instance.GetGridByWorldPos(new Vector2(x, y));
         static 角色卡片[] Belt() => UI.ConveyerBelt.gameObject.GetComponentsInChildren<角色卡片>();
 
@@ -112,8 +109,8 @@ namespace Tests
         {
             using var game = new TestGame();
             Random.InitState(2);
-            game.Enter(16);
-            game.Run("click Group/Card0/派蒙", "click ConfirmButton", "wait 2", "click StartButton", "wait 1.1");
+            game.Fight(16, "Card0/派蒙");
+            game.Run("wait 1.1");
             风种子 seed = Object.FindObjectOfType<风种子>();
             网格 cell = 网格管理器.Instance.GetGridByWorldPos(seed.transform.position);
             Assert.Equal((int)cell.Point.y, seed.lineNum);
@@ -136,7 +133,7 @@ namespace Tests
         public void EndlessInChallengeModeCountsUpAndToughensEnemies()
         {
             using var game = new TestGame();
-            Singleton<BagManager>.Instance.AddLevel("1-20");
+            Bag.AddLevel("1-20");
             Player.challengeMode = true;
             game.Run("click HallWindow/EnterButton", "click Endless1Button", "wait 1");
             Assert.True(UI.SpiralAbyssPanel.gameObject.activeSelf);
@@ -153,7 +150,7 @@ namespace Tests
         public void SpiralAbyssChamberFromBuffToSettlementAndOn()
         {
             using var game = new TestGame();
-            Singleton<BagManager>.Instance.AddLevel("1-20");
+            Bag.AddLevel("1-20");
             Random.InitState(6);
             game.Run("click HallWindow/EnterButton", "click Endless1Button", "wait 1", "click 深境螺旋1", "wait 1");
             Assert.Equal("深境螺旋1-1", Level.currLevelName);
@@ -172,7 +169,7 @@ namespace Tests
             game.Run("wait 5.1");
             Assert.Equal(LevelState.Victory, Level.CurrLVState);
             Assert.Contains("StarText: ★☆☆", game.Run("show SpiralAbyssVictoryPanel"));
-            Assert.Equal(100, Singleton<BagManager>.Instance.MoraNum.Value);
+            Assert.Equal(100, Bag.MoraNum.Value);
             game.Run("click SpiralAbyssVictoryPanel/NextLevelButton", "wait 1");
             Assert.Equal("深境螺旋1-2", Level.currLevelName);
             Assert.True(UI.ChooseBuffPanel.gameObject.activeSelf);
@@ -184,9 +181,8 @@ namespace Tests
         public void BuffManagerAppliesCostCooldownAndColumnEffects()
         {
             using var game = new TestGame();
-            game.Enter(0);
+            game.Fight(0, "Card3/安柏");
             Singleton<Buff管理器>.Instance.buffList.AddRange(new[] { "速战速决", "右支左绌" });
-            game.Run("click Group/Card3/安柏", "click ConfirmButton", "wait 2", "click StartButton");
             Player.PrimogemNum = 1000;
             角色卡片 card = UI.CardBar.ChosenCards[0];
             game.Run("wait 0.1", "click CardsGroup/Card0/安柏", "mouse -4.15 -1.1", "press left", "wait 1");

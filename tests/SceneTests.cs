@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Managers;
 
 namespace Tests
 {
@@ -25,7 +26,7 @@ namespace Tests
 
             game.Run("click MonsterGuide", "wait 0.5");
             Assert.Equal("图鉴", Scene);
-            Assert.True(Singleton<PlayerManager>.Instance.akumaOrCharGuide);
+            Assert.True(Player.akumaOrCharGuide);
             game.Run("click ReturnToStart", "wait 0.5", "click Tutorial", "wait 0.5");
             Assert.Equal("教程", Scene);
             game.Run("click ReturnToStart", "wait 0.5", "click EnterGame", "wait 0.5");
@@ -48,7 +49,7 @@ namespace Tests
             game.Run("click ReturnToMap", "wait 0.5");
             Assert.Equal("地图", Scene);
 
-            Singleton<BagManager>.Instance.AddTutorial("护盾");
+            Bag.AddTutorial("护盾");
             game.Run("click ReturnToStart", "wait 0.5", "click Tutorial", "wait 0.5", "click 教程条目");
             Assert.Equal("护盾", 教程管理器.Instance.Name.text);
             Assert.True(教程管理器.Instance.image.gameObject.activeSelf);
@@ -63,54 +64,35 @@ namespace Tests
             game.Run("click EnterGame", "wait 0.5", "click Shop", "wait 0.1");
             商店管理器 shop = 商店管理器.Instance;
             Assert.Equal(16, shop.Group.transform.childCount);
-            BagManager bag = Singleton<BagManager>.Instance;
-            bag.MoraNum.Value = 3500;
+            Bag.MoraNum.Value = 3500;
 
             game.Run("click 商店管理器/Group/商品[0]", "click BuyButton");
             Assert.Equal("迪卢克卡片", shop.Name.text);
-            Assert.Contains("迪卢克", bag.currCharacter);
-            Assert.Equal(500, bag.MoraNum.Value);
+            Assert.Contains("迪卢克", Bag.currCharacter);
+            Assert.Equal(500, Bag.MoraNum.Value);
             Assert.Equal("已购买", shop.BuyButton.GetComponentInChildren<TextMeshProUGUI>().text);
             game.Run("click BuyButton", "click 商店管理器/Group/商品[4]", "click BuyButton");
-            Assert.Equal(500, bag.MoraNum.Value);
-            Assert.DoesNotContain("试作斩岩", bag.currGoods);
+            Assert.Equal(500, Bag.MoraNum.Value);
+            Assert.DoesNotContain("试作斩岩", Bag.currGoods);
 
             game.Run("click 商店管理器/ReturnToMap", "wait 0.5");
             Assert.Equal("地图", Scene);
         }
 
+        // Space, Esc and the arrow keys in a fight: FightTests.SpeedPauseAndSettingsInTheLevel.
         [Fact]
-        public void ShortcutKeysPauseAndSetSpeedInAFightAndCheatKeysStayClosed()
+        public void CheatKeysStayClosedInAFight()
         {
             using var game = new TestGame();
-            game.Run("click EnterButton", "click 1-1", "wait 3", "click 安柏", "click ConfirmButton", "wait 3", "click StartButton");
-            LevelManager level = Singleton<LevelManager>.Instance;
-            Assert.Equal(LevelState.Fight, level.CurrLVState);
-            设置面板 panel = UIManager.Instance.SetPanel;
-
-            game.Run("key RightArrow");
-            Assert.Equal(2, Time.timeScale);
-            Assert.True(UIManager.Instance.Speed2.activeSelf);
-            game.Run("key Space");
-            Assert.True(panel.gameObject.activeSelf && !panel.children.activeSelf);
-            Assert.Equal(0, Time.timeScale);
-            game.Run("key Space");
-            Assert.Equal(2, Time.timeScale);
-            game.Run("key LeftArrow", "key Escape");
-            Assert.True(panel.gameObject.activeSelf && panel.children.activeSelf);
-            Assert.Equal(0, Time.timeScale);
-            game.Run("key Escape");
-            Assert.Equal(1, Time.timeScale);
-
-            BagManager bag = Singleton<BagManager>.Instance;
-            PlayerManager player = Singleton<PlayerManager>.Instance;
-            int levels = bag.currLevel.Count, chars = bag.currCharacter.Count, primogems = player.PrimogemNum, id = Singleton<GameManager>.Instance.CurrLVID;
+            game.Fight(0, "Card3/安柏");
+            Assert.Equal(LevelState.Fight, Level.CurrLVState);
+            int levels = Bag.currLevel.Count, chars = Bag.currCharacter.Count, primogems = Player.PrimogemNum, id = Game.CurrLVID;
             game.Run("key F1", "key F2", "key F4", "key F5", "key F6", "wait 0.5");
-            Assert.Equal(LevelState.Fight, level.CurrLVState);
-            Assert.Equal((levels, chars, 0, 0), (bag.currLevel.Count, bag.currCharacter.Count, bag.MoraNum.Value, level.Score));
-            Assert.True(player.PrimogemNum < primogems + 10000);
-            Assert.False(UIManager.Instance.noCDMode);
-            Assert.Equal(id, Singleton<GameManager>.Instance.CurrLVID);
+            Assert.Equal(LevelState.Fight, Level.CurrLVState);
+            Assert.Equal((levels, chars, 0, 0), (Bag.currLevel.Count, Bag.currCharacter.Count, Bag.MoraNum.Value, Level.Score));
+            Assert.True(Player.PrimogemNum < primogems + 10000);
+            Assert.False(UI.noCDMode);
+            Assert.Equal(id, Game.CurrLVID);
         }
 
         [Fact]

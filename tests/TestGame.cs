@@ -53,6 +53,16 @@ namespace Tests
             Run("wait 3");
         }
 
+        /// <summary>Enters the level of that Id, picks the team panel's cards (slot and name, e.g. "Card3/安柏"),
+        /// confirms, waits for the camera and starts the fight.</summary>
+        public void Fight(int id, params string[] cards)
+        {
+            Enter(id);
+            foreach (string card in cards)
+                Run("click Group/" + card);
+            Run("click ConfirmButton", "wait 2", "click StartButton");
+        }
+
         /// <summary>Game statics that outlive the engine's objects (Unity would start a new process).</summary>
         static void ResetStatics()
         {
@@ -65,5 +75,16 @@ namespace Tests
             worlds.Clear();
             typeof(UnityEngine.SceneManagement.SceneManager).GetField("sceneLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
+    }
+
+    /// <summary>The game's managers as the tests read them (used with <c>using static</c>).</summary>
+    public static class Managers
+    {
+        public static LevelManager Level => Singleton<LevelManager>.Instance;
+        public static PlayerManager Player => Singleton<PlayerManager>.Instance;
+        public static BagManager Bag => Singleton<BagManager>.Instance;
+        public static GameManager Game => Singleton<GameManager>.Instance;
+        public static UIManager UI => UIManager.Instance;
+        public static 旅行者 Traveller => GameObject.Find("荧").GetComponent<旅行者>();
     }
 }

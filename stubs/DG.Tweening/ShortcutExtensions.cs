@@ -17,21 +17,20 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             var tween = new Tweener { target = target, from = target.position, to = endValue, duration = duration };
             TweenRunner.Get().tweens.Add(tween);
             return tween;
         }
 
-        public static int DOKill(this Component target, bool complete = false)
+        public static int DOKill(this Component target)
         {
             List<Tweener> tweens = TweenRunner.Get().tweens;
             int killed = 0;
             for (int i = tweens.Count - 1; i >= 0; i--)
             {
                 if (!ReferenceEquals(tweens[i].target, target)) continue;
-                if (complete) tweens[i].Complete();
                 tweens.RemoveAt(i);
                 killed++;
             }

@@ -14,11 +14,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-
-        public Vector2 position { get; set; }
-        public InputButton button { get; set; }
-
         public PointerEventData(EventSystem eventSystem) { }
     }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine.SceneManagement
     public enum LoadSceneMode
     {
         Single = 0,
-        Additive = 1,
     }
 
     public class SceneManager
@@ -33,7 +32,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => s_ActiveScene;
 
         public static void LoadScene(int sceneBuildIndex) => EngineDriver.RequestLoad(sceneBuildIndex);
-        public static void LoadScene(string sceneName) => EngineDriver.RequestLoad(EngineDriver.SceneIndex(sceneName));
         public static AsyncOperation LoadSceneAsync(string sceneName) => EngineDriver.RequestLoad(EngineDriver.SceneIndex(sceneName));
 
         internal static void RaiseSceneLoaded(Scene scene)

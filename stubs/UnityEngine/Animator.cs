@@ -21,9 +21,7 @@ namespace UnityEngine
     {
         public string functionName;
         public float time;                   // seconds into the clip
-        public float floatParameter;         // the receiver gets the parameter matching its method's
-        public int intParameter;             // parameter type (float, int or string), or none
-        public string stringParameter;
+        public int intParameter;             // given to a receiver that takes an int
     }
 
     public struct AnimatorStateInfo

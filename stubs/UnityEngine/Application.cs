@@ -26,9 +26,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXPlayer = 1,
         WindowsPlayer = 2,
-        LinuxPlayer = 13,
     }
 
     public static class Screen

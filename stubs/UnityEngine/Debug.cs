@@ -4,7 +4,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => EngineDriver.LogHandler?.Invoke(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => EngineDriver.LogHandler?.Invoke("Warning: " + (message?.ToString() ?? "Null"));
         public static void LogError(object message) => EngineDriver.LogHandler?.Invoke("Error: " + (message?.ToString() ?? "Null"));
     }
 }

@@ -57,8 +57,8 @@ namespace UnityEngine
             }
         }
 
-        // An animation event: the method of that name gets the event's parameter that matches its own parameter
-        // type (float, int, string or the AnimationEvent itself), or nothing.
+        // An animation event: the method of that name gets the event's int parameter or the AnimationEvent
+        // itself, matching its own parameter type, or nothing.
         internal static void SendAnimationEvent(GameObject go, AnimationEvent e)
         {
             foreach (Component c in go.m_Components.ToArray())
@@ -70,8 +70,7 @@ namespace UnityEngine
                 if (m.GetParameters().Length == 1)
                 {
                     Type p = m.GetParameters()[0].ParameterType;
-                    object arg = p == typeof(float) ? e.floatParameter : p == typeof(int) ? e.intParameter
-                        : p == typeof(string) ? e.stringParameter : p == typeof(AnimationEvent) ? e : null;
+                    object arg = p == typeof(int) ? e.intParameter : p == typeof(AnimationEvent) ? e : null;
                     args = new[] { arg };
                 }
                 Call(mb, m, args);

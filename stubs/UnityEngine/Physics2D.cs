@@ -77,7 +77,7 @@ namespace UnityEngine
         }
 
         // Not the engine's API: one fixed step, called by the frame loop after FixedUpdate.
-        public static void Simulate(float step)
+        internal static void Simulate(float step)
         {
             foreach (Rigidbody2D body in new List<Rigidbody2D>(EngineDriver.LiveComponents<Rigidbody2D>()))
                 body.Integrate(step);
