@@ -106,33 +106,27 @@ public class Buff管理器 : Singleton<Buff管理器>
     {
         foreach (角色基类 chara in 角色管理器.Instance.characters.ToArray())
         {
-            if (chara.CurrGrid == null || !column(chara.CurrGrid.Point.x))
-            {
-                continue;
-            }
-            if (rate > 0)
-            {
-                chara.Treat(chara.actMaxHp * rate);
-            }
-            else
-            {
-                chara.HpRelease(-chara.actMaxHp * rate);
-            }
+            Change(chara.CurrGrid, chara.actMaxHp * rate, column, chara.Treat, chara.HpRelease);
         }
         foreach (魔物基类 akuma in 魔物管理器.Instance.akumas.ToArray())
         {
-            if (akuma.CurrGrid == null || !column(akuma.CurrGrid.Point.x))
-            {
-                continue;
-            }
-            if (rate > 0)
-            {
-                akuma.Treat(akuma.maxHp * rate);
-            }
-            else
-            {
-                akuma.HpRelease(-akuma.maxHp * rate);
-            }
+            Change(akuma.CurrGrid, akuma.maxHp * rate, column, akuma.Treat, akuma.HpRelease);
+        }
+    }
+
+    private static void Change(网格 grid, float amount, Func<float, bool> column, Action<float> treat, Action<float> release)
+    {
+        if (grid == null || !column(grid.Point.x))
+        {
+            return;
+        }
+        if (amount > 0)
+        {
+            treat(amount);
+        }
+        else
+        {
+            release(-amount);
         }
     }
 }
