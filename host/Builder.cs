@@ -39,15 +39,16 @@ namespace Host
             { "InstructionWindowDataComponent.ItemGameObject", new[] { typeof(Button) } },
         };
 
+        // The story levels' places on the maps, named after their levels (index = LevelInfo Id).
+        public static readonly string[] MapLevels = Enumerable.Range(1, 20).Select(i => "1-" + i).ToArray();
+
         // Children the code finds by name under a field's object ("Class.field" → name, components).
         public static readonly Dictionary<string, (string Name, Type[] Components)[]> Children = new Dictionary<string, (string, Type[])[]>
         {
             { "GalleryWindowDataComponent.CardImage", new[] { ("GalleryItem", new[] { typeof(GalleryItem) }) } },
             { "InstructionWindowDataComponent.ItemGameObject", new[] { ("Text", new[] { typeof(Text) }) } },
             { "ShopWindowDataComponent.BuyBuyButton", new[] { ("Text", new[] { typeof(Text) }) } },
-            // Map level buttons: child index = LevelInfo Id, name = level name.
-            { "MapWindowDataComponent.LevelsTransform",
-                Enumerable.Range(1, 20).Select(i => ("1-" + i, new[] { typeof(Button), typeof(Image) })).ToArray() },
+            { "MapWindowDataComponent.LevelsTransform", MapLevels.Select(n => (n, new[] { typeof(Button), typeof(Image) })).ToArray() },
         };
 
         // Inspector values of a field's component ("Class.field"): the difficulty sliders step 1 to 4.
@@ -56,6 +57,29 @@ namespace Host
             { "MapWindowDataComponent.ModeSliderSlider", c => Range((Slider)c, 1, 4) },
             { "OptionWindowDataComponent.ModeSliderSlider", c => Range((Slider)c, 1, 4) },
         };
+
+        // Parts the code shows or hides as a group ("Class.group" → part fields): their objects go inside the group's.
+        public static readonly Dictionary<string, string[]> Groups = new Dictionary<string, string[]>
+        {
+            { "GalleryItem.monster", new[] { "monsterName", "monsterImg" } },
+            { "GalleryItem.charactar", new[] { "charaImg", "charaElementImg" } },
+            { "血条.整体", new[] { "黑底", "血条缓冲条", "血量条", "盾条", "盾条缓冲条", "盾图标", "盾数字" } },
+        };
+
+        /// <summary>Puts the objects of c's group parts inside their group's object.</summary>
+        public static void Group(Component c)
+        {
+            foreach (var (key, parts) in Groups)
+                if (key.StartsWith(c.GetType().Name + "."))
+                    foreach (string part in parts)
+                        FieldObject(c, part).transform.SetParent(FieldObject(c, key.Substring(key.IndexOf('.') + 1)).transform, false);
+        }
+
+        static GameObject FieldObject(Component c, string field)
+        {
+            object value = c.GetType().GetField(field).GetValue(c);
+            return value as GameObject ?? ((Component)value).gameObject;
+        }
 
         static void Range(Slider slider, float min, float max)
         {
@@ -123,6 +147,8 @@ namespace Host
                 if (made != null)
                     f.SetValue(c, made);
             }
+            if (refs)
+                Group(c);
         }
 
         public static IEnumerable<FieldInfo> SerializedFields(Type type)

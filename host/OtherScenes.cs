@@ -40,12 +40,14 @@ namespace Host
         }
 
         /// <summary>
-        /// 地图: 地图场景管理器 with ReturnToStart, and the old shop (商店管理器), a panel hidden
+        /// 地图: 地图场景管理器 with its places and ReturnToStart, and the old shop (商店管理器), a panel hidden
         /// until the Shop button shows it; its ReturnToMap reloads the map, closing it.
         /// </summary>
         public static void Map()
         {
             var map = Manager<地图场景管理器>();
+            foreach (string level in Builder.MapLevels)
+                map.places.Add(Builder.Object(level, map.transform, false, typeof(Button), typeof(Image)).transform);
             Button(map, "ReturnToStart", map.ReturnToStartButton);
             var shop = Manager<商店管理器>();
             Builder.Object("Text", shop.BuyButton.transform, false, typeof(TextMeshProUGUI));

@@ -68,6 +68,11 @@ public class LevelManager : Singleton<LevelManager>
         }
         set
         {
+            //胜利后不再判负
+            if (value == LevelState.Defeat && currLVState == LevelState.Victory)
+            {
+                return;
+            }
             currLVState = value;
             switch (value)
             {
@@ -238,7 +243,7 @@ public class LevelManager : Singleton<LevelManager>
     /// <summary>
     /// 各模式随关卡状态要做的事：准备时Buff的开局效果，BOSS关风魔龙入场（入场动画结束时开战）；
     /// 开战时御风而行落下风种子，深境螺旋显示分数并开始倒计时（到0时胜利），无尽模式开始正计时；
-    /// 深境螺旋胜利时结算；结束时停止计时
+    /// 深境螺旋胜利时结束战斗并结算；结束时停止计时
     /// </summary>
     private void ModeState(LevelState state)
     {
@@ -276,6 +281,9 @@ public class LevelManager : Singleton<LevelManager>
                 ui.timer.PauseTimer();
                 if (state == LevelState.Victory && currLevelName.Contains("深境螺旋"))
                 {
+                    //本间战斗到此结束：停止刷怪，清除场上的魔物
+                    魔物刷新管理器.Instance.StopAllCoroutines();
+                    魔物管理器.Instance.ClearAkuma();
                     ui.SpiralAbyssVictoryPanel.Show();
                 }
                 break;

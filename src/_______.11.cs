@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public class 地图场景管理器 : MonoBehaviour
 {
@@ -18,8 +19,23 @@ public class 地图场景管理器 : MonoBehaviour
     {
         Init();
     }
+    /// <summary>
+    /// 显示已通关的地点（标上完成标志）和下一个地点，点击地点进入以它命名的关卡
+    /// </summary>
     public void Init()
     {
+        List<string> cleared = Singleton<BagManager>.Instance.currLevel;
+        int open = places.FindLastIndex(p => cleared.Contains(p.name)) + 1;
+        for (int i = 0; i < places.Count; i++)
+        {
+            places[i].gameObject.SetActive(i <= open);
+            if (cleared.Contains(places[i].name))
+            {
+                Instantiate(completeLogo, places[i]);
+            }
+            int id = Singleton<GameManager>.Instance.LevelInfo.LevelInfoList.Find(p => p.Name == places[i].name).Id;
+            places[i].GetComponent<Button>().onClick.AddListener(() => StartLV(id));
+        }
     }
     public static void StartLV(int levelID)
     {

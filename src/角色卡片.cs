@@ -121,7 +121,7 @@ public class 角色卡片 : MonoBehaviour, IPointerClickHandler
             {
                 Cancel();
             }
-            else if (CardState == CardState.CanPlace)
+            else if (UpdateState() == CardState.CanPlace)
             {
                 TakeUp();
             }
@@ -177,18 +177,7 @@ public class 角色卡片 : MonoBehaviour, IPointerClickHandler
         {
             cdTimer = UIManager.Instance.noCDMode ? 0 : cdTimer - Time.deltaTime;
         }
-        if (cdTimer > 0)
-        {
-            cardState = CardState.CD;
-        }
-        else if (!onBelt && Singleton<PlayerManager>.Instance.PrimogemNum < Buff管理器.Instance.Cost(charInfoItem.Primogem))
-        {
-            cardState = CardState.NotEnoughPrimogem;
-        }
-        else
-        {
-            cardState = CardState.CanPlace;
-        }
+        UpdateState();
         maskCD.fillAmount = cardState == CardState.CD ? cdTimer / Buff管理器.Instance.CD(charInfoItem.CD) : cardState == CardState.NotEnoughPrimogem ? 1 : 0;
         maskCDTime.text = cardState == CardState.CD ? System.Math.Ceiling(cdTimer).ToString() : "";
 
@@ -215,6 +204,26 @@ public class 角色卡片 : MonoBehaviour, IPointerClickHandler
                 Place(grid);
             }
         }
+    }
+
+    /// <summary>
+    /// 按冷却和现有原石得出卡片状态（点击时也重新判断，不用上一帧的结果）
+    /// </summary>
+    private CardState UpdateState()
+    {
+        if (cdTimer > 0)
+        {
+            cardState = CardState.CD;
+        }
+        else if (!onBelt && Singleton<PlayerManager>.Instance.PrimogemNum < Buff管理器.Instance.Cost(charInfoItem.Primogem))
+        {
+            cardState = CardState.NotEnoughPrimogem;
+        }
+        else
+        {
+            cardState = CardState.CanPlace;
+        }
+        return cardState;
     }
 
     /// <summary>

@@ -123,6 +123,7 @@ namespace Tests
             Player.showHealthBar = false;
             game.Run("wait 0.1");
             Assert.False(bar.整体.activeSelf);
+            Assert.False(bar.血量条.gameObject.activeInHierarchy);
         }
 
         // Issue 5, 5
@@ -138,6 +139,20 @@ namespace Tests
             Assert.True(amber.buffs.ContainsKey("班尼特鼓舞领域"));
             Assert.Equal(1.5f, amber.atkBonus, 2);
             Assert.Empty(网格管理器.Instance.GridList[4].currCharacter);
+        }
+
+        // Issue 11, 3: 温迪's field gives an energy orb for each monster it hits from its first physics step on.
+        [Fact]
+        public void VentisFieldGivesEnergyForEachMonster()
+        {
+            using var game = Fight(3, bag => bag.AddCharCard("温迪"), "Card18/温迪");
+            Spawn("丘丘人", 2);
+            Spawn("丘丘人", 4);
+            Spawn("水史莱姆", 6);
+            game.Run("wait 0.05");
+            Place(game, 0, "温迪", 3);
+            game.Run("wait 1");
+            Assert.Equal(3, Player.ChargingValue);
         }
 
         // Issue 5, 6: burst

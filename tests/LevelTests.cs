@@ -101,6 +101,17 @@ namespace Tests
             Assert.Equal(CardState.NotEnoughPrimogem, card.CardState);
         }
 
+        // Issue 11, 1: card clicks in a level do the card's work with no error from the gallery's card click.
+        [Fact]
+        public void CardClicksInALevelPrintNoError()
+        {
+            using var game = new TestGame();
+            game.Enter(0);
+            string printed = game.Run("click TeamConfPanel/Group/Card0/派蒙", "click ConfirmButton", "wait 2", "click CardsGroup/Card0/派蒙");
+            Assert.DoesNotContain("error", printed);
+            Assert.Same(BarCard("派蒙"), UI.CurrCard);
+        }
+
         // Issue 5, 1
         [Fact]
         public void TravellerMovesToAClickedCellAfterBeingSelected()
@@ -154,8 +165,9 @@ namespace Tests
             Assert.All(UI.CardBar.ChosenCards, c => Assert.True(c.isLocked));
         }
 
-        // Rules: no placing on the traveller, Air or disabled cells, or another character, or without primogems;
-        // a strengthened card only onto its basic character, a bandage card onto the same character.
+        // Rules: no placing on the traveller, Air or disabled cells, or another character, or without primogems
+        // (also in the frame they drop, issue 11 item 7); a strengthened card only onto its basic character,
+        // a bandage card onto the same character.
         [Fact]
         public void PlacementIsRefusedWhereTheCardCannotGo()
         {
@@ -183,7 +195,7 @@ namespace Tests
             Assert.NotSame(first, Grids[4].currCharacter.Single());
 
             Player.PrimogemNum = 50;
-            game.Run("wait 0.1", "click CardsGroup/Card0/安柏");
+            game.Run("click CardsGroup/Card0/安柏");
             Assert.Equal(CardState.NotEnoughPrimogem, BarCard("安柏").CardState);
             Assert.Null(UI.CurrCard);
         }

@@ -175,6 +175,29 @@ namespace Tests
             Assert.True(UI.ChooseBuffPanel.gameObject.activeSelf);
         }
 
+        // Issue 11, 2: a won chamber ends its fight: the monsters left are cleared, and the traveller's
+        // death afterwards neither turns it into a defeat nor changes the score.
+        [Fact]
+        public void AWonChamberEndsItsFight()
+        {
+            using var game = new TestGame();
+            Random.InitState(6);
+            game.Enter(1001);
+            game.Run("click ChooseBuffPanel/Group/Buff卡片[0]", "click ChooseBuffPanel/ConfirmButton", "wait 3",
+                "click Group/Card0/派蒙", "click ConfirmButton", "wait 2", "click StartButton", "wait 20");
+            Assert.NotEmpty(魔物管理器.Instance.akumas);
+            UI.timer.SetCountdownDuration(0.5f);
+            UI.timer.SwitchToCountdown(true);
+            game.Run("wait 0.6");
+            Assert.Empty(魔物管理器.Instance.akumas);
+            int score = Level.Score;
+            Traveller.Hurt(Traveller.Hp);
+            game.Run("wait 30");
+            Assert.Equal((LevelState.Victory, score), (Level.CurrLVState, Level.Score));
+            Assert.False(UI.DefeatedPanel.gameObject.activeSelf);
+            Assert.Empty(魔物管理器.Instance.akumas);
+        }
+
         // Rule: the buffs whose effects live in Buff管理器: 速战速决 doubles a card's cost and quarters its
         // cooldown; 右支左绌 costs units on the two left columns 5% of their health a second.
         [Fact]

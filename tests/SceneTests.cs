@@ -57,6 +57,20 @@ namespace Tests
             Assert.Equal("地图", Scene);
         }
 
+        // Issue 11, 4: the 地图 scene shows the cleared places (marked) and the next, and a place enters its level.
+        [Fact]
+        public void MapScenePlacesEnterTheirLevels()
+        {
+            using var game = new TestGame();
+            Bag.AddLevel("1-1");
+            game.Run("click EnterGame", "wait 0.5");
+            Assert.NotNull(GameObject.Find("1-1").transform.Find("completeLogo(Clone)"));
+            Assert.Null(GameObject.Find("1-2").transform.Find("completeLogo(Clone)"));
+            Assert.Null(GameObject.Find("1-3"));
+            game.Run("click 1-2", "wait 1");
+            Assert.Equal(("关卡", "1-2"), (Scene, Level.currLevelName));
+        }
+
         [Fact]
         public void OldShopListsGoodsAndSellsEachOnceForMora()
         {

@@ -91,6 +91,7 @@ namespace UnityEngine
                 Time.s_InFixed = true;
                 try
                 {
+                    StartPending();
                     SendToBehaviours("FixedUpdate");
                     Physics2D.Simulate(Time.fixedDeltaTime);
                 }
@@ -99,17 +100,11 @@ namespace UnityEngine
                     Time.s_InFixed = false;
                 }
             }
-            int n = s_Components.Count;
-            for (int i = 0; i < n; i++)
-                if (s_Components[i] is MonoBehaviour mb && !mb.m_Started && Runs(mb))
-                {
-                    mb.m_Started = true;
-                    mb.CallMessage("Start");
-                }
+            StartPending();
             SendToBehaviours("Update");
             RunInvokes();
             RunCoroutines();
-            n = s_Components.Count;
+            int n = s_Components.Count;
             for (int i = 0; i < n; i++)
             {
                 Component c = s_Components[i];
@@ -179,6 +174,18 @@ namespace UnityEngine
             !c.m_Destroyed && !c.m_GameObject.m_IsAsset && (!(c is Behaviour b) || b.m_Enabled) && c.m_GameObject.activeInHierarchy;
 
         private static bool Runs(MonoBehaviour mb) => mb.m_Awoken && IsLiveActive(mb);
+
+        // Start, as the engine calls it before a behaviour's first FixedUpdate, trigger message or Update.
+        private static void StartPending()
+        {
+            int n = s_Components.Count;
+            for (int i = 0; i < n; i++)
+                if (s_Components[i] is MonoBehaviour mb && !mb.m_Started && Runs(mb))
+                {
+                    mb.m_Started = true;
+                    mb.CallMessage("Start");
+                }
+        }
 
         private static void SendToBehaviours(string message)
         {
