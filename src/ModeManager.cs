@@ -17,7 +17,10 @@ public class ModeManager : Singleton<ModeManager>
         LevelInfoItem Level = LevelManager.Instance.levelInfoItem;
         List<int> cards = new List<int>();
         List<string> cardsStr;
-        LimitionInfo.TryGetValue(Level.Name, out cardsStr);
+        if (!LimitionInfo.TryGetValue(Level.Name, out cardsStr))
+        {
+            return cards;
+        }
         foreach (string name in cardsStr)
         {
             foreach (CharInfoItem item in GameManager.Instance.CharInfo.CharInfoList)

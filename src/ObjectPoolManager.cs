@@ -56,9 +56,13 @@ public class ObjectPoolManager : Singleton<ObjectPoolManager>
             pools[key] = new ObjectPool(prefab);
         }
 
+        List<GameObject> objs = new List<GameObject>();
         for (int i = 0; i < count; i++)
         {
-            GameObject obj = pools[key].GetObject();
+            objs.Add(pools[key].GetObject());
+        }
+        foreach (GameObject obj in objs)
+        {
             pools[key].ReleaseObject(obj);
         }
     }

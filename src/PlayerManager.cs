@@ -116,7 +116,7 @@ public class PlayerManager : Singleton<PlayerManager>
         }
         
         //重新开始关卡
-        if(scene == SceneManager.GetActiveScene().ToString()){
+        if(scene == SceneManager.GetActiveScene().name){
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
         }
         else{

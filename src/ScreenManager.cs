@@ -28,8 +28,8 @@ public class ScreenManager : Singleton<ScreenManager>
             int width = PlayerPrefs.GetInt("WindowWidth", 1280);
             int height = Mathf.RoundToInt(width / TARGET_ASPECT);
             Screen.SetResolution(width, height, false);
+            SaveSettings(width, height);//统一保存
         }
-        SaveSettings();//统一保存
     }
 
     private void Update()
@@ -62,13 +62,13 @@ public class ScreenManager : Singleton<ScreenManager>
             }
             lastWidth = Screen.width;
             lastHeight = Screen.height;
-            SaveSettings();
+            SaveSettings(Screen.width, Screen.height);
         }
     }
-    private void SaveSettings()
+    private void SaveSettings(int width, int height)
     {
-        PlayerPrefs.SetInt("WindowWidth", Screen.width);
-        PlayerPrefs.SetInt("WindowHeight", Screen.height);
+        PlayerPrefs.SetInt("WindowWidth", width);
+        PlayerPrefs.SetInt("WindowHeight", height);
     }
     private void LoadSettings()
     {

@@ -47,6 +47,7 @@ public class UIManager : MonoBehaviour
     public 计分器 score;
     public bool noCDMode = false;
     bool TipsIsShowing;
+    int tipsCount; // 已显示的提示数，较早的提示到时不再隐藏较新的
 
     private void Awake()
     {
@@ -80,7 +81,7 @@ public class UIManager : MonoBehaviour
     {
         if (Singleton<PlayerManager>.Instance.mode.Contains("传送带"))
         {
-            ConveyerBelt.Show(true);
+            ConveyerBelt.Show(isShow);
             CardBar.Show(false);
         }
         else
@@ -129,11 +130,12 @@ public class UIManager : MonoBehaviour
         if (!TipsIsShowing | breakLast)
         {
             TipsIsShowing = true;
+            int tipsNum = ++tipsCount;
             Tips.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = Text;
             Tips.transform.localPosition = new Vector3(Tips.transform.localPosition.x, posY);
             Tips.gameObject.SetActive(true);
             yield return new WaitForSeconds(Time);
-            if (Tips == null)
+            if (Tips == null || tipsNum != tipsCount)
             {
                 yield break;
             }

@@ -14,9 +14,10 @@ public class 风主E特效: 子弹基类
     protected override int elementAmount => 2;
     protected override int poiseDamage => 1;
 
-    void Start()
+    void OnEnable()
     {
         isThroughout = true;
+        element = Element.风;
         produceBall = false;
         GetComponent<SpriteRenderer>().sprite = 风;
     }

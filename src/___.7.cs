@@ -71,7 +71,7 @@ public class 芭芭拉 : 角色基类 {
         ring.transform.SetParent(transform);
 
         AddElement(Element.水);
-        StartCoroutine(Treat(5, this, E自身治疗量, 4));
+        StartCoroutine(Treat(E自身治疗间隔, this, E自身治疗量, 4));
     }
 
     //范围治疗

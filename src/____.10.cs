@@ -171,11 +171,11 @@ public abstract class 子弹基类 : MonoBehaviour
                 isHit = true;
             }
             OnHitShield(shield);
-            (float hurtValue, bool crit) = 伤害计算器.Instance.HurtAkuma(atk, Element, elementAmount, character, akuma, hurtType);
+            (float hurtValue, bool crit) = 伤害计算器.Instance.HurtAkuma(atk, Element, elementAmount, character, shield.akuma, hurtType);
             string htp = hurtType;
             if (crit)
                 htp += "暴击";
-            元素反应管理器.Instance.ElementalReactions(Element, elementAmount, poiseDamage, akuma, character, shield, 2);
+            元素反应管理器.Instance.ElementalReactions(Element, elementAmount, poiseDamage, shield.akuma, character, shield, 2);
             shield.akuma.OnHurtShield(hurtValue, Element, elementAmount, poiseDamage, htp);
         }
     }

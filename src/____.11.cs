@@ -233,6 +233,11 @@ public abstract class 角色基类 : MonoBehaviour
         {
             atkBonus = 1.4f;
         }
+        // 满血放置时的战意汹涌加成，受伤时由Hp扣回
+        if (Buff管理器.Instance.buffList.Contains("战意汹涌") && hp >= actMaxHp)
+        {
+            atkBonus += 0.3f;
+        }
         if(Buff管理器.Instance.buffList.Contains("近战弓兵") && charInfo != null && charInfo.WeaponType.Contains("弓箭"))
         {
             if(CurrGrid.Point.x == 6)
@@ -372,10 +377,7 @@ public abstract class 角色基类 : MonoBehaviour
         float currTime = 0;
         while (currTime < wantTime)
         {
-            if (Time.timeScale > 0)
-            {
-                yield return null;
-            }
+            yield return null;
             currTime += Time.deltaTime;
             float param = currTime / wantTime;
             sp.color = Color.Lerp(initialColor, targetColor, param);
@@ -388,10 +390,7 @@ public abstract class 角色基类 : MonoBehaviour
             currTime = wantTime;
             while (currTime > 0)
             {
-                if (Time.timeScale > 0)
-                {
-                    yield return null;
-                }
+                yield return null;
                 currTime -= Time.deltaTime;
                 float param = currTime / wantTime;
                 sp.color = Color.Lerp(targetColor, initialColor, 1 - param);
@@ -676,7 +675,8 @@ public abstract class 角色基类 : MonoBehaviour
         if (buffs.ContainsKey(buff))
         {
             // 如果 buff 已经存在，只更新时间
-            StopCoroutine(ManageBuffLifetime(buff));
+            buffs[buff] = time;
+            return;
         }
         buffs[buff] = time;
         StartCoroutine(ManageBuffLifetime(buff));
@@ -898,6 +898,10 @@ public abstract class 角色基类 : MonoBehaviour
                 {
                     shileds.Add(name, maxValue);
                 }
+            }
+            else
+            {
+                shileds.Add(name, Mathf.Min(value, maxValue));
             }
         }
         HealthBar.UpdateBar(Hp, actMaxHp, shileds, 2000);

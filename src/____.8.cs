@@ -550,7 +550,7 @@ public abstract class 魔物基类 : MonoBehaviour
                 {
                     Singleton<LevelManager>.Instance.Completeness -= 1;
                     Singleton<AudioManager>.Instance.PlayEFAudio(AttackAudioClip, 0.7f);
-                    Hp = 0;
+                    Dead();
 
                 }
             }//除此以外都是尘世的平稳移动
@@ -842,6 +842,7 @@ public abstract class 魔物基类 : MonoBehaviour
                 if (preValue + value < maxValue) { shileds.Add(name, preValue + value); }
                 else { shileds.Add(name, maxValue); }
             }
+            else { shileds.Add(name, Mathf.Min(value, maxValue)); }
         }
         HealthBar.UpdateBar(Hp, maxHp, shileds);
     }

@@ -52,7 +52,7 @@ public class 伤害计算器 :MonoBehaviour
                     {
                         atk = Melt(atk, akuma, chara, 2);
                     }
-                    if (akuma.ElementOnBody.Contains(Element.冻结))
+                    else if (akuma.ElementOnBody.Contains(Element.冻结))
                     {
                         atk = Melt(atk, akuma, chara, 2);
                     }
@@ -63,7 +63,7 @@ public class 伤害计算器 :MonoBehaviour
                     {
                         atk = Vaporize(atk, akuma, chara, 2);
                     }
-                    if (akuma.ElementOnBody.Contains(Element.燃烧))
+                    else if (akuma.ElementOnBody.Contains(Element.燃烧))
                     {
                         atk = Vaporize(atk, akuma, chara, 2);
                     }
@@ -74,7 +74,7 @@ public class 伤害计算器 :MonoBehaviour
                     {
                         atk = Melt(atk, akuma, chara, 1.5f);
                     }
-                    if (akuma.ElementOnBody.Contains(Element.燃烧))
+                    else if (akuma.ElementOnBody.Contains(Element.燃烧))
                     {
                         atk = Melt(atk, akuma, chara, 1.5f);
                     }

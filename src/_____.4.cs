@@ -89,7 +89,11 @@ public abstract class 丘丘人射手基类 : 丘丘人基类
                 //判断是不是在警戒范围
                 if (网格管理器.Instance.GetThisLineGridByWorldPos(transform.position, (int)CurrGrid.Point.y,false) != null)
                 {
-                    ChargeState = 1;
+                    // Starts aiming once; setting it on every poll would clear breakCounter each time.
+                    if (CurrState != AkumaState.Aim)
+                    {
+                        ChargeState = 1;
+                    }
                 }
                 else
                 {
@@ -125,6 +129,8 @@ public abstract class 丘丘人射手基类 : 丘丘人基类
 
         if (CurrState != AkumaState.Aim || breakCounter >= correct)
         {
+            // The knockback breaks the aim, which would otherwise block it.
+            RecoverToWalk();
             yield return StartCoroutine(base.Repulsed(time, speed, chara,tag));
         }
     }

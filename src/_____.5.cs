@@ -41,10 +41,13 @@ public class 冲锋丘丘人 : 丘丘人基类
 
     private void Recover()
     {
+        if (isHighSpeed)
+        {
+            DefBonus -= 0.5f;
+        }
         isHighSpeed = false;
         actualSpeed = akumaInfo.Speed+ UnityEngine.Random.Range(-akumaInfo.SpeedFloat, akumaInfo.SpeedFloat);
         actualATK = akumaInfo.Atk;
-        DefBonus -= 0.5f;
     }
 
     public void SpAttack()

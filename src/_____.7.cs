@@ -6,6 +6,7 @@ public class 木盾丘丘人 : 丘丘人基类
 {
     public Sprite shield;
     public Sprite shieldBurn;
+    private bool isBurning; // 燃烧中的盾不再叠加燃烧
 
     protected override Element Element_A => Element.物理;
 
@@ -28,7 +29,10 @@ public class 木盾丘丘人 : 丘丘人基类
         StartColorEF(0.2f, Shield.GetComponent<SpriteRenderer>());
         if (hurtElement == Element.火)
         {
-            StartCoroutine(BurnShield());
+            if (!isBurning)
+            {
+                StartCoroutine(BurnShield());
+            }
             // Fire damage is scaled by elementAmount and also sets the shield burning.
             hurtValue *= elementAmount;
         }
@@ -42,6 +46,7 @@ public class 木盾丘丘人 : 丘丘人基类
 
     IEnumerator BurnShield()
     {
+        isBurning = true;
         Shield.GetComponent<SpriteRenderer>().sprite = shieldBurn;
         // Burns maxHp/2 every 0.5 seconds until the shield breaks. Water, ice or freeze on the
         // shield puts out the fire and restores the normal sprite.
@@ -58,5 +63,6 @@ public class 木盾丘丘人 : 丘丘人基类
                 break;
             }
         }
+        isBurning = false;
     }
 }

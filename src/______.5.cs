@@ -9,6 +9,7 @@ public class 木盾丘丘暴徒 : 丘丘暴徒基类
 {
     public Sprite shield;
     public Sprite shieldBurn;
+    private bool isBurning; // 燃烧中的盾不再叠加燃烧
     public GameObject redEyeEf;
 
     protected override Element Element_A => Element.物理;
@@ -34,7 +35,7 @@ public class 木盾丘丘暴徒 : 丘丘暴徒基类
         // also starts burning.
         if (hurtElement == Element.火)
         {
-            if (Shield.ElementOnBody.Contains(Element.火))
+            if (Shield.ElementOnBody.Contains(Element.火) && !isBurning)
             {
                 StartCoroutine(BurnShield()); 
             }
@@ -52,6 +53,7 @@ public class 木盾丘丘暴徒 : 丘丘暴徒基类
     /// </summary>
     IEnumerator BurnShield()
     {
+        isBurning = true;
         Shield.GetComponent<SpriteRenderer>().sprite = shieldBurn;
         while(Shield.Hp > 0)
         {
@@ -66,6 +68,7 @@ public class 木盾丘丘暴徒 : 丘丘暴徒基类
                 break;
             }
         }
+        isBurning = false;
         // In challenge mode, a shield burnt to zero enrages the brute once: attack x1.6, atkSpeed
         // 1.5 and actualSpeed divided by 1.5. The active-effect check keeps this from stacking.
         if(Shield.Hp <= 0 && Singleton<PlayerManager>.Instance.challengeMode && !redEyeEf.activeInHierarchy)

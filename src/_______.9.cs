@@ -42,7 +42,6 @@ public abstract class 蓄力弓角色基类 : 角色基类
         CumulativePoiseDamage = 0;
         ChargeState = 1;
 
-        AudioManager.Instance.PlayEFAudio(蓄力音效, 0.5f);
         if (Time.timeScale == 1)
         {
             AudioManager.Instance.PlayEFAudio(蓄力音效, 0.5f);

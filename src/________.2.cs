@@ -8,7 +8,7 @@ public class 火深渊法师的火龙 : 子弹基类
 
     private int hurtNum;
 
-    private void Start()
+    private void OnEnable()
     {
         isThroughout = true;
         hurtNum = 0;

@@ -64,7 +64,8 @@ public class 迪卢克_殷红终夜 : 角色基类
 
     private void SKL_E()
     {
-        switch (attackNum)
+        // With 迟滞之水 the skill comes every third attack, so 3, 6 and 9 take the stages of 2, 4 and 6.
+        switch (Buff管理器.Instance.buffList.Contains("迟滞之水") ? attackNum * 2 / 3 : attackNum)
         {
             case 2:
                 Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.迪卢克E, 0.8f);

@@ -14,6 +14,12 @@ public class 传送带 : MonoBehaviour
     public int maxCards = 8;
     private float timer;
 
+    private void Awake()
+    {
+        //准备阶段才显示，显示时就送来第一张
+        timer = interval;
+    }
+
     public void Show(bool isShow)
     {
         gameObject.SetActive(isShow);

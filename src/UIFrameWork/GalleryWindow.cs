@@ -110,7 +110,7 @@ namespace UIFrameWork
                             Button button = item.GetComponent<Button>();
                             button.onClick.RemoveAllListeners();
                             button.onClick.AddListener(()=>ShowMonsterInfo(item,info));
-                            if (i == 0) {
+                            if (_cruItem.Count == 1) {
                                 ShowMonsterInfo(item, info);
                             }
                         }
@@ -137,7 +137,7 @@ namespace UIFrameWork
                             var button = item.GetComponent<Button>();
                             button.onClick.RemoveAllListeners();
                             button.onClick.AddListener(() => ShowWeaponInfo(item, info));
-                            if (i == 0) {
+                            if (_cruItem.Count == 1) {
                                 ShowWeaponInfo(item, info);
                             }
                         }
@@ -169,7 +169,7 @@ namespace UIFrameWork
                             Button button = item.GetComponent<Button>();
                             button.onClick.RemoveAllListeners();
                             button.onClick.AddListener(()=>ShowCharacterInfo(item, info));
-                            if (i == 0) {
+                            if (_cruItem.Count == 1) {
                                 ShowCharacterInfo(item, info);
                             }
                         }

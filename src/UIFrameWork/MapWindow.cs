@@ -225,24 +225,28 @@ namespace UIFrameWork
                 case 1:
                     {
                         Singleton<PlayerManager>.Instance.difficulty = 1f;
+                        Singleton<PlayerManager>.Instance.challengeMode = false;
                         dataCompt.DIfficultyNumText.text = "简单";
                         break;
                     }
                 case 2:
                     {
                         Singleton<PlayerManager>.Instance.difficulty = 2.5f;
+                        Singleton<PlayerManager>.Instance.challengeMode = false;
                         dataCompt.DIfficultyNumText.text = "普通";
                         break;
                     }
                 case 3:
                     {
                         Singleton<PlayerManager>.Instance.difficulty = 4f;
+                        Singleton<PlayerManager>.Instance.challengeMode = false;
                         dataCompt.DIfficultyNumText.text = "困难";
                         break;
                     }
                 case 4:
                     {
                         Singleton<PlayerManager>.Instance.difficulty = 4f;
+                        Singleton<PlayerManager>.Instance.challengeMode = true;
                         dataCompt.DIfficultyNumText.text = "绝境";
                         break;
                     }
@@ -270,8 +274,8 @@ namespace UIFrameWork
                     }
                 case 4:
                     {
-                        dataCompt.DIfficultyNumText.text = "困难";
-                        dataCompt.ModeSliderSlider.value = 3f;
+                        dataCompt.DIfficultyNumText.text = Singleton<PlayerManager>.Instance.challengeMode ? "绝境" : "困难";
+                        dataCompt.ModeSliderSlider.value = Singleton<PlayerManager>.Instance.challengeMode ? 4f : 3f;
                         break;
                     }
             }

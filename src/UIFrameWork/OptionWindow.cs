@@ -68,8 +68,8 @@ namespace UIFrameWork
             dataCompt.BGMSliderSlider.value = Singleton<AudioManager>.Instance.bgmAudioSource.volume;
             dataCompt.EFSliderSlider.value = Singleton<AudioManager>.Instance.effectAudioSource.volume;
             dataCompt.VoiceSliderSlider.value = Singleton<AudioManager>.Instance.VoiceAudioSource.volume;
-            // Difficulty is stored as 1, 2.5 or 4, not as the slider step.
-            dataCompt.ModeSliderSlider.value = Singleton<PlayerManager>.Instance.difficulty;
+            // Difficulty is stored as 1, 2.5 or 4, not as the slider step: 4 is step 4 with challengeMode, else step 3.
+            dataCompt.ModeSliderSlider.value = Singleton<PlayerManager>.Instance.difficulty == 1 ? 1 : Singleton<PlayerManager>.Instance.difficulty == 2.5f ? 2 : Singleton<PlayerManager>.Instance.challengeMode ? 4 : 3;
             // Shown with one decimal: a volume of 0.37 displays as "0.4".
             dataCompt.MusicNumText.text = Convert.ToSingle(Math.Round(Singleton<AudioManager>.Instance.bgmAudioSource.volume, 1)).ToString();
             dataCompt.SoundEfNumText.text = Convert.ToSingle(Math.Round(Singleton<AudioManager>.Instance.effectAudioSource.volume, 1)).ToString();
