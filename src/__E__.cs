@@ -14,7 +14,7 @@ public class 风主E特效: 子弹基类
     protected override int elementAmount => 2;
     protected override int poiseDamage => 1;
 
-    void OnEnable()
+    void Start()
     {
         isThroughout = true;
         element = Element.风;

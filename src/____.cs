@@ -46,6 +46,8 @@ public abstract class 丘丘萨满基类:丘丘人基类
         // change.
         if (CurrState != AkumaState.Aim || breakCounter >= 2)
         {
+            // The knockback breaks the aim, which would otherwise block it.
+            RecoverToWalk();
             yield return StartCoroutine(base.Repulsed(time, speed, chara,tag));
         }
     }

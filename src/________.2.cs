@@ -8,7 +8,7 @@ public class 火深渊法师的火龙 : 子弹基类
 
     private int hurtNum;
 
-    private void OnEnable()
+    private void Start()
     {
         isThroughout = true;
         hurtNum = 0;

@@ -9,7 +9,7 @@ public class 风丘丘萨满的龙卷风 : 子弹基类
 
     private int hurtNum;
 
-    private void OnEnable()
+    private void Start()
     {
         isThroughout = true;
         hurtNum = 0;

@@ -80,6 +80,20 @@ namespace Tests
             Assert.True(UIModule.Ins.GetWindow<HallWindow>().Visible);
         }
 
+        // Issue 16, 26: a monster that reaches the monolith drops nothing, unlike one that is killed.
+        [Fact]
+        public void AMonsterReachingTheMonolithDropsNothing()
+        {
+            using var game = new TestGame();
+            Fight(game, 0);
+            game.Run("mouse -5.55 -1.1", "press left", "mouse 1.45 -1.1", "press left");
+            魔物刷新管理器.Instance.CreateAkuma("遗迹守卫", false, 2, new Vector2(-5.9f, 0));
+            for (int i = 0; i < 100 && Level.Completeness == 3; i++)
+                game.Run("wait 0.1");
+            Assert.Equal(2, Level.Completeness);
+            Assert.Null(Object.FindObjectOfType<元素晶球>());
+        }
+
         // 3
         [Fact]
         public void TheRewardPanelUnlocksWhatTheRewardNamesAndSaves()

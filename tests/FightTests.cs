@@ -99,6 +99,15 @@ namespace Tests
             game.Run("wait 5");
             Assert.InRange(shooter.transform.position.x, 7.2f, 7.5f);
             Assert.True(paimon.Hp <= 240 && paimon.Hp % 30 == 0);
+
+            // Issue 16, 17: two breaks while aiming let a knockback through.
+            float x = shooter.transform.position.x;
+            game.Run("wait 0.5");
+            shooter.AddBreak(2, null);
+            game.Run("wait 0.1");
+            shooter.BeRepulsed(0.5f, 0.3f, null, "test");
+            game.Run("wait 0.3");
+            Assert.True(shooter.transform.position.x > x);
         }
 
         // Issue 5, 4
@@ -357,6 +366,118 @@ namespace Tests
             UI.ReturnToStartButton();
             game.Run("wait 1");
             Assert.Empty(Singleton<Buff管理器>.Instance.buffList);
+        }
+
+        // Issue 16, 5: an arrow on a shield is reckoned against the shield's owner (here one with full defence).
+        [Fact]
+        public void AShieldHitUsesItsOwnersDefence()
+        {
+            using var game = Fight(4);
+            Place(game, 1, "安柏", 3);
+            魔物基类 goblin = Spawn("木盾丘丘人", 3);
+            goblin.DefBonus = 1;
+            game.Run("wait 3");
+            Assert.Equal(goblin.Shield.MaxHp, goblin.Shield.Hp);
+        }
+
+        // Issue 16, 10 and 18: fire hits on a burning wooden shield start no second burn.
+        [Fact]
+        public void FireOnAWoodenShieldBurnsItOnce()
+        {
+            using var game = Fight(13);
+            魔物基类 goblin = Spawn("木盾丘丘人", 7);
+            for (int i = 0; i < 3; i++)
+                goblin.OnHurtShield(0, Element.火);
+            game.Run("wait 0.55");
+            Assert.Equal(goblin.Shield.MaxHp - goblin.maxHp / 2, goblin.Shield.Hp);
+
+            魔物基类 brute = Spawn("木盾丘丘暴徒", 8);
+            brute.Shield.ElementOnBody.Add(Element.火);
+            for (int i = 0; i < 3; i++)
+                brute.OnHurtShield(0, Element.火);
+            game.Run("wait 0.85");
+            Assert.Equal(brute.Shield.MaxHp - brute.maxHp / 2, brute.Shield.Hp);
+        }
+
+        // Issue 16, 9: a charge hit that comes after the charge ended takes no defence away.
+        [Fact]
+        public void AChargersDefenceComesBackWhenItsChargeEnds()
+        {
+            using var game = Fight(14);
+            冲锋丘丘人 charger = (冲锋丘丘人)Spawn("冲锋丘丘人", 8);
+            float defence = charger.DefBonus;
+            game.Run("wait 0.2");
+            Assert.Equal(defence + 0.5f, charger.DefBonus);
+            charger.SpAttack();
+            charger.SpAttack();
+            Assert.Equal(defence, charger.DefBonus);
+        }
+
+        // Issue 16, 11: a bow's charge sound plays once at normal speed.
+        [Fact]
+        public void ABowChargePlaysItsSoundOnce()
+        {
+            using var game = Fight(15, bag => bag.currCharacter.Add("迪奥娜"), "Card16/迪奥娜");
+            Conf.冰元素箭蓄力.length = 1;
+            Place(game, 0, "迪奥娜", 3);
+            Assert.Single(Singleton<AudioManager>.Instance.gameObject.GetComponentsInChildren<AudioSource>(), a => a.name == Conf.冰元素箭蓄力.name);
+        }
+
+        // Issue 16, 14: the traveller's wind skill takes up the element of the first burning monster it hits.
+        [Fact]
+        public void WindSkillTakesUpTheElementItHits()
+        {
+            using var game = Fight(16);
+            魔物基类 burning = Spawn("丘丘人", 8);
+            burning.ElementOnBody.Add(Element.火);
+            风主E特效 wind = ObjectPoolManager.Instance.GetObject(Conf.风主E特效.name, Conf.风主E特效).GetComponent<风主E特效>();
+            Vector3 from = burning.transform.position - new Vector3(1, 0);
+            wind.Init(50, from, 300, 2, false, from + Vector3.right, Traveller, null);
+            game.Run("wait 0.3");
+            Assert.Same(wind.火, wind.GetComponent<SpriteRenderer>().sprite);
+        }
+
+        // Issue 16, 15: a buff applied again runs from its new time on one countdown.
+        [Fact]
+        public void ABuffAppliedAgainLastsItsNewTime()
+        {
+            using var game = Fight(17);
+            角色基类 paimon = Place(game, 0, "派蒙", 1);
+            paimon.ApplyBuff("test", 1);
+            game.Run("wait 0.5");
+            paimon.ApplyBuff("test", 1);
+            game.Run("wait 0.8");
+            Assert.True(paimon.buffs.ContainsKey("test"));
+            game.Run("wait 0.3");
+            Assert.False(paimon.buffs.ContainsKey("test"));
+        }
+
+        // Issue 16, 25: 战意汹涌 gives its bonus to a character placed at full health and takes it back on the first hurt.
+        [Fact]
+        public void FullHealthBonusComesWithPlacing()
+        {
+            using var game = Fight(18);
+            Singleton<Buff管理器>.Instance.buffList.Add("战意汹涌");
+            角色基类 amber = Place(game, 1, "安柏", 3);
+            Assert.Equal(1.3f, amber.atkBonus, 3);
+            amber.Hurt(60);
+            Assert.Equal(1f, amber.atkBonus, 3);
+        }
+
+        // Issue 16, 22: with 迟滞之水, 迪卢克·殷红终夜's third attack is its first skill stage.
+        [Fact]
+        public void SlowWaterPutsDilucsSkillOnEveryThirdAttack()
+        {
+            using var game = Fight(19, bag => bag.currCharacter.AddRange(new[] { "迪卢克", "迪卢克·殷红终夜" }), "Card12/迪卢克", "Card13/迪卢克·殷红终夜");
+            Singleton<Buff管理器>.Instance.buffList.Add("迟滞之水");
+            Player.PrimogemNum = 500;
+            game.Run("wait 0.1");
+            Place(game, 0, "迪卢克", 3);
+            Place(game, 1, "迪卢克·殷红终夜", 3);
+            魔物基类 goblin = Spawn("丘丘人", -0.8f);
+            goblin.maxHp = goblin.Hp = 100000;
+            game.Run("wait 4.7");
+            Assert.NotNull(ObjectPoolManager.Instance.transform.Find("迪卢克spE1特效"));
         }
     }
 }

@@ -79,9 +79,11 @@ namespace Tests
             Transform levels = Window<MapWindow>().dataCompt.LevelsTransform;
             Assert.Equal(Camera.main.transform.position.x, levels.GetChild(1).position.x, 3);
             Bag.AddLevel("1-2");
-            game.Run("click MapWindow/MoveToNextLevelButton", "wait 0.4", "slider MapWindow/ModeSliderSlider 1");
+            game.Run("click MapWindow/MoveToNextLevelButton", "wait 0.4", "slider MapWindow/ModeSliderSlider 4");
+            Assert.True(Player.challengeMode);
+            game.Run("slider MapWindow/ModeSliderSlider 1");
             Assert.Equal(Camera.main.transform.position.x, levels.GetChild(2).position.x, 3);
-            Assert.Equal("简单", Window<MapWindow>().dataCompt.DIfficultyNumText.text);
+            Assert.Equal(("简单", false), (Window<MapWindow>().dataCompt.DIfficultyNumText.text, Player.challengeMode));
             Assert.Contains("\"difficulty\": 1.0", SaveFile(game));
 
             game.Run("click LevelsTransform/1-2", "wait 0.05");
@@ -145,6 +147,16 @@ namespace Tests
             Assert.False(Visible<InstructionWindow>());
         }
 
+        // Issue 15, 24: with the first entry not owned, the details show the first entry listed.
+        [Fact]
+        public void GalleryDetailsStartAtTheFirstOwnedEntry()
+        {
+            using var game = new TestGame();
+            Bag.currCharacter.Remove("派蒙");
+            game.Run("click HallWindow/CharacterGalleryButton");
+            Assert.Equal("安柏", Window<GalleryWindow>().dataCompt.NameText.text);
+        }
+
         // 6
         [Fact]
         public void BuyingTakesMoraAndUnlocksByTypeAndSaves()
@@ -204,6 +216,9 @@ namespace Tests
             Assert.Contains("\"showHealthBar\": false", SaveFile(game));
             game.Run("click OptionWindow/CloseButton");
             Assert.False(Visible<OptionWindow>());
+            // Issue 15, 4: reopened, the slider stands on the stored difficulty's step.
+            game.Run("click HallWindow/OptionButton", "slider OptionWindow/ModeSliderSlider 3", "click OptionWindow/CloseButton", "click HallWindow/OptionButton");
+            Assert.Equal((3f, "困难"), (option.ModeSliderSlider.value, option.DIfficultyNumText.text));
         }
 
         // 8

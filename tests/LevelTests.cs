@@ -163,6 +163,9 @@ namespace Tests
             Assert.Equal(LevelState.Prepare, Level.CurrLVState);
             Assert.Equal(Singleton<ModeManager>.Instance.LimitionInfo["1-15"], BarCards());
             Assert.All(UI.CardBar.ChosenCards, c => Assert.True(c.isLocked));
+            // Issue 15, 2: a level that the limits do not name gives no cards.
+            Level.levelInfoItem = Game.LevelInfo.LevelInfoList[0];
+            Assert.Empty(Singleton<ModeManager>.Instance.SetCards());
         }
 
         // Rules: no placing on the traveller, Air or disabled cells, or another character, or without primogems

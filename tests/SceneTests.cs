@@ -117,6 +117,7 @@ namespace Tests
             first.Run("click OptionButton", "toggle IsWindowToggle on", "quit");
             Assert.False(Screen.fullScreen);
             int width = Screen.width, height = Screen.height;
+            Assert.Equal((1280, 720), (width, height));
 
             using var second = new TestGame(first.SaveDir);
             Assert.False(Screen.fullScreen);
