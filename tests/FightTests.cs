@@ -303,6 +303,13 @@ namespace Tests
 
             魔物基类 wet = Spawn("水史莱姆", 8);
             Assert.Equal(150f, 伤害计算器.Instance.HurtAkuma(100, Element.火, 1, null, wet, "usual").Item1);
+            // Issue 16, 16 and 21: ice with frozen, or fire with burning, react once.
+            魔物基类 icy = Spawn("丘丘人", 7);
+            icy.ElementOnBody.AddRange(new[] { Element.冰, Element.冻结 });
+            Assert.Equal(200f, 伤害计算器.Instance.HurtAkuma(100, Element.火, 1, null, icy, "usual").Item1);
+            魔物基类 burning = Spawn("丘丘人", 7);
+            burning.ElementOnBody.AddRange(new[] { Element.火, Element.燃烧 });
+            Assert.Equal(200f, 伤害计算器.Instance.HurtAkuma(100, Element.水, 1, null, burning, "usual").Item1);
             Assert.Contains("蒸发", game.Run("show 血条"));
         }
 
