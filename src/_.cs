@@ -43,6 +43,10 @@ public class 琴 : 角色基类
 
     void SKL_E()
     {
+        if (Singleton<LevelManager>.Instance.CurrLVState != LevelState.Fight)
+        {
+            return;
+        }
         if (!Detectors.CheckAkumaOrShield(false))
         {
             return;

@@ -425,9 +425,9 @@ public abstract class 角色基类 : MonoBehaviour
 
     protected IEnumerator Light(int time) // 破盾闪烁特效
     {
-        float timer = 0f;
         foreach (SpriteRenderer sp in sps)
         {
+            float timer = 0f;
             if (isLightByCard || isLightByRetreat)
             {
                 break;

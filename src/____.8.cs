@@ -373,9 +373,9 @@ public abstract class 魔物基类 : MonoBehaviour
             StopCoroutine(superconduct);
 
         }
-        else
+        else if (ElementDamageDef.ContainsKey(Element.物理))
         {
-            StartElementDefDown(Element.物理, 0.25f, 12f);
+            ElementDamageDef[Element.物理] -= 0.25f;
         }
         superconduct = StartCoroutine(DoSuperconduct());
     }
@@ -388,6 +388,7 @@ public abstract class 魔物基类 : MonoBehaviour
             yield return new WaitForSeconds(1);
             superconductTimer -= 1;
         }
+        if (ElementDamageDef.ContainsKey(Element.物理)) { ElementDamageDef[Element.物理] += 0.25f; }
         superconduct = null;
     }
 

@@ -23,7 +23,7 @@ public class 伤害计算器 :MonoBehaviour
                 atk *= extraBonus;
             }
 
-            if (hurtType.Contains("usual") && Random.Range(0, 100) <= chara.critRate * 100)
+            if (hurtType.Contains("usual") && Random.Range(0, 100) < chara.critRate * 100)
             {
                 atk *= chara.critDamage;
                 isCrit = true;
