@@ -10,7 +10,7 @@ namespace UIFrameWork
     {
         public GalleryWindowDataComponent dataCompt = null;
         private Stack<GameObject> _pool = new Stack<GameObject>();
-        private List<GameObject> _cruItem = new List<GameObject>();
+        private List<GameObject> _curItem = new List<GameObject>();
         private GalleryType _galleryType;
 
         public override void OnAwake()
@@ -110,7 +110,7 @@ namespace UIFrameWork
                             Button button = item.GetComponent<Button>();
                             button.onClick.RemoveAllListeners();
                             button.onClick.AddListener(()=>ShowMonsterInfo(item,info));
-                            if (_cruItem.Count == 1) {
+                            if (_curItem.Count == 1) {
                                 ShowMonsterInfo(item, info);
                             }
                         }
@@ -137,7 +137,7 @@ namespace UIFrameWork
                             var button = item.GetComponent<Button>();
                             button.onClick.RemoveAllListeners();
                             button.onClick.AddListener(() => ShowWeaponInfo(item, info));
-                            if (_cruItem.Count == 1) {
+                            if (_curItem.Count == 1) {
                                 ShowWeaponInfo(item, info);
                             }
                         }
@@ -169,7 +169,7 @@ namespace UIFrameWork
                             Button button = item.GetComponent<Button>();
                             button.onClick.RemoveAllListeners();
                             button.onClick.AddListener(()=>ShowCharacterInfo(item, info));
-                            if (_cruItem.Count == 1) {
+                            if (_curItem.Count == 1) {
                                 ShowCharacterInfo(item, info);
                             }
                         }
@@ -251,7 +251,7 @@ namespace UIFrameWork
             } else {
                 item = Instantiate(dataCompt.ItemGameObject, dataCompt.ItemGameObject.transform.parent);
             }
-            _cruItem.Add(item);
+            _curItem.Add(item);
             item.transform.SetAsLastSibling();
             item.SetActive(true);
             return item;
@@ -268,10 +268,10 @@ namespace UIFrameWork
         /// 返回所有物体
         /// </summary>
         private void ReturnAllItem() {
-            for (int i = 0; i < _cruItem.Count; i++) {
-                ReturnItem(_cruItem[i]);
+            for (int i = 0; i < _curItem.Count; i++) {
+                ReturnItem(_curItem[i]);
             }
-            _cruItem.Clear();
+            _curItem.Clear();
         }
         #endregion
 

@@ -9,7 +9,7 @@ namespace UIFrameWork
     {
         public InstructionWindowDataComponent dataCompt=null;
         private Stack<GameObject> _pool = new Stack<GameObject>();
-        private List<GameObject> _cruItem=new List<GameObject>();
+        private List<GameObject> _curItem=new List<GameObject>();
         public override void OnAwake()
         {
             dataCompt = gameObject.GetComponent<InstructionWindowDataComponent>();
@@ -81,7 +81,7 @@ namespace UIFrameWork
             } else {
                 item = Instantiate(dataCompt.ItemGameObject, dataCompt.ItemGameObject.transform.parent);
             }
-            _cruItem.Add(item);
+            _curItem.Add(item);
             item.transform.SetAsLastSibling();
             item.SetActive(true);
             return item;
@@ -98,10 +98,10 @@ namespace UIFrameWork
         /// 返回所有物体
         /// </summary>
         private void ReturnAllItem() {
-            for (int i = 0; i < _cruItem.Count; i++) {
-                ReturnItem(_cruItem[i]);
+            for (int i = 0; i < _curItem.Count; i++) {
+                ReturnItem(_curItem[i]);
             }
-            _cruItem.Clear();
+            _curItem.Clear();
         }
         #endregion
         #endregion

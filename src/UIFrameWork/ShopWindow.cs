@@ -10,10 +10,10 @@ namespace UIFrameWork
     {
         public ShopWindowDataComponent dataCompt;
         /// <summary>
-        /// Hidden items ready for reuse; _cruItem holds the ones currently listed.
+        /// Hidden items ready for reuse; _curItem holds the ones currently listed.
         /// </summary>
         private Stack<GameObject> _pool=new Stack<GameObject>();
-        private List<GameObject> _cruItem= new List<GameObject>();
+        private List<GameObject> _curItem= new List<GameObject>();
         private int _curGoodid;
 
         public override void OnAwake()
@@ -152,7 +152,7 @@ namespace UIFrameWork
             {
                 item = GameObject.Instantiate(dataCompt.ItemGameObject,dataCompt.ItemGameObject.transform.parent);
             }
-            _cruItem.Add(item);
+            _curItem.Add(item);
             // Keeps on-screen order equal to list order when pooled items are reused.
             item.transform.SetAsLastSibling();
             item.SetActive(true);
@@ -167,11 +167,11 @@ namespace UIFrameWork
 
         private void ReturnAllItem()
         {
-            for (int i = 0; i < _cruItem.Count; i++)
+            for (int i = 0; i < _curItem.Count; i++)
             {
-                ReturnItem(_cruItem[i]);
+                ReturnItem(_curItem[i]);
             }
-            _cruItem.Clear();
+            _curItem.Clear();
         }
 
         public void OnCloseButtonClick()
