@@ -155,17 +155,17 @@ namespace UIFrameWork
                         if (Singleton<GameManager>.Instance.CharInfo.CharInfoList[i] == null || Singleton<BagManager>.Instance.currCharacter.Contains(Singleton<GameManager>.Instance.CharInfo.CharInfoList[i].Name)) {
                             GalleryItem item = GetItem().GetComponent<GalleryItem>();
                             CharInfoItem info = Singleton<GameManager>.Instance.CharInfo.CharInfoList[i];
-                            GameObject gameObjecct = Singleton<GameManager>.Instance.GameConf.CharCard[info.Id];
+                            GameObject gameObject = Singleton<GameManager>.Instance.GameConf.CharCard[info.Id];
                             item.monster.SetActive(false);
                             item.charactar.SetActive(true);
-                            Sprite sprite = gameObjecct.transform.Find("元素图标")?.GetComponent<Image>()?.sprite;
+                            Sprite sprite = gameObject.transform.Find("元素图标")?.GetComponent<Image>()?.sprite;
                             if (sprite != null) {
                                 item.charaElementImg.gameObject.SetActive(true);
                                 item.charaElementImg.sprite = sprite;
                             } else {
                                 item.charaElementImg.gameObject.SetActive(false);
                             }
-                            item.charaImg.sprite = gameObjecct.transform.Find("图片").GetComponent<Image>().sprite;
+                            item.charaImg.sprite = gameObject.transform.Find("图片").GetComponent<Image>().sprite;
                             Button button = item.GetComponent<Button>();
                             button.onClick.RemoveAllListeners();
                             button.onClick.AddListener(()=>ShowCharacterInfo(item, info));
