@@ -81,10 +81,10 @@ namespace FGameMain
         {
             base.OnReset();
             // Iterate a copy, because _DoDisposeEntity removes entries from mEntitiesDic.
-            Dictionary<int, Entity> _m = new Dictionary<int, Entity>(mEntitiesDic);
+            Dictionary<int, Entity> entities = new Dictionary<int, Entity>(mEntitiesDic);
             mEntitiesList.Clear();
             mDisposeEntities.Clear();
-            foreach (KeyValuePair<int, Entity> item in _m)
+            foreach (KeyValuePair<int, Entity> item in entities)
             {
                 _DoDisposeEntity(item.Value);
             }
@@ -96,8 +96,8 @@ namespace FGameMain
         {
             base.OnDispose();
 
-            Dictionary<int, Entity> _m = new Dictionary<int, Entity>(mEntitiesDic);
-            foreach (KeyValuePair<int, Entity> item in _m)
+            Dictionary<int, Entity> entities = new Dictionary<int, Entity>(mEntitiesDic);
+            foreach (KeyValuePair<int, Entity> item in entities)
             {
                 _DoDisposeEntity(item.Value);
             }
