@@ -27,8 +27,6 @@ namespace UIFrameWork
 
         public void InitComponent(WindowBase target)
         {
-            // A non-null target that is not a GalleryWindow makes this cast throw
-            // InvalidCastException.
             var mWindow = (GalleryWindow)target;
 
             target.AddButtonClickListener(CloseButton, mWindow.OnCloseButtonClick);

@@ -23,8 +23,6 @@ namespace UIFrameWork
 
         public void InitComponent(WindowBase target)
         {
-            // A non-null target that is not a HallWindow makes this cast throw, so no button gets
-            // bound.
             var mWindow = (HallWindow)target;
 
             // Each of the eight buttons maps to the HallWindow handler of the matching name.

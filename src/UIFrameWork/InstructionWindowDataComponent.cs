@@ -16,8 +16,7 @@ namespace UIFrameWork
         public Button CloseButton;
 
         /// <summary>
-        /// Only the close button is bound. A non-null target that is not an InstructionWindow makes
-        /// the cast throw.
+        /// Only the close button is bound.
         /// </summary>
         public void InitComponent(WindowBase target)
         {

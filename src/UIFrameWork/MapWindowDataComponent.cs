@@ -27,7 +27,6 @@ namespace UIFrameWork
         /// </summary>
         public void InitComponent(WindowBase target)
         {
-            // A non-null target that is not a MapWindow makes this cast throw.
             var mWindow = (MapWindow)target;
 
             target.AddButtonClickListener(Endless1Button, mWindow.OnEndless1ButtonClick);

@@ -28,7 +28,6 @@ namespace UIFrameWork
         /// </summary>
         public void InitComponent(WindowBase target)
         {
-            // A non-null target that is not an OptionWindow makes this cast throw.
             var mWindow = (OptionWindow)target;
 
             target.AddToggleClickListener(IsShowDamageToggle, mWindow.OnIsShowDamageToggleChange);

@@ -15,8 +15,7 @@ namespace UIFrameWork
         public Button CloseButton;
 
         /// <summary>
-        /// Only the close button is bound. The cast throws for a non-null target that is not a
-        /// RewardWindow.
+        /// Only the close button is bound.
         /// </summary>
         public void InitComponent(WindowBase target)
         {

@@ -19,8 +19,7 @@ namespace UIFrameWork
         public Button CloseButton;
 
         /// <summary>
-        /// Only the close button is bound, and BuyBuyButton gets no listener here. The cast throws
-        /// for a non-null target that is not a ShopWindow.
+        /// Only the close button is bound, and BuyBuyButton gets no listener here.
         /// </summary>
         public void InitComponent(WindowBase target)
         {
