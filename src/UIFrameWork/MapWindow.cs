@@ -77,7 +77,7 @@ namespace UIFrameWork
                     obj.SetVisible(true);
                     if(obj.TryGetComponent<Image>( out Image img))
                     {
-                        string lvePath = (isHardMode, i) switch
+                        string lvPath = (isHardMode, i) switch
                         {
                             (true, 19) => "图片/UI/传送点/秘境1_绝境模式",
                             (true, _) => "图片/UI/传送点/传送锚点_绝境模式",
@@ -88,7 +88,7 @@ namespace UIFrameWork
                             img.color = Color.gray;
                         else
                             img.color = Color.white;
-                        img.sprite = Resources.Load<Sprite>(lvePath);
+                        img.sprite = Resources.Load<Sprite>(lvPath);
                     }
                 }
                 else
