@@ -91,7 +91,7 @@ public class 风魔龙 : 魔物基类
     protected override float OnHurt(float hurtValue, Element hurtElement, int ElementAmount, int poiseDamage, string hurtType = "usual")
     {
         // While any shield remains, hits only play a sound and never paralyse the boss.
-        if (shileds.Count > 0)
+        if (shields.Count > 0)
         {
             AudioManager.Instance.PlayEFAudio(GameManager.Instance.GameConf.风魔龙白盾受击, 0.2f);
         }

@@ -85,7 +85,7 @@ public abstract class 魔物基类 : MonoBehaviour
     public float repulseSpeed = 0;
 
     // 护盾类
-    public Dictionary<string, float> shileds = new Dictionary<string, float>();
+    public Dictionary<string, float> shields = new Dictionary<string, float>();
 
     // zzz类
     protected string WalkAnimation;
@@ -110,7 +110,7 @@ public abstract class 魔物基类 : MonoBehaviour
             }
             if (HealthBar != null && HealthBar.gameObject.activeInHierarchy)
             {
-                HealthBar.UpdateBar(Hp, maxHp, shileds, 2000);
+                HealthBar.UpdateBar(Hp, maxHp, shields, 2000);
             }
         }
     }
@@ -647,32 +647,32 @@ public abstract class 魔物基类 : MonoBehaviour
     public void Hurt(float hurtValue, Element hurtElement = Element.物理, int elementAmount = 1, int poiseDamage = 1, string hurtType = "usual")
     {
         float tmpHurtValue = hurtValue;
-        float shileded = 0;
-        while (tmpHurtValue > 0 && shileds.Count != 0)
+        float shielded = 0;
+        while (tmpHurtValue > 0 && shields.Count != 0)
         {
-            var shield = shileds.Last();
+            var shield = shields.Last();
             string tmpTag = shield.Key;
             float value = shield.Value;
             if (value > tmpHurtValue)
             {
-                shileds[tmpTag] -= tmpHurtValue;
-                shileded += tmpHurtValue;
+                shields[tmpTag] -= tmpHurtValue;
+                shielded += tmpHurtValue;
                 tmpHurtValue = 0;
                 break;
             }
             else
             {
                 tmpHurtValue -= value;
-                shileded += value;
-                shileds.Remove(tmpTag);
+                shielded += value;
+                shields.Remove(tmpTag);
             }
         }
 
-        if(shileded > 0)
+        if(shielded > 0)
         {
             string hurtElementText = hurtElement.ToString();
             if(hurtType.Contains("超载")) { hurtElementText = "超载";}
-            Instantiate(Singleton<GameManager>.Instance.GameConf.伤害数字, transform.position, Quaternion.identity, UIManager.Instance.transform.Find("血条")).GetComponent<伤害数字>().ShowHurtNum((int)Math.Round(shileded), hurtElementText, false, true, false);
+            Instantiate(Singleton<GameManager>.Instance.GameConf.伤害数字, transform.position, Quaternion.identity, UIManager.Instance.transform.Find("血条")).GetComponent<伤害数字>().ShowHurtNum((int)Math.Round(shielded), hurtElementText, false, true, false);
         }
 
         hurtValue = OnHurt(tmpHurtValue, hurtElement, elementAmount, poiseDamage, hurtType);
@@ -832,20 +832,20 @@ public abstract class 魔物基类 : MonoBehaviour
     {
         if (!stacking)
         {
-            shileds.Remove(name);
-            shileds.Add(name, value);
+            shields.Remove(name);
+            shields.Add(name, value);
         }
         else
         {
-            if (shileds.TryGetValue(name, out var preValue))
+            if (shields.TryGetValue(name, out var preValue))
             {
-                shileds.Remove(name);
-                if (preValue + value < maxValue) { shileds.Add(name, preValue + value); }
-                else { shileds.Add(name, maxValue); }
+                shields.Remove(name);
+                if (preValue + value < maxValue) { shields.Add(name, preValue + value); }
+                else { shields.Add(name, maxValue); }
             }
-            else { shileds.Add(name, Mathf.Min(value, maxValue)); }
+            else { shields.Add(name, Mathf.Min(value, maxValue)); }
         }
-        HealthBar.UpdateBar(Hp, maxHp, shileds);
+        HealthBar.UpdateBar(Hp, maxHp, shields);
     }
 
     #endregion
