@@ -260,24 +260,24 @@ public abstract class 魔物基类 : MonoBehaviour
     }
     void SetOrder(int orderNum, int lineNum)
     {
-        int parm = (4 - lineNum) * 100;
+        int baseOrder = (4 - lineNum) * 100;
         if (sp != null)
         {
-            sp.sortingOrder = parm + orderNum;
+            sp.sortingOrder = baseOrder + orderNum;
         }
         else
         {
-            sps[0].sortingOrder = parm + orderNum;
+            sps[0].sortingOrder = baseOrder + orderNum;
         }
         if (Shield != null)
         {
-            Shield.GetComponent<SpriteRenderer>().sortingOrder = parm + orderNum;
+            Shield.GetComponent<SpriteRenderer>().sortingOrder = baseOrder + orderNum;
         }
         foreach (Transform unit in transform)
         {
             if (unit.CompareTag("AkumaWeapon"))
             {
-                unit.GetComponent<SpriteRenderer>().sortingOrder = parm + orderNum;
+                unit.GetComponent<SpriteRenderer>().sortingOrder = baseOrder + orderNum;
             }
         }
     }
@@ -357,7 +357,7 @@ public abstract class 魔物基类 : MonoBehaviour
             //生存确认
             if (ElementOnBody.Contains(Element.雷) && ElementOnBody.Contains(Element.水))
             {
-                (float hurtValue, bool hasShield) = 伤害计算器.Instance.HurtAkuma(Electro_ChargedHurtValue, Element.雷, 0, null, this, "感电");
+                (float hurtValue, bool isCrit) = 伤害计算器.Instance.HurtAkuma(Electro_ChargedHurtValue, Element.雷, 0, null, this, "感电");
                 Hurt(hurtValue, Element.雷, 0, 5, "感电");
             }
         }
@@ -543,11 +543,11 @@ public abstract class 魔物基类 : MonoBehaviour
             //处理进家门的情况
             if (currGrid.Point.x == 0 && currGrid.Position.x - transform.position.x > 0.5f)
             {
-                Vector2 tmpV2 = transform.position;
-                Vector2 tmpGridV2 = GameObject.Find("地脉镇石").transform.position + new Vector3(0.5f, 0);
-                Vector2 sp = (tmpGridV2 - tmpV2).normalized;
-                transform.Translate(sp * Time.deltaTime / tmpSpeed * 2);
-                if (Vector2.Distance(tmpV2, tmpGridV2) < 0.2f)
+                Vector2 pos = transform.position;
+                Vector2 homePos = GameObject.Find("地脉镇石").transform.position + new Vector3(0.5f, 0);
+                Vector2 direction = (homePos - pos).normalized;
+                transform.Translate(direction * Time.deltaTime / tmpSpeed * 2);
+                if (Vector2.Distance(pos, homePos) < 0.2f)
                 {
                     Singleton<LevelManager>.Instance.Completeness -= 1;
                     Singleton<AudioManager>.Instance.PlayEFAudio(AttackAudioClip, 0.7f);
@@ -597,20 +597,20 @@ public abstract class 魔物基类 : MonoBehaviour
     private void HandleCollision(Collider2D collision, bool isStayEvent)
     {
         if (!collision.CompareTag("Char")) return;
-        if (!collision.TryGetComponent<角色基类>(out var obj)) return;
-        if (CurrGrid == null || obj.CurrGrid == null) return;
+        if (!collision.TryGetComponent<角色基类>(out var chara)) return;
+        if (CurrGrid == null || chara.CurrGrid == null) return;
         
-        bool isOnOneLineWithCharacter = obj.CurrGrid.Point.y == CurrGrid.Point.y;
+        bool isOnOneLineWithCharacter = chara.CurrGrid.Point.y == CurrGrid.Point.y;
         
-        if (!isOnOneLineWithCharacter && targetChars.Contains(obj))
+        if (!isOnOneLineWithCharacter && targetChars.Contains(chara))
         {
-            targetChars.Remove(obj);
+            targetChars.Remove(chara);
             return;
         }
 
-        if (isOnOneLineWithCharacter && !targetChars.Contains(obj))
+        if (isOnOneLineWithCharacter && !targetChars.Contains(chara))
         {
-            targetChars.Add(obj);
+            targetChars.Add(chara);
             if (CurrState == AkumaState.Walk && actualATK != 0 && !isFlying)
             {
                 CurrState = AkumaState.Attack;
@@ -622,9 +622,9 @@ public abstract class 魔物基类 : MonoBehaviour
     }
     void OnTriggerExit2D(Collider2D collision)
     {
-        if (collision.CompareTag("Char") && collision.TryGetComponent<角色基类>(out var obj))
+        if (collision.CompareTag("Char") && collision.TryGetComponent<角色基类>(out var chara))
         {
-            targetChars.Remove(obj);
+            targetChars.Remove(chara);
         }
     }
     #endregion
