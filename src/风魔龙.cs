@@ -79,7 +79,7 @@ public class 风魔龙 : 魔物基类
             yield return null;
             // The grid is re-read after each frame's step, so the current lane follows the boss
             // while it moves.
-            currGrid = 网格管理器.Instance.GetGridByWorldPos(this.transform.position);
+            currGrid = 网格管理器.Instance.GetGridByWorldPos(transform.position);
             // The boss covers its own lane and the lanes directly above and below it.
             lineNums = new List<int> { (int)currGrid.Point.y - 1, (int)currGrid.Point.y, (int)currGrid.Point.y + 1 };
         }
@@ -153,7 +153,7 @@ public class 风魔龙 : 魔物基类
     //检查是否可使用技能
     public void CheckSkl(int time)
     {
-        int tem = 0;
+        int sklNum = 0;
         // Each stage rolls only on its own timing value. Stage 3 picks skill 1 to 6, stage 2 picks
         // 1 to 5, and stage 1 picks 1 to 3. Any other case leaves 0, and then no skill plays.
         switch (time)
@@ -161,35 +161,35 @@ public class 风魔龙 : 魔物基类
             case 10://第三阶段
                 if (stage == 3)
                 {
-                    tem = UnityEngine.Random.Range(1, 7);
+                    sklNum = UnityEngine.Random.Range(1, 7);
                 }
                 break;
             case 12://第二阶段
                 if (stage == 2)
                 {
-                    tem = UnityEngine.Random.Range(1, 6);
+                    sklNum = UnityEngine.Random.Range(1, 6);
                 }
                 break;
             case 15://第一阶段
                 if (stage == 1)
                 {
-                    tem = UnityEngine.Random.Range(1, 4);
+                    sklNum = UnityEngine.Random.Range(1, 4);
                 }
                 break;
         }
-        skl = tem;
+        skl = sklNum;
         // Only skill 1 picks its target here, because SKL1Move reads targetGrid during the
         // animation.
-        if (tem == 1)
+        if (sklNum == 1)
         {
             targetGrid = 网格管理器.Instance.GetGridByWorldPos(new Vector2(UnityEngine.Random.Range(-5.5f, 2f), UnityEngine.Random.Range(-4f, 1.8f)));
             var yellow = ObjectPoolManager.Instance.GetObject("警戒环", GameManager.Instance.GameConf.警戒环).GetComponent<光效>();
             yellow.Init(targetGrid.Position, "akuma", null, this, 0, 1, 999, "usual");
             yellow.GetComponent<Animator>().speed = 0.5f;
         }
-        if (tem > 0)
+        if (sklNum > 0)
         {
-            animator.Play(string.Format("风魔龙技能{0}", tem));
+            animator.Play(string.Format("风魔龙技能{0}", sklNum));
         }
     }
 
@@ -201,11 +201,11 @@ public class 风魔龙 : 魔物基类
         if (isBefore == 1)
         {
             // This adds the same offset as OffsetPos, so the boss sits at the targeted grid.
-            transform.position = new Vector3(6.56f, 0.5f )+ targetGrid.Position;
+            transform.position = OffsetPos + targetGrid.Position;
         }
         else
         {
-            transform.position = new Vector3(6.56f, 0.5f);
+            transform.position = OffsetPos;
         }
     }
     public void SKL1()

@@ -15,8 +15,7 @@ public class 风魔龙的风弹 : 子弹基类
             .GetComponent<爆炸特效>()
             .Init(transform.position, "akuma", null, akuma, atk, 3, 999, "usual");
         atk = 0;
-        旅行者 旅行者;
-        if (character != null && character.TryGetComponent<旅行者>(out 旅行者) && akuma.name.Contains("风魔龙"))
+        if (character != null && character.TryGetComponent<旅行者>(out var 旅行者) && akuma.name.Contains("风魔龙"))
         {
             旅行者.Dazed(3f);
         }
