@@ -326,18 +326,18 @@ public class 魔物刷新管理器 : MonoBehaviour
 
 
             string akumaType = AkumaTypes[UnityEngine.Random.Range(0, AkumaTypes.Count)];
-            float weight1 = akumaWeights[akumaType];
+            float weight = akumaWeights[akumaType];
 
-            if (weight1 != 0)//权重为0的魔物不生成
+            if (weight != 0)//权重为0的魔物不生成
 
             {
                 // The cap rises with the wave: wave 5 allows weights up to 8. Level id -1 removes
                 // the cap.
-                if (weight1 <= Singleton<LevelManager>.Instance.currWave * 1.2f + 2 || currLevel == -1)//棒棒糖，劫法师权重50，不让后面的波也生成
+                if (weight <= Singleton<LevelManager>.Instance.currWave * 1.2f + 2 || currLevel == -1)//棒棒糖，劫法师权重50，不让后面的波也生成
                 {
 
                     // 计算权重到总权重中的比例
-                    float rate = weight1 / totalweight;
+                    float rate = weight / totalweight;
 
                     if (rate > 1)
                         rate -= 1;
@@ -348,7 +348,7 @@ public class 魔物刷新管理器 : MonoBehaviour
                     if (test <= rate)
                     {
                         akumaSpawnCount[akumaType]++;
-                        totalweight -= weight1;
+                        totalweight -= weight;
                     }
 
 
@@ -483,14 +483,14 @@ public class 魔物刷新管理器 : MonoBehaviour
     {
         魔物基类 item = null;
 
-        foreach (var akumaItem_2 in Singleton<GameManager>.Instance.AkumaInfo.AkumaInfoList)
+        foreach (var akumaItem in Singleton<GameManager>.Instance.AkumaInfo.AkumaInfoList)
         {
-            if (akumaItem_2.Name == akumaType)
+            if (akumaItem.Name == akumaType)
             {
                 // The prefab is chosen by the entry's Id. An unmatched name leaves item null.
-                item = Instantiate(Singleton<GameManager>.Instance.GameConf.Akuma[akumaItem_2.Id]).GetComponent<魔物基类>();
+                item = Instantiate(Singleton<GameManager>.Instance.GameConf.Akuma[akumaItem.Id]).GetComponent<魔物基类>();
 
-                item.akumaInfo = akumaItem_2;
+                item.akumaInfo = akumaItem;
                 item.name = akumaType;
             }
         }
@@ -510,8 +510,8 @@ public class 魔物刷新管理器 : MonoBehaviour
 
             Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.传送门, 0.5f);
             var grid = 网格管理器.Instance.GetGridByLineNum(lineNum);
-            var infoItem_animPic = Singleton<ObjectPoolManager>.Instance.GetObject("深渊传送门", Singleton<GameManager>.Instance.GameConf.深渊传送门).GetComponent<光效>();
-            infoItem_animPic.Init(new Vector2(pos.x, grid.Position.y), null, null, null, 0, 1, 999, "usual");
+            var portal = Singleton<ObjectPoolManager>.Instance.GetObject("深渊传送门", Singleton<GameManager>.Instance.GameConf.深渊传送门).GetComponent<光效>();
+            portal.Init(new Vector2(pos.x, grid.Position.y), null, null, null, 0, 1, 999, "usual");
         }
 
     }

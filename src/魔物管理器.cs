@@ -89,7 +89,7 @@ public class 魔物管理器 : MonoBehaviour
             }
 
             var dis = Vector3.Distance(pos, item.transform.position);
-            if (!(dis < distance))
+            if (dis >= distance)
             {
                 continue;
             }
