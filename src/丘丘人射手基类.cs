@@ -120,14 +120,14 @@ public abstract class 丘丘人射手基类 : 丘丘人基类
     public override IEnumerator Repulsed(float time, float speed, 角色基类 chara,string tag)
     {
         // While aiming, knockback is ignored until breakCounter reaches 2, or 5 in challenge mode.
-        int correct = 2;
+        int breakLimit = 2;
 
         if (PlayerManager.Instance.challengeMode)
         {
-            correct = 5;
+            breakLimit = 5;
         }
 
-        if (CurrState != AkumaState.Aim || breakCounter >= correct)
+        if (CurrState != AkumaState.Aim || breakCounter >= breakLimit)
         {
             // The knockback breaks the aim, which would otherwise block it.
             RecoverToWalk();

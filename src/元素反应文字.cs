@@ -75,12 +75,12 @@ public class 元素反应文字 : MonoBehaviour
     IEnumerator Move()
     {
         Vector3 targetPos = transform.localPosition + new Vector3(0, 5);
-        float speed = 10f;
+        float duration = 10f;
         float elapsedTime = 0f;
-        while (elapsedTime < speed)
+        while (elapsedTime < duration)
         {
             float deltaTime = Time.timeScale > 0 ? Time.deltaTime : Time.unscaledDeltaTime;
-            float t = Mathf.Clamp01(elapsedTime / speed);
+            float t = Mathf.Clamp01(elapsedTime / duration);
             transform.localPosition = Vector3.Lerp(transform.localPosition, targetPos, t);
 
             elapsedTime += deltaTime;

@@ -5,7 +5,7 @@ using FToolBox;
 
 public class 狂风之核 : 魔物基类
 {
-    bool falled;
+    bool fallen;
 	protected override Vector3 OffsetPos => new Vector3(0, 0.3f);
 	protected override AudioClip AttackAudioClip => Singleton<GameManager>.Instance.GameConf.丘丘人攻击;
 	protected override Element Element_A => Element.风;
@@ -43,15 +43,15 @@ public class 狂风之核 : 魔物基类
     }
     void Fall()
     {
-        // falled keeps the fall one-time, even after Fly sets isFlying again.
-        if (isFlying && !falled)
+        // fallen keeps the fall one-time, even after Fly sets isFlying again.
+        if (isFlying && !fallen)
         {
             CurrState = AkumaState.Paralyzed;
             Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.狂风之核坠落, 0.7f);
             animator.Play(name + "坠落");
             WalkAnimation = name + "地面行走";
             isFlying = false;
-            falled = true;
+            fallen = true;
         }
     }
     private void Fly()

@@ -145,8 +145,8 @@ public class 遗迹守卫 : 遗迹守卫基类
     {
         遗迹守卫的导弹 b = Singleton<ObjectPoolManager>.Instance.GetObject(Singleton<GameManager>.Instance.GameConf.遗迹守卫的导弹.name, Singleton<GameManager>.Instance.GameConf.遗迹守卫的导弹.gameObject).GetComponent<遗迹守卫的导弹>();
         // Needs targetGrid from StartAimAnimation. The missile spawns at the weakness object.
-        Vector3 tagetPos = targetGrid.Position + new Vector3(0.1f, 0);
-        b.Init(导弹伤害, weakness.transform.position, -500, (int)CurrGrid.Point.y, true, tagetPos, null, this, false, "usual", true);
+        Vector3 targetPos = targetGrid.Position + new Vector3(0.1f, 0);
+        b.Init(导弹伤害, weakness.transform.position, -500, (int)CurrGrid.Point.y, true, targetPos, null, this, false, "usual", true);
         targetGrid = null;
     }
     /// <summary>
