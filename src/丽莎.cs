@@ -18,7 +18,7 @@ public class 丽莎 : 角色基类
         {
             return;
         }
-        if (isFrozing || dazed || isHiding)
+        if (isFrozen || dazed || isHiding)
             return;//眩晕冰冻中不做任何处理
         var akumas = 魔物管理器.Instance.GetAkumas((int)CurrGrid.Point.y, transform.position, 100f, true, true, false);
         if (akumas.Count == 0)

@@ -41,7 +41,7 @@ public class 凯亚_帆影游风 : 角色基类
         {
             return;
         }
-        if (isFrozing || dazed || isHiding)
+        if (isFrozen || dazed || isHiding)
             return;//眩晕冰冻中不做任何处理
         if (Detectors.CheckAkumaOrShield() == false)
             return;

@@ -24,7 +24,7 @@ public class 凯瑟琳 : 角色基类
 
     System.Collections.IEnumerator WaitAndColorChange()
     {
-        while (isFrozing || dazed || isHiding)
+        while (isFrozen || dazed || isHiding)
         {
             yield return null;
         }

@@ -20,7 +20,7 @@ public class 大派蒙 : 角色基类
 
     System.Collections.IEnumerator WaitAndColorChange()
     {
-        while (isFrozing || dazed || isHiding)
+        while (isFrozen || dazed || isHiding)
         {
             yield return null;
         }

@@ -124,7 +124,7 @@ public class 旅行者 : 角色基类
             return;
         }
         // 置灰状态持续进行
-        if (isFrozing || dazed || isHiding)
+        if (isFrozen || dazed || isHiding)
         {
             return;
         }
@@ -333,7 +333,7 @@ public class 旅行者 : 角色基类
 
     private void MoveSelectedTraveller(网格 targetGrid)
     {
-        if (isFrozing || dazed || isHiding)
+        if (isFrozen || dazed || isHiding)
         {
             return;
         }

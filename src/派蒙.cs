@@ -32,7 +32,7 @@ public class 派蒙 : 角色基类
     private IEnumerator WaitAndColorChange()
     {
         // 等待置灰状态结束
-        while (isFrozing || dazed || isHiding)
+        while (isFrozen || dazed || isHiding)
         {
             yield return null;
         }

@@ -28,7 +28,7 @@ public class 琴 : 角色基类
             return;
         }
         // 置灰状态持续进行
-        if (isFrozing || dazed || isHiding)
+        if (isFrozen || dazed || isHiding)
         {
             return;
         }
@@ -51,7 +51,7 @@ public class 琴 : 角色基类
         {
             return;
         }
-        if (isFrozing || dazed || isHiding)
+        if (isFrozen || dazed || isHiding)
         {
             return;
         }

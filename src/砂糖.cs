@@ -23,7 +23,7 @@ public class 砂糖 : 角色基类
             return;
         }
         // 置灰状态持续进行
-        if (isFrozing || dazed || isHiding)
+        if (isFrozen || dazed || isHiding)
         {
             return;
         }

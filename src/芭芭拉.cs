@@ -45,7 +45,7 @@ public class 芭芭拉 : 角色基类 {
         if (LevelManager.Instance.CurrLVState != LevelState.Fight)
             return;
 
-        if (isFrozing || dazed || isHiding)
+        if (isFrozen || dazed || isHiding)
             return;
 
         var akuma7m = 魔物管理器.Instance.GetAkumas((int)CurrGrid.Point.y, transform.position, 7, true, true, false);

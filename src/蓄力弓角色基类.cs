@@ -78,7 +78,7 @@ public abstract class 蓄力弓角色基类 : 角色基类
         if (LevelManager.Instance.CurrLVState != LevelState.Fight)
             return;
 
-        while (!isFrozing && !dazed && !isHiding && ChargeState == 0) {
+        while (!isFrozen && !dazed && !isHiding && ChargeState == 0) {
             chargeCoroutine = StartCoroutine(Charge());
         }
 

@@ -72,7 +72,7 @@ public abstract class 角色基类 : MonoBehaviour
         }
     }
     public bool dazed = false; // 是否已经眩晕
-    public bool isFrozing = false; // 是否已经冰冻
+    public bool isFrozen = false; // 是否已经冰冻
     public bool isHiding = false; // 是否已经隐藏
     
 
@@ -297,7 +297,7 @@ public abstract class 角色基类 : MonoBehaviour
         animator = GetComponent<Animator>();
         Shadow = transform.Find("shadow").gameObject;
         shadow = Shadow.GetComponent<SpriteRenderer>();
-        isFrozing = false;
+        isFrozen = false;
         isHiding = false;
         dazed = false;
         if(name == "蹦蹦炸弹")
@@ -696,7 +696,7 @@ public abstract class 角色基类 : MonoBehaviour
 
     public IEnumerator Frozen()  // 被冻结
     {
-        isFrozing = true;
+        isFrozen = true;
         foreach (SpriteRenderer sp in sps)
         {
             sp.color = new Color(0f, 0.8f, 1f, 1f);
@@ -711,7 +711,7 @@ public abstract class 角色基类 : MonoBehaviour
 
     public void FrozenCancel() // 结束冻结
     {
-        isFrozing = false;
+        isFrozen = false;
         foreach (SpriteRenderer sp in sps)
         {
             if (Hp > 0)

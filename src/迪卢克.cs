@@ -38,7 +38,7 @@ public class 迪卢克 : 角色基类
             return;
         }
 
-        if(isFrozing || dazed || isHiding)
+        if(isFrozen || dazed || isHiding)
         {
             return;
         }

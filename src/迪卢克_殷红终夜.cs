@@ -38,7 +38,7 @@ public class 迪卢克_殷红终夜 : 角色基类
         {
             yield return new WaitForSeconds(普攻间隔);
 
-            if (Singleton<LevelManager>.Instance.CurrLVState == LevelState.Fight && !isFrozing && !dazed && !isHiding && Detectors.CheckAkumaOrShield(false))
+            if (Singleton<LevelManager>.Instance.CurrLVState == LevelState.Fight && !isFrozen && !dazed && !isHiding && Detectors.CheckAkumaOrShield(false))
             {
                 PerformAttack();
             }

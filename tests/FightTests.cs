@@ -328,7 +328,7 @@ namespace Tests
                 return c;
             }
             角色基类 frozen = Hit(2, Element.水, Element.冰);
-            Assert.True(frozen.isFrozing && frozen.ElementOnBody.SequenceEqual(new[] { Element.冻结 }));
+            Assert.True(frozen.isFrozen && frozen.ElementOnBody.SequenceEqual(new[] { Element.冻结 }));
             角色基类 charged = Hit(4, Element.雷, Element.水);
             game.Run("wait 3.2");
             Assert.Equal(300 - 45, charged.Hp);
