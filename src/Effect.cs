@@ -213,7 +213,7 @@ public class 风魔龙风炮命中特效 : 效果物体基类
     protected override int PoiseDamage => 5;
     protected override void OnHurtChar(角色基类 character)
     {
-        if(character.Hp <= atk && character.shileds.Count == 0 && character.CurrGrid != null)
+        if(character.Hp <= atk && character.shields.Count == 0 && character.CurrGrid != null)
         {
             var ef = ObjectPoolManager.Instance.GetObject("风龙之息", GameManager.Instance.GameConf.风龙之息特效).GetComponent<光效>();
             ef.Init(character.CurrGrid.Position, "akuma", null, akuma, 0);

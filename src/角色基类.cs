@@ -62,7 +62,7 @@ public abstract class 角色基类 : MonoBehaviour
             {
                 if (HealthBar != null && HealthBar.gameObject.activeInHierarchy == true)
                 {
-                    HealthBar.UpdateBar(hp, actMaxHp, shileds, 2000);
+                    HealthBar.UpdateBar(hp, actMaxHp, shields, 2000);
                 }
             }
             else
@@ -99,7 +99,7 @@ public abstract class 角色基类 : MonoBehaviour
     public float critDamage = 1.5f; // 暴击伤害
 
     public Dictionary<string, float> buffs = new Dictionary<string, float>();
-    public Dictionary<string, float> shileds = new Dictionary<string, float>();
+    public Dictionary<string, float> shields = new Dictionary<string, float>();
 
     /// <summary>
     /// DoT伤害 直接扣除生命值
@@ -178,7 +178,7 @@ public abstract class 角色基类 : MonoBehaviour
         critRate = 0.05f; // 暴击率
         critDamage = 1.5f; // 暴击伤害
         buffs.Clear();
-        shileds.Clear();
+        shields.Clear();
         ElementDamageBonus = new Dictionary<Element, float>() // 各类元素伤害的乘区
         {
             {Element.物理,1f},{Element.火,1f},{Element.冰,1f},{Element.岩,1f},
@@ -189,7 +189,7 @@ public abstract class 角色基类 : MonoBehaviour
         {
             HealthBar = Instantiate(Singleton<GameManager>.Instance.GameConf.血条, UIManager.Instance.transform).GetComponent<血条>();
             HealthBar.Init(this.gameObject, Vector3.zero, null, false);
-            HealthBar.UpdateBar(Hp, actMaxHp, shileds, 2000);
+            HealthBar.UpdateBar(Hp, actMaxHp, shields, 2000);
         }
         if (HaveElementLogoColumn == true)
         {
@@ -461,15 +461,15 @@ public abstract class 角色基类 : MonoBehaviour
         float value = hurtValue;
         float shieldDamage = 0f;
         // 先扣除护盾值
-        while (value > 0 && shileds.Count > 0)
+        while (value > 0 && shields.Count > 0)
         {
-            var lastKey = shileds.Last();
+            var lastKey = shields.Last();
             string which = lastKey.Key;
             float shieldValue = lastKey.Value;
 
             if (shieldValue > value)
             {
-                shileds[which] -= value;
+                shields[which] -= value;
                 shieldDamage += value;
                 value = 0;
                 break;
@@ -478,7 +478,7 @@ public abstract class 角色基类 : MonoBehaviour
             {
                 value -= shieldValue;
                 shieldDamage += shieldValue;
-                shileds.Remove(which);
+                shields.Remove(which);
             }
         }
         if (shieldDamage > 0)
@@ -882,29 +882,29 @@ public abstract class 角色基类 : MonoBehaviour
     {
         if (stacking == false)
         {
-            shileds.Remove(name);
-            shileds.Add(name, value);
+            shields.Remove(name);
+            shields.Add(name, value);
         }
         else
         {
-            if (shileds.TryGetValue(name, out var s))
+            if (shields.TryGetValue(name, out var s))
             {
-                shileds.Remove(name);
+                shields.Remove(name);
                 if (s + value < maxValue)
                 {
-                    shileds.Add(name, s + value);
+                    shields.Add(name, s + value);
                 }
                 else
                 {
-                    shileds.Add(name, maxValue);
+                    shields.Add(name, maxValue);
                 }
             }
             else
             {
-                shileds.Add(name, Mathf.Min(value, maxValue));
+                shields.Add(name, Mathf.Min(value, maxValue));
             }
         }
-        HealthBar.UpdateBar(Hp, actMaxHp, shileds, 2000);
+        HealthBar.UpdateBar(Hp, actMaxHp, shields, 2000);
         if (time < int.MaxValue)
         {
             StartCoroutine(CancelShield(time, name));
@@ -913,10 +913,10 @@ public abstract class 角色基类 : MonoBehaviour
     IEnumerator CancelShield(float time, string name)
     {
         yield return new WaitForSeconds(time);
-        if (shileds.ContainsKey(name))
+        if (shields.ContainsKey(name))
         {
-            shileds.Remove(name);
+            shields.Remove(name);
         }
-        HealthBar.UpdateBar(Hp, actMaxHp, shileds, 2000);
+        HealthBar.UpdateBar(Hp, actMaxHp, shields, 2000);
     }
 }

@@ -35,7 +35,7 @@ public class 诺艾尔 : 角色基类
     /// </summary>
     protected override float OnHurt(float hurtValue, int poiseDamage)
     {
-        if (!shileds.ContainsKey("诺艾尔E") && !shileds.ContainsKey("诺艾尔Q"))
+        if (!shields.ContainsKey("诺艾尔E") && !shields.ContainsKey("诺艾尔Q"))
         {
             Transform t;
             if ((t = transform.Find("诺艾尔的护盾")) != null)

@@ -348,12 +348,12 @@ namespace Tests
             using var game = Fight(11);
             Singleton<Buff管理器>.Instance.buffList.Add("新手保护期");
             角色基类 amber = Place(game, 1, "安柏", 3);
-            Assert.Equal(90, amber.shileds["新手保护期"]);
+            Assert.Equal(90, amber.shields["新手保护期"]);
             amber.Hurt(60);
-            Assert.Equal((300f, 30f), (amber.Hp, amber.shileds["新手保护期"]));
+            Assert.Equal((300f, 30f), (amber.Hp, amber.shields["新手保护期"]));
             amber.Hurt(60);
             Assert.Equal(270, amber.Hp);
-            Assert.Empty(amber.shileds);
+            Assert.Empty(amber.shields);
         }
 
         // Rule: the battle track changes by wave within the level's list; the buff list lives for a run.
