@@ -146,7 +146,7 @@ public abstract class 角色基类 : MonoBehaviour
     protected Coroutine colorEF;
     public void InitForPlace(网格 grid, CharInfoItem charInfo = null) // 在战场上布放角色
     {
-        bool bbq = TryGetComponent<旅行者>(out var traveler);
+        bool isTraveller = TryGetComponent<旅行者>(out var traveler);
 
         角色管理器.Instance.AddCharacter(this);
         角色管理器.Instance.AddOnClickCardActionLins(OnClickCard);
@@ -157,7 +157,7 @@ public abstract class 角色基类 : MonoBehaviour
             MaxHp = charInfo.MaxHp;
             QEnergy = charInfo.QEnergy;
         }
-        else if (bbq == true)
+        else if (isTraveller == true)
         {
             MaxHp = traveler.maxHp;
         }
@@ -206,13 +206,13 @@ public abstract class 角色基类 : MonoBehaviour
                 sp.sortingOrder = 0;
             }
         }
-        if (sortingGroup != null && bbq == false)
+        if (sortingGroup != null && isTraveller == false)
         {
             sortingGroup.sortingLayerName = "Character";
         }
         shadow.color = new Color(0, 0, 0, 0.5f);
         CurrGrid = grid;
-        if (bbq == false)
+        if (isTraveller == false)
         {
             CurrGrid.currCharacter.Add(this);
         }
@@ -529,13 +529,13 @@ public abstract class 角色基类 : MonoBehaviour
     {
         if(hp <= 0) return;
 
-        float num = treatAmount;
+        float amount = treatAmount;
         if(treatAmount > (actMaxHp - Hp))
         {
-            num = actMaxHp - Hp;
+            amount = actMaxHp - Hp;
         }
-        Hp += num;
-        if (num > 0)
+        Hp += amount;
+        if (amount > 0)
         {
             var number = Instantiate(Singleton<GameManager>.Instance.GameConf.伤害数字, transform.position, Quaternion.identity, UIManager.Instance.transform.Find("血条"));
             number.GetComponent<伤害数字>().ShowHurtNum((int)(-treatAmount), "治疗", isQing: false, isShield: false, isHealth: false);
