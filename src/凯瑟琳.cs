@@ -40,9 +40,9 @@ public class 凯瑟琳 : 角色基类
 
     protected override void SKL_Q()
     {
-        StartCoroutine(CreatePaimogem_Q());
+        StartCoroutine(CreateMora_Q());
     }
-    private System.Collections.IEnumerator CreatePaimogem_Q()
+    private System.Collections.IEnumerator CreateMora_Q()
     {
         for (int i = 0; i < 5; i++)
         {

@@ -38,9 +38,9 @@ public class 大派蒙 : 角色基类
 
     protected override void SKL_Q()
     {
-        StartCoroutine(CreatePaimogem_Q());
+        StartCoroutine(CreatePrimogem_Q());
     }
-    private System.Collections.IEnumerator CreatePaimogem_Q()
+    private System.Collections.IEnumerator CreatePrimogem_Q()
     {
         for (int i = 0; i < 12; i++)
         {

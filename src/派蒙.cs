@@ -49,10 +49,10 @@ public class 派蒙 : 角色基类
 
     protected override void SKL_Q()
     {
-        StartCoroutine(CreatePaimogem_Q());
+        StartCoroutine(CreatePrimogem_Q());
     }
 
-    IEnumerator CreatePaimogem_Q()
+    IEnumerator CreatePrimogem_Q()
     {
         for (int i = 0; i < 6; i++)
         {
