@@ -216,9 +216,9 @@ public class 旅行者 : 角色基类
     {
         Vector3 targetPos = transform.position + createArrowOffsetPos;
         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.风主E, 0.5f);
-        风主E特效 z = Singleton<ObjectPoolManager>.Instance.GetObject("风主E特效", Singleton<GameManager>.Instance.GameConf.风主E特效).GetComponent<风主E特效>();
+        风主E特效 ef = Singleton<ObjectPoolManager>.Instance.GetObject("风主E特效", Singleton<GameManager>.Instance.GameConf.风主E特效).GetComponent<风主E特效>();
         int dmg = (int)(atk_E * AtkBonus_E);
-        z.Init(dmg, targetPos, 300, (int)CurrGrid.Point.y, false, targetPos + Vector3.right, this, null);
+        ef.Init(dmg, targetPos, 300, (int)CurrGrid.Point.y, false, targetPos + Vector3.right, this, null);
         if (Singleton<BagManager>.Instance.currConstellation.TryGetValue("四方之风的记忆", out int num))
         {
             if (num >= 6)
@@ -228,8 +228,8 @@ public class 旅行者 : 角色基类
                     for (int i = -1; i <= 1; i+=2)
                     {
                         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.风主E, 0.5f);
-                        风主E特效 z2 = Singleton<ObjectPoolManager>.Instance.GetObject("风主E特效", Singleton<GameManager>.Instance.GameConf.风主E特效).GetComponent<风主E特效>();
-                        z2.Init(dmg, targetPos + new Vector3(0, i*1.4f), 250, (int)CurrGrid.Point.y + i, false, targetPos + new Vector3(1, i * 1.4f), this, null);
+                        风主E特效 sideEf = Singleton<ObjectPoolManager>.Instance.GetObject("风主E特效", Singleton<GameManager>.Instance.GameConf.风主E特效).GetComponent<风主E特效>();
+                        sideEf.Init(dmg, targetPos + new Vector3(0, i*1.4f), 250, (int)CurrGrid.Point.y + i, false, targetPos + new Vector3(1, i * 1.4f), this, null);
                     }
                 }
             }

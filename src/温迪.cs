@@ -16,9 +16,9 @@ public class 温迪 : 角色基类
 
     private void SKL_E()
     {
-        温迪法阵 z = Singleton<ObjectPoolManager>.Instance.GetObject("温迪法阵", Singleton<GameManager>.Instance.GameConf.温迪法阵).GetComponent<温迪法阵>();
-        z.Init(Vector2.zero, "character", this, null, 伤害, 99, 999);
-        z.canHurtAir = true;
+        温迪法阵 ef = Singleton<ObjectPoolManager>.Instance.GetObject("温迪法阵", Singleton<GameManager>.Instance.GameConf.温迪法阵).GetComponent<温迪法阵>();
+        ef.Init(Vector2.zero, "character", this, null, 伤害, 99, 999);
+        ef.canHurtAir = true;
         Invoke("RangeBuff", 1);
     }
 

@@ -64,8 +64,8 @@ public class 琴 : 角色基类
         {
             timer_E = 0;
             Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.琴E, 1f);
-            琴E特效 chuibuji = Singleton<ObjectPoolManager>.Instance.GetObject("琴E特效", Singleton<GameManager>.Instance.GameConf.琴E特效).GetComponent<琴E特效>();
-            chuibuji.Init(transform.position + new Vector3(0.95f, 0), "character", this, null, E伤害, 1, 3);
+            琴E特效 ef = Singleton<ObjectPoolManager>.Instance.GetObject("琴E特效", Singleton<GameManager>.Instance.GameConf.琴E特效).GetComponent<琴E特效>();
+            ef.Init(transform.position + new Vector3(0.95f, 0), "character", this, null, E伤害, 1, 3);
             RangeTreat();
         }
     }
@@ -81,7 +81,7 @@ public class 琴 : 角色基类
     protected override void SKL_Q()
     {
         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.琴Q, 1f);
-        琴Q特效 z = Singleton<ObjectPoolManager>.Instance.GetObject("琴Q特效", Singleton<GameManager>.Instance.GameConf.琴Q特效).GetComponent<琴Q特效>();
-        z.Init(transform.position, "character", this, null, Q伤害, 3, 999);
+        琴Q特效 ef = Singleton<ObjectPoolManager>.Instance.GetObject("琴Q特效", Singleton<GameManager>.Instance.GameConf.琴Q特效).GetComponent<琴Q特效>();
+        ef.Init(transform.position, "character", this, null, Q伤害, 3, 999);
     }
 }

@@ -51,16 +51,16 @@ public class 砂糖 : 角色基类
             return;
         }
         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.砂糖A, 0.8f);
-        砂糖的风灵 jianqi = Singleton<ObjectPoolManager>.Instance.GetObject("砂糖的风灵", Singleton<GameManager>.Instance.GameConf.砂糖的风灵).GetComponent<砂糖的风灵>();
-        jianqi.Init(普攻伤害, transform.position + createArrowOffsetPos, 500, (int)CurrGrid.Point.y, false, targetAkuma.transform.position, this, null);
+        砂糖的风灵 spirit = Singleton<ObjectPoolManager>.Instance.GetObject("砂糖的风灵", Singleton<GameManager>.Instance.GameConf.砂糖的风灵).GetComponent<砂糖的风灵>();
+        spirit.Init(普攻伤害, transform.position + createArrowOffsetPos, 500, (int)CurrGrid.Point.y, false, targetAkuma.transform.position, this, null);
     }
 
     void SKL_E(Vector3 targetPos)
     {
         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.砂糖E, 1);
-        砂糖E特效 z = Singleton<ObjectPoolManager>.Instance.GetObject("砂糖E特效", Singleton<GameManager>.Instance.GameConf.砂糖E特效).GetComponent<砂糖E特效>();
-        z.Init(targetPos, "character", this, null, E伤害, 3, 5);
-        z.canHurtAir = true;
+        砂糖E特效 ef = Singleton<ObjectPoolManager>.Instance.GetObject("砂糖E特效", Singleton<GameManager>.Instance.GameConf.砂糖E特效).GetComponent<砂糖E特效>();
+        ef.Init(targetPos, "character", this, null, E伤害, 3, 5);
+        ef.canHurtAir = true;
     }
 
     protected override void SKL_Q()
@@ -78,8 +78,8 @@ public class 砂糖 : 角色基类
         }
 
         Singleton<AudioManager>.Instance.PlayEFAudio(Singleton<GameManager>.Instance.GameConf.砂糖Q, 1);
-        砂糖Q特效 z = Singleton<ObjectPoolManager>.Instance.GetObject("砂糖Q特效", Singleton<GameManager>.Instance.GameConf.砂糖Q特效).GetComponent<砂糖Q特效>();
-        z.Init(targetPos, "character", this, null, Q伤害, 3, 999);
-        z.canHurtAir = true;
+        砂糖Q特效 ef = Singleton<ObjectPoolManager>.Instance.GetObject("砂糖Q特效", Singleton<GameManager>.Instance.GameConf.砂糖Q特效).GetComponent<砂糖Q特效>();
+        ef.Init(targetPos, "character", this, null, Q伤害, 3, 999);
+        ef.canHurtAir = true;
     }
 }
