@@ -13,7 +13,7 @@ public class 旅行者 : 角色基类
     public int atk_E;
     public float E冷却;
     public int anemogranum;
-    private 旅行者 travllerInGrid;
+    private 旅行者 travellerInGrid;
     private int selfTreatAmount = 10;
     public float AtkBonus_A = 1f;
     public float AtkBonus_E = 1f;
@@ -55,9 +55,9 @@ public class 旅行者 : 角色基类
             InvokeRepeating("SelfTreat", 1, 1);
         }
 
-        if (Singleton<BagManager>.Instance.currConstellation.TryGetValue("四方之风的记忆", out int num))
+        if (Singleton<BagManager>.Instance.currConstellation.TryGetValue("四方之风的记忆", out int level))
         {
-            if (num >= 1)
+            if (level >= 1)
             {
                 E冷却 -= 1.5f;
             }
@@ -70,9 +70,9 @@ public class 旅行者 : 角色基类
         //普攻
         actualInterval = 普攻间隔;
         atk_A = 普攻伤害;
-        if (Singleton<BagManager>.Instance.currConstellation.TryGetValue("四方之风的记忆", out int num))
+        if (Singleton<BagManager>.Instance.currConstellation.TryGetValue("四方之风的记忆", out int level))
         {
-            if (num >= 3)
+            if (level >= 3)
             {
                 atk_A += 100;
             }
@@ -80,9 +80,9 @@ public class 旅行者 : 角色基类
 
         //技能
         atk_E = E伤害;
-        if (Singleton<BagManager>.Instance.currConstellation.TryGetValue("四方之风的记忆", out num))
+        if (Singleton<BagManager>.Instance.currConstellation.TryGetValue("四方之风的记忆", out level))
         {
-            if (num >= 5)
+            if (level >= 5)
             {
                 AtkBonus_A = 1;
             }
@@ -219,9 +219,9 @@ public class 旅行者 : 角色基类
         风主E特效 ef = Singleton<ObjectPoolManager>.Instance.GetObject("风主E特效", Singleton<GameManager>.Instance.GameConf.风主E特效).GetComponent<风主E特效>();
         int dmg = (int)(atk_E * AtkBonus_E);
         ef.Init(dmg, targetPos, 300, (int)CurrGrid.Point.y, false, targetPos + Vector3.right, this, null);
-        if (Singleton<BagManager>.Instance.currConstellation.TryGetValue("四方之风的记忆", out int num))
+        if (Singleton<BagManager>.Instance.currConstellation.TryGetValue("四方之风的记忆", out int level))
         {
-            if (num >= 6)
+            if (level >= 6)
             {
                 if (Random.Range(0, 100) < 20)
                 {
@@ -346,7 +346,7 @@ public class 旅行者 : 角色基类
     private IEnumerator SmoothMoveToGrid(网格 targetGrid)
     {
         isMoving = true;
-        SortingGroup sp = GetComponentInChildren<SortingGroup>(); // 获取SortingGroup，包括子物体
+        SortingGroup group = GetComponentInChildren<SortingGroup>(); // 获取SortingGroup，包括子物体
         CurrGrid.CurrTraveller = null;
         CancelSelect();
 
@@ -377,14 +377,14 @@ public class 旅行者 : 角色基类
 
             transform.position = Vector3.Lerp(startPosition, targetPosition, t);
             CurrGrid = 网格管理器.Instance.GetGridByWorldPos(transform.position + new Vector3(0, -0.6f));
-            sp.sortingOrder = (4 - (int)CurrGrid.Point.y) * 100;
+            group.sortingOrder = (4 - (int)CurrGrid.Point.y) * 100;
             yield return null;
         }
 
         CurrGrid = targetGrid;
         transform.position = targetPosition;
         targetGrid.CurrTraveller = this;
-        sp.sortingOrder = (4 - (int)CurrGrid.Point.y) * 100;
+        group.sortingOrder = (4 - (int)CurrGrid.Point.y) * 100;
 
         // 播放移动结束动画
         if (isFlying)
