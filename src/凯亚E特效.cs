@@ -12,15 +12,15 @@ public class 凯亚E特效 : 效果物体基类
     {
         if (!produceBall)
         {
-            int bl = 3;
+            int balls = 3;
             if (character.name.Contains("帆影游风"))
             {
-                bl = UnityEngine.Random.Range(-1, 2);
+                balls = UnityEngine.Random.Range(-1, 2);
                 character.Treat(100f);
             }
-            if (bl > 0)
+            if (balls > 0)
             {
-                Singleton<ObjectPoolManager>.Instance.GetObject(Singleton<GameManager>.Instance.GameConf.元素晶球.name, Singleton<GameManager>.Instance.GameConf.元素晶球).GetComponent<元素晶球>().Init(transform.position, bl);
+                Singleton<ObjectPoolManager>.Instance.GetObject(Singleton<GameManager>.Instance.GameConf.元素晶球.name, Singleton<GameManager>.Instance.GameConf.元素晶球).GetComponent<元素晶球>().Init(transform.position, balls);
                 produceBall = true;
             }
         }

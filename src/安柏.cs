@@ -50,8 +50,8 @@ public class 安柏 : 角色基类
             AudioManager.Instance.PlayEFAudio(GameManager.Instance.GameConf.射击, 0.4f);
 
             普通箭 普通箭 = Singleton<ObjectPoolManager>.Instance.GetObject("普通箭", GameManager.Instance.GameConf.普通箭).GetComponent<普通箭>();
-            Vector3 creatPos = transform.position + createArrowOffsetPos + new Vector3(Random.Range(-0.3f, 0.3f), Random.Range(-0.5f, 0.5f));
-            普通箭.Init(普通攻击伤害, creatPos, 500f, (int)CurrGrid.Point.y, false, creatPos + Vector3.right * 1f, this, null);
+            Vector3 createPos = transform.position + createArrowOffsetPos + new Vector3(Random.Range(-0.3f, 0.3f), Random.Range(-0.5f, 0.5f));
+            普通箭.Init(普通攻击伤害, createPos, 500f, (int)CurrGrid.Point.y, false, createPos + Vector3.right * 1f, this, null);
             yield return new WaitForSeconds(0.03f);
         }
     }
