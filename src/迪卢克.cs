@@ -46,9 +46,9 @@ public class 迪卢克 : 角色基类
         if(Detectors.CheckAkumaOrShield(false))
         {
             attackNum++;
-            float E = E冷却;
-            if (Buff管理器.Instance.buffList.Contains("迟滞之水")) E *= 2;
-            if (timer_E > E)
+            float cooldown = E冷却;
+            if (Buff管理器.Instance.buffList.Contains("迟滞之水")) cooldown *= 2;
+            if (timer_E > cooldown)
             {
                 SKL_E(attackNum);
             }
