@@ -73,11 +73,11 @@ public abstract class 子弹基类 : MonoBehaviour
             Rigidbody.gravityScale = 0;
             if (master)
             {
-                Rigidbody.AddForce((Vector2)((targetPos - pos).normalized * vx));
+                Rigidbody.AddForce((targetPos - pos).normalized * vx);
             }
             else
             {
-                Rigidbody.AddForce((Vector2)((targetPos - pos).normalized * -vx));
+                Rigidbody.AddForce((targetPos - pos).normalized * -vx);
             }
         }
         LevelManager.Instance.AddLevelOverActionLins(OnLevelOverAction);

@@ -85,7 +85,7 @@ public class 芭芭拉 : 角色基类 {
         }
         foreach (var character in chars) {
             StartCoroutine(Treat(0, character, treatAmount, 1));
-            character.GetComponent<角色基类>().AddElement(Element.水);
+            character.AddElement(Element.水);
         }
     }
 

@@ -66,7 +66,7 @@ public abstract class 蓄力弓角色基类 : 角色基类
         if (chargeCoroutine != null)
             StopCoroutine(chargeCoroutine);
         ChargeState = 4;
-        transform.GetComponentInChildren<光效>()?.gameObject.GetComponent<光效>().Destroy();
+        transform.GetComponentInChildren<光效>()?.Destroy();
 
         if (usual) {
             Invoke("ResetChargeState", 普通攻击间隔);
