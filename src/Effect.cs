@@ -217,13 +217,13 @@ public class 风魔龙风炮命中特效 : 效果物体基类
         {
             var ef = ObjectPoolManager.Instance.GetObject("风龙之息", GameManager.Instance.GameConf.风龙之息特效).GetComponent<光效>();
             ef.Init(character.CurrGrid.Position, "akuma", null, akuma, 0);
-            int grid = 30;
+            int disabledTime = 30;
             if (PlayerManager.Instance.challengeMode)
             {
-                grid = 40;
+                disabledTime = 40;
                 ef.GetComponent<Animator>().speed = 0.75f;
             }
-            网格管理器.Instance.DisabledGrid(grid, character.CurrGrid);
+            网格管理器.Instance.DisabledGrid(disabledTime, character.CurrGrid);
         }
     }
 
@@ -254,7 +254,7 @@ public class 班尼特鼓舞领域 : 效果物体基类
         foreach(var c in cs)
         {
             c.Treat(treatAmount);
-            c.GetComponent<角色基类>().AddElement(global::Element.火);
+            c.AddElement(global::Element.火);
         }
     }
 }
@@ -296,7 +296,7 @@ public class 琴Q特效 : 效果物体基类
         foreach (var c in cs)
         {
             c.Treat(treatAmount);
-            c.GetComponent<角色基类>().AddElement(global::Element.风);
+            c.AddElement(global::Element.风);
         }
     }
 
@@ -489,7 +489,8 @@ public class 迪奥娜Q特效 : 效果物体基类
         }
     }
 
-}public class 超载特效 : 效果物体基类
+}
+public class 超载特效 : 效果物体基类
 {
     protected override Element Element => Element.火;
     protected override int ElementAmount => 0;
