@@ -27,7 +27,7 @@ public abstract class 子弹基类 : MonoBehaviour
 
     protected bool isShoot;
     //创建子弹时候传
-    public void Init(int atk, Vector3 pos, float vx, int lineNum, bool isParabolic, Vector3 targetPos, 角色基类 character, 魔物基类 akuma, bool master = true, string hurtType = "usual", bool onlyLine=true)
+    public void Init(int atk, Vector3 pos, float speed, int lineNum, bool isParabolic, Vector3 targetPos, 角色基类 character, 魔物基类 akuma, bool master = true, string hurtType = "usual", bool onlyLine=true)
     {
         initialAngle = transform.eulerAngles.z;
         this.atk = atk;
@@ -73,11 +73,11 @@ public abstract class 子弹基类 : MonoBehaviour
             Rigidbody.gravityScale = 0;
             if (master)
             {
-                Rigidbody.AddForce((targetPos - pos).normalized * vx);
+                Rigidbody.AddForce((targetPos - pos).normalized * speed);
             }
             else
             {
-                Rigidbody.AddForce((targetPos - pos).normalized * -vx);
+                Rigidbody.AddForce((targetPos - pos).normalized * -speed);
             }
         }
         LevelManager.Instance.AddLevelOverActionLins(OnLevelOverAction);
