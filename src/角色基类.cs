@@ -116,7 +116,6 @@ public abstract class 角色基类 : MonoBehaviour
 
     public void InitForCreate(bool inGrid, Vector3 pos) // 创建角色预制体并放置
     {
-        string s = name.Replace("(Clone)", "");
         GetComponent<Collider2D>().enabled = false;
         transform.position = pos;
         InitForAll();
