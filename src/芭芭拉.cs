@@ -45,7 +45,7 @@ public class 芭芭拉 : 角色基类 {
         if (LevelManager.Instance.CurrLVState != LevelState.Fight)
             return;
 
-        if (isFrozing || dazed || isHiding)
+        if (isFrozen || dazed || isHiding)
             return;
 
         var akuma7m = 魔物管理器.Instance.GetAkumas((int)CurrGrid.Point.y, transform.position, 7, true, true, false);
@@ -85,7 +85,7 @@ public class 芭芭拉 : 角色基类 {
         }
         foreach (var character in chars) {
             StartCoroutine(Treat(0, character, treatAmount, 1));
-            character.GetComponent<角色基类>().AddElement(Element.水);
+            character.AddElement(Element.水);
         }
     }
 

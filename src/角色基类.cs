@@ -62,7 +62,7 @@ public abstract class 角色基类 : MonoBehaviour
             {
                 if (HealthBar != null && HealthBar.gameObject.activeInHierarchy == true)
                 {
-                    HealthBar.UpdateBar(hp, actMaxHp, shileds, 2000);
+                    HealthBar.UpdateBar(hp, actMaxHp, shields, 2000);
                 }
             }
             else
@@ -72,7 +72,7 @@ public abstract class 角色基类 : MonoBehaviour
         }
     }
     public bool dazed = false; // 是否已经眩晕
-    public bool isFrozing = false; // 是否已经冰冻
+    public bool isFrozen = false; // 是否已经冰冻
     public bool isHiding = false; // 是否已经隐藏
     
 
@@ -99,7 +99,7 @@ public abstract class 角色基类 : MonoBehaviour
     public float critDamage = 1.5f; // 暴击伤害
 
     public Dictionary<string, float> buffs = new Dictionary<string, float>();
-    public Dictionary<string, float> shileds = new Dictionary<string, float>();
+    public Dictionary<string, float> shields = new Dictionary<string, float>();
 
     /// <summary>
     /// DoT伤害 直接扣除生命值
@@ -116,7 +116,6 @@ public abstract class 角色基类 : MonoBehaviour
 
     public void InitForCreate(bool inGrid, Vector3 pos) // 创建角色预制体并放置
     {
-        string s = name.Replace("(Clone)", "");
         GetComponent<Collider2D>().enabled = false;
         transform.position = pos;
         InitForAll();
@@ -146,7 +145,7 @@ public abstract class 角色基类 : MonoBehaviour
     protected Coroutine colorEF;
     public void InitForPlace(网格 grid, CharInfoItem charInfo = null) // 在战场上布放角色
     {
-        bool bbq = TryGetComponent<旅行者>(out var traveler);
+        bool isTraveller = TryGetComponent<旅行者>(out var traveler);
 
         角色管理器.Instance.AddCharacter(this);
         角色管理器.Instance.AddOnClickCardActionLins(OnClickCard);
@@ -157,7 +156,7 @@ public abstract class 角色基类 : MonoBehaviour
             MaxHp = charInfo.MaxHp;
             QEnergy = charInfo.QEnergy;
         }
-        else if (bbq == true)
+        else if (isTraveller == true)
         {
             MaxHp = traveler.maxHp;
         }
@@ -178,7 +177,7 @@ public abstract class 角色基类 : MonoBehaviour
         critRate = 0.05f; // 暴击率
         critDamage = 1.5f; // 暴击伤害
         buffs.Clear();
-        shileds.Clear();
+        shields.Clear();
         ElementDamageBonus = new Dictionary<Element, float>() // 各类元素伤害的乘区
         {
             {Element.物理,1f},{Element.火,1f},{Element.冰,1f},{Element.岩,1f},
@@ -189,7 +188,7 @@ public abstract class 角色基类 : MonoBehaviour
         {
             HealthBar = Instantiate(Singleton<GameManager>.Instance.GameConf.血条, UIManager.Instance.transform).GetComponent<血条>();
             HealthBar.Init(this.gameObject, Vector3.zero, null, false);
-            HealthBar.UpdateBar(Hp, actMaxHp, shileds, 2000);
+            HealthBar.UpdateBar(Hp, actMaxHp, shields, 2000);
         }
         if (HaveElementLogoColumn == true)
         {
@@ -206,13 +205,13 @@ public abstract class 角色基类 : MonoBehaviour
                 sp.sortingOrder = 0;
             }
         }
-        if (sortingGroup != null && bbq == false)
+        if (sortingGroup != null && isTraveller == false)
         {
             sortingGroup.sortingLayerName = "Character";
         }
         shadow.color = new Color(0, 0, 0, 0.5f);
         CurrGrid = grid;
-        if (bbq == false)
+        if (isTraveller == false)
         {
             CurrGrid.currCharacter.Add(this);
         }
@@ -297,7 +296,7 @@ public abstract class 角色基类 : MonoBehaviour
         animator = GetComponent<Animator>();
         Shadow = transform.Find("shadow").gameObject;
         shadow = Shadow.GetComponent<SpriteRenderer>();
-        isFrozing = false;
+        isFrozen = false;
         isHiding = false;
         dazed = false;
         if(name == "蹦蹦炸弹")
@@ -461,15 +460,15 @@ public abstract class 角色基类 : MonoBehaviour
         float value = hurtValue;
         float shieldDamage = 0f;
         // 先扣除护盾值
-        while (value > 0 && shileds.Count > 0)
+        while (value > 0 && shields.Count > 0)
         {
-            var lastKey = shileds.Last();
+            var lastKey = shields.Last();
             string which = lastKey.Key;
             float shieldValue = lastKey.Value;
 
             if (shieldValue > value)
             {
-                shileds[which] -= value;
+                shields[which] -= value;
                 shieldDamage += value;
                 value = 0;
                 break;
@@ -478,7 +477,7 @@ public abstract class 角色基类 : MonoBehaviour
             {
                 value -= shieldValue;
                 shieldDamage += shieldValue;
-                shileds.Remove(which);
+                shields.Remove(which);
             }
         }
         if (shieldDamage > 0)
@@ -529,13 +528,13 @@ public abstract class 角色基类 : MonoBehaviour
     {
         if(hp <= 0) return;
 
-        float num = treatAmount;
+        float amount = treatAmount;
         if(treatAmount > (actMaxHp - Hp))
         {
-            num = actMaxHp - Hp;
+            amount = actMaxHp - Hp;
         }
-        Hp += num;
-        if (num > 0)
+        Hp += amount;
+        if (amount > 0)
         {
             var number = Instantiate(Singleton<GameManager>.Instance.GameConf.伤害数字, transform.position, Quaternion.identity, UIManager.Instance.transform.Find("血条"));
             number.GetComponent<伤害数字>().ShowHurtNum((int)(-treatAmount), "治疗", isQing: false, isShield: false, isHealth: false);
@@ -696,7 +695,7 @@ public abstract class 角色基类 : MonoBehaviour
 
     public IEnumerator Frozen()  // 被冻结
     {
-        isFrozing = true;
+        isFrozen = true;
         foreach (SpriteRenderer sp in sps)
         {
             sp.color = new Color(0f, 0.8f, 1f, 1f);
@@ -711,7 +710,7 @@ public abstract class 角色基类 : MonoBehaviour
 
     public void FrozenCancel() // 结束冻结
     {
-        isFrozing = false;
+        isFrozen = false;
         foreach (SpriteRenderer sp in sps)
         {
             if (Hp > 0)
@@ -882,29 +881,29 @@ public abstract class 角色基类 : MonoBehaviour
     {
         if (stacking == false)
         {
-            shileds.Remove(name);
-            shileds.Add(name, value);
+            shields.Remove(name);
+            shields.Add(name, value);
         }
         else
         {
-            if (shileds.TryGetValue(name, out var s))
+            if (shields.TryGetValue(name, out var s))
             {
-                shileds.Remove(name);
+                shields.Remove(name);
                 if (s + value < maxValue)
                 {
-                    shileds.Add(name, s + value);
+                    shields.Add(name, s + value);
                 }
                 else
                 {
-                    shileds.Add(name, maxValue);
+                    shields.Add(name, maxValue);
                 }
             }
             else
             {
-                shileds.Add(name, Mathf.Min(value, maxValue));
+                shields.Add(name, Mathf.Min(value, maxValue));
             }
         }
-        HealthBar.UpdateBar(Hp, actMaxHp, shileds, 2000);
+        HealthBar.UpdateBar(Hp, actMaxHp, shields, 2000);
         if (time < int.MaxValue)
         {
             StartCoroutine(CancelShield(time, name));
@@ -913,10 +912,10 @@ public abstract class 角色基类 : MonoBehaviour
     IEnumerator CancelShield(float time, string name)
     {
         yield return new WaitForSeconds(time);
-        if (shileds.ContainsKey(name))
+        if (shields.ContainsKey(name))
         {
-            shileds.Remove(name);
+            shields.Remove(name);
         }
-        HealthBar.UpdateBar(Hp, actMaxHp, shileds, 2000);
+        HealthBar.UpdateBar(Hp, actMaxHp, shields, 2000);
     }
 }

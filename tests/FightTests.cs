@@ -328,7 +328,7 @@ namespace Tests
                 return c;
             }
             角色基类 frozen = Hit(2, Element.水, Element.冰);
-            Assert.True(frozen.isFrozing && frozen.ElementOnBody.SequenceEqual(new[] { Element.冻结 }));
+            Assert.True(frozen.isFrozen && frozen.ElementOnBody.SequenceEqual(new[] { Element.冻结 }));
             角色基类 charged = Hit(4, Element.雷, Element.水);
             game.Run("wait 3.2");
             Assert.Equal(300 - 45, charged.Hp);
@@ -348,12 +348,12 @@ namespace Tests
             using var game = Fight(11);
             Singleton<Buff管理器>.Instance.buffList.Add("新手保护期");
             角色基类 amber = Place(game, 1, "安柏", 3);
-            Assert.Equal(90, amber.shileds["新手保护期"]);
+            Assert.Equal(90, amber.shields["新手保护期"]);
             amber.Hurt(60);
-            Assert.Equal((300f, 30f), (amber.Hp, amber.shileds["新手保护期"]));
+            Assert.Equal((300f, 30f), (amber.Hp, amber.shields["新手保护期"]));
             amber.Hurt(60);
             Assert.Equal(270, amber.Hp);
-            Assert.Empty(amber.shileds);
+            Assert.Empty(amber.shields);
         }
 
         // Rule: the battle track changes by wave within the level's list; the buff list lives for a run.
