@@ -37,12 +37,12 @@ public class GameEnter : MonoBehaviour
 
         //接下来是游戏LunchScene逻辑
 
-        WorldManager.CreatWorld<HallWorld>();
+        WorldManager.CreateWorld<HallWorld>();
         World.GetLogicCtrl<HallLogicCtrl>().InitHall();
     }
 
     private void OnApplicationQuit()
     {
-        WorldManager.DestoryWorld<HallWorld>();
+        WorldManager.DestroyWorld<HallWorld>();
     }
 }

@@ -7,7 +7,7 @@ public static class WorldManager
 {
     internal static readonly List<World> Worlds = new List<World>();
 
-    public static void CreatWorld<T>() where T : World, new()
+    public static void CreateWorld<T>() where T : World, new()
     {
         if (Worlds.Exists(w => w is T))
         {
@@ -17,7 +17,7 @@ public static class WorldManager
         Worlds.Add(new T());
     }
 
-    public static void DestoryWorld<T>() where T : World
+    public static void DestroyWorld<T>() where T : World
     {
         World world = Worlds.Find(w => w is T);
         if (world == null)
