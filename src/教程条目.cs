@@ -19,7 +19,7 @@ public class 教程条目 : MonoBehaviour, IPointerClickHandler
     {
         if (教程管理器.Instance != null)
         {
-            教程管理器.Instance.UpdateAkumaShowPanel(tutorialName);
+            教程管理器.Instance.UpdateTutorialShowPanel(tutorialName);
             return;
         }
         UIManager.Instance.TutorialPanel.Show(tutorialName, true);

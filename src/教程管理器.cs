@@ -28,7 +28,7 @@ public class 教程管理器 : MonoBehaviour
             tutorial.GetComponent<教程条目>().Init(str);
         }
     }
-    public void UpdateAkumaShowPanel(string tutorialInfoItemStr)
+    public void UpdateTutorialShowPanel(string tutorialInfoItemStr)
     {
         TutorialInfoItem tutorialInfoItem = null;
         foreach (TutorialInfoItem item in Singleton<GameManager>.Instance.TutorialInfo.TutorialInfoList)
