@@ -4,7 +4,7 @@ using UnityEngine;
 public class ModeManager : Singleton<ModeManager>
 {
     //关卡可选卡牌
-    public Dictionary<string, List<string>> LimitionInfo;
+    public Dictionary<string, List<string>> LimitationInfo;
     //环境不可破坏原石数量
     public Dictionary<string, int> IndestructiblePrimogemNum;
     //传送带信息
@@ -12,12 +12,12 @@ public class ModeManager : Singleton<ModeManager>
     /// <summary>
     /// 获取当前关卡可拿卡牌
     /// </summary>
-    public List<int> SetCards()
+    public List<int> GetCards()
     {
         LevelInfoItem Level = LevelManager.Instance.levelInfoItem;
         List<int> cards = new List<int>();
         List<string> cardsStr;
-        if (!LimitionInfo.TryGetValue(Level.Name, out cardsStr))
+        if (!LimitationInfo.TryGetValue(Level.Name, out cardsStr))
         {
             return cards;
         }
@@ -34,7 +34,7 @@ public class ModeManager : Singleton<ModeManager>
         return cards;
     }
 
-    public int SetPrimogemNum() {
+    public int GetPrimogemNum() {
         LevelInfoItem Level = LevelManager.Instance.levelInfoItem;
         int num;
         IndestructiblePrimogemNum.TryGetValue(Level.Name,out num) ;
@@ -43,7 +43,7 @@ public class ModeManager : Singleton<ModeManager>
     
     public ModeManager()
     {
-        LimitionInfo = new () {
+        LimitationInfo = new () {
             {"test",new List<string>(){ "迪奥娜","大派蒙","安柏","安柏·侦察骑士","诺艾尔","兔兔伯爵"}},
             {// 1-15关卡: 可获得角色卡列表
                 "1-15",

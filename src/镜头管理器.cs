@@ -68,7 +68,7 @@ public class 镜头管理器 : MonoBehaviour
             {
 
                 //先选能选的卡
-                UIManager.Instance.TeamConfPanel.ChooseCardsByLevel(Singleton<ModeManager>.Instance.SetCards());
+                UIManager.Instance.TeamConfPanel.ChooseCardsByLevel(Singleton<ModeManager>.Instance.GetCards());
 
                 MoveForLVStartBack();
 
@@ -83,7 +83,7 @@ public class 镜头管理器 : MonoBehaviour
 
             if (Singleton<LevelManager>.Instance.levelInfoItem.Mode.Contains("坚不可摧"))
             {
-                Singleton<PlayerManager>.Instance.PrimogemNum = Singleton<ModeManager>.Instance.SetPrimogemNum();
+                Singleton<PlayerManager>.Instance.PrimogemNum = Singleton<ModeManager>.Instance.GetPrimogemNum();
                 Singleton<LevelManager>.Instance.CurrLVState = LevelState.TeamConf;
                 UIManager.Instance.TeamConfPanel.Show(true);
                 UIManager.Instance.CardBar.Show(true);
@@ -94,7 +94,7 @@ public class 镜头管理器 : MonoBehaviour
             {
 
                 //先选能选的卡
-                UIManager.Instance.TeamConfPanel.ChooseCardsByLevel(Singleton<ModeManager>.Instance.SetCards());
+                UIManager.Instance.TeamConfPanel.ChooseCardsByLevel(Singleton<ModeManager>.Instance.GetCards());
 
                 Singleton<LevelManager>.Instance.CurrLVState = LevelState.TeamConf;
                 UIManager.Instance.TeamConfPanel.Show(true);

@@ -113,7 +113,7 @@ public class 队伍配置面板 : MonoBehaviour
         foreach (var item in Singleton<GameManager>.Instance.CharInfo.CharInfoList)
         {
 
-            if (Singleton<BagManager>.Instance.currCharacter.Contains(item.Name) || (Singleton<PlayerManager>.Instance.mode.Contains("因敌制宜") && Singleton<ModeManager>.Instance.LimitionInfo.TryGetValue(Singleton<LevelManager>.Instance.levelInfoItem.Name, out var list) && list.Contains(item.Name)))
+            if (Singleton<BagManager>.Instance.currCharacter.Contains(item.Name) || (Singleton<PlayerManager>.Instance.mode.Contains("因敌制宜") && Singleton<ModeManager>.Instance.LimitationInfo.TryGetValue(Singleton<LevelManager>.Instance.levelInfoItem.Name, out var list) && list.Contains(item.Name)))
             {
                 Transform Gridtransform = Group.transform.Find("Card" + item.Id.ToString());
                 角色卡片 card = Instantiate(Singleton<GameManager>.Instance.GameConf.CharCard[item.Id]).GetComponent<角色卡片>();

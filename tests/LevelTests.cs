@@ -161,11 +161,11 @@ namespace Tests
             game.Enter(14);
             game.Run("wait 2");
             Assert.Equal(LevelState.Prepare, Level.CurrLVState);
-            Assert.Equal(Singleton<ModeManager>.Instance.LimitionInfo["1-15"], BarCards());
+            Assert.Equal(Singleton<ModeManager>.Instance.LimitationInfo["1-15"], BarCards());
             Assert.All(UI.CardBar.ChosenCards, c => Assert.True(c.isLocked));
             // Issue 15, 2: a level that the limits do not name gives no cards.
             Level.levelInfoItem = Game.LevelInfo.LevelInfoList[0];
-            Assert.Empty(Singleton<ModeManager>.Instance.SetCards());
+            Assert.Empty(Singleton<ModeManager>.Instance.GetCards());
         }
 
         // Rules: no placing on the traveller, Air or disabled cells, or another character, or without primogems
