@@ -125,7 +125,7 @@ public class PlayerManager : Singleton<PlayerManager>
         action?.Invoke();
     }
 
-    public Color SetColorByElement(string element)
+    public Color GetColorByElement(string element)
     {
         switch (element)
         {

@@ -28,7 +28,7 @@ public class 伤害数字 : MonoBehaviour
         else
         {
             text.text = num.ToString();
-            text.color = isShield ? Color.gray : Singleton<PlayerManager>.Instance.SetColorByElement(type);
+            text.color = isShield ? Color.gray : Singleton<PlayerManager>.Instance.GetColorByElement(type);
         }
         if (isHealth && !isShield)
         {

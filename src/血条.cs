@@ -54,7 +54,7 @@ public class 血条 : MonoBehaviour
         }
         else if (father.GetComponent<盾牌基类>() != null)
         {
-            血量条.color = Singleton<PlayerManager>.Instance.SetColorByElement(element);
+            血量条.color = Singleton<PlayerManager>.Instance.GetColorByElement(element);
             offset.x += -0.2f;
         }
         if (isBoss)
