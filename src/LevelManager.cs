@@ -82,7 +82,7 @@ public class LevelManager : Singleton<LevelManager>
                     魔物管理器.Instance.ClearAkuma();
                     break;
                 case LevelState.Prepare:
-                    UIManager.Instance.CardPanel_MonolithCompletness_LVInfoPanel(true);
+                    UIManager.Instance.CardPanel_MonolithCompleteness_LVInfoPanel(true);
                     UIManager.Instance.StartButton.gameObject.SetActive(true);
                     break;
                 case LevelState.Fight:
@@ -143,7 +143,7 @@ public class LevelManager : Singleton<LevelManager>
         player.ChargingValue = 0;
 
         UIManager ui = UIManager.Instance;
-        ui.CardPanel_MonolithCompletness_LVInfoPanel(false);
+        ui.CardPanel_MonolithCompleteness_LVInfoPanel(false);
         ui.StartButton.gameObject.SetActive(false);
         Completeness = MaxCompleteness;
         ui.UpdateMoraNum();

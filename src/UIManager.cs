@@ -77,7 +77,7 @@ public class UIManager : MonoBehaviour
     {
         MoraNumText.text = Singleton<BagManager>.Instance.MoraNum.Value.ToString();
     }
-    public void CardPanel_MonolithCompletness_LVInfoPanel(bool isShow)
+    public void CardPanel_MonolithCompleteness_LVInfoPanel(bool isShow)
     {
         if (Singleton<PlayerManager>.Instance.mode.Contains("传送带"))
         {
@@ -107,9 +107,9 @@ public class UIManager : MonoBehaviour
             ElementalBurstIcon.gameObject.SetActive(false);
         }
     }
-    public void UpdateMonolithCompleteness(int completeness, int maxCompletness)
+    public void UpdateMonolithCompleteness(int completeness, int maxCompleteness)
     {
-        MonolithCompletenessText.text = $"{completeness} / {maxCompletness}";
+        MonolithCompletenessText.text = $"{completeness} / {maxCompleteness}";
     }
 
 
@@ -127,7 +127,7 @@ public class UIManager : MonoBehaviour
         {
             yield break;
         }
-        if (!TipsIsShowing | breakLast)
+        if (!TipsIsShowing || breakLast)
         {
             TipsIsShowing = true;
             int tipsNum = ++tipsCount;
