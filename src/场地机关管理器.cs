@@ -13,10 +13,10 @@ public class 场地机关管理器 : MonoBehaviour
     }
     void CreateAnemogranum()
     {
-        var obj = Singleton<ObjectPoolManager>.Instance.GetObject(Singleton<GameManager>.Instance.GameConf.风种子.name, Singleton<GameManager>.Instance.GameConf.风种子).GetComponent<风种子>();
-        var gridOBj = 网格管理器.Instance.GridList[UnityEngine.Random.Range(0, 网格管理器.Instance.GridList.Count)];
-        obj.transform.position = gridOBj.Position;
-        obj.lineNum = (int)gridOBj.Point.y;
+        var seed = Singleton<ObjectPoolManager>.Instance.GetObject(Singleton<GameManager>.Instance.GameConf.风种子.name, Singleton<GameManager>.Instance.GameConf.风种子).GetComponent<风种子>();
+        var grid = 网格管理器.Instance.GridList[UnityEngine.Random.Range(0, 网格管理器.Instance.GridList.Count)];
+        seed.transform.position = grid.Position;
+        seed.lineNum = (int)grid.Point.y;
     }
    
 }

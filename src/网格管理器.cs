@@ -120,11 +120,11 @@ public class 网格管理器 : MonoBehaviour
         return GridType.Default;
     }
     /// <summary>
-    /// Searches row lintNum for cells at or left of worldPos.x that hold a character with a health
+    /// Searches row lineNum for cells at or left of worldPos.x that hold a character with a health
     /// bar or a traveller. By default the nearest match wins; with findFarthest the most distant
     /// one does. Returns null when nothing matches.
     /// </summary>
-    public 网格 GetThisLineGridByWorldPos(Vector2 worldPos, int lintNum, bool findFarthest = false)
+    public 网格 GetThisLineGridByWorldPos(Vector2 worldPos, int lineNum, bool findFarthest = false)
     {
         // A start of -1 lets any real distance, which is never negative, win the farthest search.
         float min_dis = findFarthest ? -1f : float.MaxValue;
@@ -133,7 +133,7 @@ public class 网格管理器 : MonoBehaviour
         网格 result = null;
         foreach (var grid in GridList)
         {
-            if (grid.Point.y == lintNum && grid.Position.x <= worldPos.x)
+            if (grid.Point.y == lineNum && grid.Position.x <= worldPos.x)
             {
 
                 bool isFindGrid = false;
@@ -157,7 +157,7 @@ public class 网格管理器 : MonoBehaviour
                     isFindGrid = true;
                 }
 
-                if ((isFindGrid))
+                if (isFindGrid)
                 {
                     float dis = Vector2.Distance(worldPos, grid.Position);
                     if (findFarthest)

@@ -49,18 +49,18 @@ public class 角色管理器 : MonoBehaviour
 
     public List<角色基类> GetChars(Vector3 pos, float dis)
     {
-        List<角色基类> getedChars = new List<角色基类>();
+        List<角色基类> nearChars = new List<角色基类>();
         foreach (角色基类 character in characters)
         {
             if (Vector2.Distance(pos, character.transform.position) < dis)
             {
                 if (character.HaveHealthBar)
                 {
-                    getedChars.Add(character);
+                    nearChars.Add(character);
                 }
             }
         }
-        return getedChars;
+        return nearChars;
     }
 
 

@@ -30,9 +30,9 @@ public class 镜头管理器 : MonoBehaviour
         StartCoroutine(DoMove(2.5f, speed, true));
     }
 
-    IEnumerator DoMove(float targePosX, float speed, bool isToRight)
+    IEnumerator DoMove(float targetPosX, float speed, bool isToRight)
     {
-        Vector3 target = new Vector3(targePosX, transform.position.y, -10);
+        Vector3 target = new Vector3(targetPosX, transform.position.y, -10);
 
         // Each frame covers a fraction of the remaining gap, so the pan eases out and ends once
         // within 0.005 units.

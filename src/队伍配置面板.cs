@@ -66,27 +66,27 @@ public class 队伍配置面板 : MonoBehaviour
     IEnumerator DoShow(bool isShow)
     {
         isMoving = true;
-        var can = GetComponentInParent<Canvas>().GetComponent<RectTransform>();
+        var canvasRect = GetComponentInParent<Canvas>().GetComponent<RectTransform>();
 
         Vector3 targetPos;
         if (isShow)
         {
-            targetPos = new Vector3(4, can.rect.height / 2 - GetComponent<RectTransform>().rect.height / 2);
+            targetPos = new Vector3(4, canvasRect.rect.height / 2 - GetComponent<RectTransform>().rect.height / 2);
         }
         else
         {
-            targetPos = new Vector3(4, -can.rect.height / 2 - GetComponent<RectTransform>().rect.height / 2);
+            targetPos = new Vector3(4, -canvasRect.rect.height / 2 - GetComponent<RectTransform>().rect.height / 2);
         }
-        float speed = 1;
+        float duration = 1;
         if (Singleton<GameManager>.Instance.test)
         {
-            speed = 0;
+            duration = 0;
         }
         float elapsedTime = 0;
-        while (elapsedTime < speed)
+        while (elapsedTime < duration)
         {
             float deltaTime = Time.timeScale > 0 ? Time.deltaTime : Time.unscaledDeltaTime;
-            float lerpRatio = Mathf.Clamp01(elapsedTime / speed);
+            float lerpRatio = Mathf.Clamp01(elapsedTime / duration);
             transform.localPosition = Vector3.Lerp(transform.localPosition, targetPos, lerpRatio);
             elapsedTime += deltaTime;
             yield return null;
