@@ -66,27 +66,27 @@ public class 队伍配置面板 : MonoBehaviour
     IEnumerator DoShow(bool isShow)
     {
         isMoving = true;
-        var can = GetComponentInParent<Canvas>().GetComponent<RectTransform>();
+        var canvasRect = GetComponentInParent<Canvas>().GetComponent<RectTransform>();
 
         Vector3 targetPos;
         if (isShow)
         {
-            targetPos = new Vector3(4, can.rect.height / 2 - GetComponent<RectTransform>().rect.height / 2);
+            targetPos = new Vector3(4, canvasRect.rect.height / 2 - GetComponent<RectTransform>().rect.height / 2);
         }
         else
         {
-            targetPos = new Vector3(4, -can.rect.height / 2 - GetComponent<RectTransform>().rect.height / 2);
+            targetPos = new Vector3(4, -canvasRect.rect.height / 2 - GetComponent<RectTransform>().rect.height / 2);
         }
-        float speed = 1;
+        float duration = 1;
         if (Singleton<GameManager>.Instance.test)
         {
-            speed = 0;
+            duration = 0;
         }
         float elapsedTime = 0;
-        while (elapsedTime < speed)
+        while (elapsedTime < duration)
         {
             float deltaTime = Time.timeScale > 0 ? Time.deltaTime : Time.unscaledDeltaTime;
-            float lerpRatio = Mathf.Clamp01(elapsedTime / speed);
+            float lerpRatio = Mathf.Clamp01(elapsedTime / duration);
             transform.localPosition = Vector3.Lerp(transform.localPosition, targetPos, lerpRatio);
             elapsedTime += deltaTime;
             yield return null;
@@ -113,7 +113,7 @@ public class 队伍配置面板 : MonoBehaviour
         foreach (var item in Singleton<GameManager>.Instance.CharInfo.CharInfoList)
         {
 
-            if (Singleton<BagManager>.Instance.currCharacter.Contains(item.Name) || (Singleton<PlayerManager>.Instance.mode.Contains("因敌制宜") && Singleton<ModeManager>.Instance.LimitionInfo.TryGetValue(Singleton<LevelManager>.Instance.levelInfoItem.Name, out var list) && list.Contains(item.Name)))
+            if (Singleton<BagManager>.Instance.currCharacter.Contains(item.Name) || (Singleton<PlayerManager>.Instance.mode.Contains("因敌制宜") && Singleton<ModeManager>.Instance.LimitationInfo.TryGetValue(Singleton<LevelManager>.Instance.levelInfoItem.Name, out var list) && list.Contains(item.Name)))
             {
                 Transform Gridtransform = Group.transform.Find("Card" + item.Id.ToString());
                 角色卡片 card = Instantiate(Singleton<GameManager>.Instance.GameConf.CharCard[item.Id]).GetComponent<角色卡片>();
