@@ -29,7 +29,6 @@ namespace UnityEngine
         internal string name;
 
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
         public bool IsName(string name) => this.name == name;
     }
 
@@ -85,7 +84,7 @@ namespace UnityEngine
             EnsureState();
             float length = clip != null ? clip.length : 0f;
             float normalized = length > 0f ? time / length : (fresh ? 0f : 1f);
-            return new AnimatorStateInfo { name = state, normalizedTime = normalized, length = length };
+            return new AnimatorStateInfo { name = state, normalizedTime = normalized };
         }
 
         // Like the engine, an Animator that was inactive or disabled starts again from the default state: one

@@ -12,7 +12,6 @@ namespace UnityEngine
         internal override string GetName() => m_GameObject.name;
         internal override void SetName(string value) { m_GameObject.name = value; }
 
-        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
         public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();

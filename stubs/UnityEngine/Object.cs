@@ -30,8 +30,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object x, Object y) => !(x == y);
 
-        public static implicit operator bool(Object exists) => !IsNull(exists);
-
         public override bool Equals(object other)
         {
             if (other != null && !(other is Object)) return false;
