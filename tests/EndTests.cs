@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using UIFrameWork;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -8,7 +7,7 @@ using static Tests.Managers;
 
 namespace Tests
 {
-    /// <summary>Issue 6: defeat, victory, the chest and reward, the buttons after a level, the progress gates.</summary>
+    /// <summary>Defeat, victory, the chest and reward, the buttons after a level, the progress gates.</summary>
     public class EndTests
     {
         /// <summary>The live bullets (pooled under the ObjectPoolManager, which outlives the scene).</summary>
@@ -35,7 +34,7 @@ namespace Tests
             Assert.Equal(state, Level.CurrLVState);
         }
 
-        // 2 (with 3 and 4: the chest, then the map button)
+        // Also the chest, then the map button.
         [Fact]
         public void WinningTheFirstLevelSavesItAndOpensTheSecondOnTheMap()
         {
@@ -57,7 +56,6 @@ namespace Tests
             Assert.True(UIModule.Ins.GetWindow<MapWindow>().dataCompt.LevelsTransform.Find("1-2").gameObject.activeSelf);
         }
 
-        // 1
         [Fact]
         public void MonstersReachingTheMonolithLowerItsCompletenessUntilTheLevelIsLost()
         {
@@ -80,7 +78,7 @@ namespace Tests
             Assert.True(UIModule.Ins.GetWindow<HallWindow>().Visible);
         }
 
-        // Issue 16, 26: a monster that reaches the monolith drops nothing, unlike one that is killed.
+        // A monster that reaches the monolith drops nothing, unlike one that is killed.
         [Fact]
         public void AMonsterReachingTheMonolithDropsNothing()
         {
@@ -94,7 +92,6 @@ namespace Tests
             Assert.Null(Object.FindObjectOfType<元素晶球>());
         }
 
-        // 3
         [Fact]
         public void TheRewardPanelUnlocksWhatTheRewardNamesAndSaves()
         {
@@ -111,7 +108,6 @@ namespace Tests
             Assert.Contains("\"四方之风的记忆\": 1", SaveFile(game));
         }
 
-        // 4
         [Fact]
         public void EndButtonsLeaveTheLevelClearingItsBulletsAndLoadWhatTheyName()
         {
@@ -135,7 +131,6 @@ namespace Tests
             Assert.Equal("图鉴", SceneManager.GetActiveScene().name);
         }
 
-        // 5
         [Fact]
         public void ClearingTheThirdLevelShowsTheBurstIconFromTheNext()
         {

@@ -6,7 +6,7 @@ using static Tests.Managers;
 
 namespace Tests
 {
-    /// <summary>Issue 5 items 2-6: pickups, waves, combat, the AddElement fault, burst, retreat, speed, pause and settings.</summary>
+    /// <summary>Pickups, waves, combat, reactions, burst, retreat, speed, pause and settings.</summary>
     public class FightTests
     {
         static GameConf Conf => Game.GameConf;
@@ -40,7 +40,6 @@ namespace Tests
             return Akumas.Last();
         }
 
-        // Issue 5, 2
         [Fact]
         public void PrimogemsFlyToTheBarWhileMoraAndOrbsAreCounted()
         {
@@ -66,7 +65,6 @@ namespace Tests
             Assert.Equal(3, Player.ChargingValue);
         }
 
-        // Issue 5, 3
         [Fact]
         public void AWaveSpawnsGoblinsThatWalkBiteAndDie()
         {
@@ -87,7 +85,6 @@ namespace Tests
             Assert.True(paimon.Hp < 300);
         }
 
-        // Issue 5, 3
         [Fact]
         public void AShooterStopsAimsAndShootsAlongItsLane()
         {
@@ -100,7 +97,7 @@ namespace Tests
             Assert.InRange(shooter.transform.position.x, 7.2f, 7.5f);
             Assert.True(paimon.Hp <= 240 && paimon.Hp % 30 == 0);
 
-            // Issue 16, 17: two breaks while aiming let a knockback through.
+            // Two breaks while aiming let a knockback through.
             float x = shooter.transform.position.x;
             game.Run("wait 0.5");
             shooter.AddBreak(2, null);
@@ -110,7 +107,6 @@ namespace Tests
             Assert.True(shooter.transform.position.x > x);
         }
 
-        // Issue 5, 4
         [Fact]
         public void ArrowsAndSlashesHitThroughShieldsWithNumbersAndBars()
         {
@@ -135,7 +131,6 @@ namespace Tests
             Assert.False(bar.血量条.gameObject.activeInHierarchy);
         }
 
-        // Issue 5, 5
         [Fact]
         public void BennettsFieldPutsFireOnTheCharactersNearby()
         {
@@ -150,7 +145,7 @@ namespace Tests
             Assert.Empty(网格管理器.Instance.GridList[4].currCharacter);
         }
 
-        // Issue 11, 3: 温迪's field gives an energy orb for each monster it hits from its first physics step on.
+        // 温迪's field gives an energy orb for each monster it hits from its first physics step on.
         [Fact]
         public void VentisFieldGivesEnergyForEachMonster()
         {
@@ -164,7 +159,6 @@ namespace Tests
             Assert.Equal(3, Player.ChargingValue);
         }
 
-        // Issue 5, 6: burst
         [Fact]
         public void BurstByKeyClickOrDragSpendsEnergy()
         {
@@ -183,17 +177,15 @@ namespace Tests
             Assert.Contains("需要40点能量", game.Run("show Tips"));
         }
 
-        // Issue 5, 6: retreat; rule: refunds by goods
         [Fact]
         public void RetreatByTabClickOrDragRefundsByTheGoodsOwned()
         {
             using var game = Fight(7, null, "Card3/安柏");
             Player.PrimogemNum = 1000;
-            var bag = Bag;
             foreach (var (goods, refund, how) in new[] { ("", 0, "key Tab"), ("简易派蒙搜身器", 10, "click PaimonRetreat"), ("精致派蒙搜身器", 20, "drag"), ("豪华派蒙搜身器", 30, "key Tab") })
             {
                 if (goods != "")
-                    bag.AddGood(goods);
+                    Bag.AddGood(goods);
                 UI.noCDMode = true;
                 Place(game, 0, "安柏", 3);
                 int before = Player.PrimogemNum;
@@ -206,7 +198,7 @@ namespace Tests
             }
         }
 
-        // Issue 5, 6: speed, pause, settings; rule: speed ignored outside a fight
+        // Speed is ignored outside a fight.
         [Fact]
         public void SpeedPauseAndSettingsInTheLevel()
         {
@@ -269,10 +261,10 @@ namespace Tests
             魔物基类 Hit(Element first, Element second)
             {
                 魔物管理器.Instance.ClearAkuma();
-                魔物基类 a = Spawn("丘丘人", 8);
-                react.ElementalReactions(first, 1, 0, a);
-                react.ElementalReactions(second, 1, 0, a);
-                return a;
+                魔物基类 monster = Spawn("丘丘人", 8);
+                react.ElementalReactions(first, 1, 0, monster);
+                react.ElementalReactions(second, 1, 0, monster);
+                return monster;
             }
             魔物基类 frozen = Hit(Element.水, Element.冰);
             Assert.True(frozen.isFrozen && frozen.ElementOnBody.SequenceEqual(new[] { Element.冻结 }));
@@ -303,7 +295,7 @@ namespace Tests
 
             魔物基类 wet = Spawn("水史莱姆", 8);
             Assert.Equal(150f, 伤害计算器.Instance.HurtAkuma(100, Element.火, 1, null, wet, "usual").Item1);
-            // Issue 16, 16 and 21: ice with frozen, or fire with burning, react once.
+            // Ice with frozen, or fire with burning, react once.
             魔物基类 icy = Spawn("丘丘人", 7);
             icy.ElementOnBody.AddRange(new[] { Element.冰, Element.冻结 });
             Assert.Equal(200f, 伤害计算器.Instance.HurtAkuma(100, Element.火, 1, null, icy, "usual").Item1);
@@ -322,10 +314,10 @@ namespace Tests
             UI.noCDMode = true;
             角色基类 Hit(int column, Element first, Element second)
             {
-                角色基类 c = Place(game, 1, "安柏", column);
-                c.AddElement(first);
-                c.AddElement(second);
-                return c;
+                角色基类 character = Place(game, 1, "安柏", column);
+                character.AddElement(first);
+                character.AddElement(second);
+                return character;
             }
             角色基类 frozen = Hit(2, Element.水, Element.冰);
             Assert.True(frozen.isFrozing && frozen.ElementOnBody.SequenceEqual(new[] { Element.冻结 }));
@@ -375,7 +367,7 @@ namespace Tests
             Assert.Empty(Singleton<Buff管理器>.Instance.buffList);
         }
 
-        // Issue 16, 5: an arrow on a shield is reckoned against the shield's owner (here one with full defence).
+        // An arrow on a shield is reckoned against the shield's owner (here one with full defence).
         [Fact]
         public void AShieldHitUsesItsOwnersDefence()
         {
@@ -387,7 +379,7 @@ namespace Tests
             Assert.Equal(goblin.Shield.MaxHp, goblin.Shield.Hp);
         }
 
-        // Issue 16, 10 and 18: fire hits on a burning wooden shield start no second burn.
+        // Fire hits on a burning wooden shield start no second burn.
         [Fact]
         public void FireOnAWoodenShieldBurnsItOnce()
         {
@@ -406,7 +398,7 @@ namespace Tests
             Assert.Equal(brute.Shield.MaxHp - brute.maxHp / 2, brute.Shield.Hp);
         }
 
-        // Issue 16, 9: a charge hit that comes after the charge ended takes no defence away.
+        // A charge hit that comes after the charge ended takes no defence away.
         [Fact]
         public void AChargersDefenceComesBackWhenItsChargeEnds()
         {
@@ -420,7 +412,7 @@ namespace Tests
             Assert.Equal(defence, charger.DefBonus);
         }
 
-        // Issue 16, 11: a bow's charge sound plays once at normal speed.
+        // A bow's charge sound plays once at normal speed.
         [Fact]
         public void ABowChargePlaysItsSoundOnce()
         {
@@ -430,7 +422,7 @@ namespace Tests
             Assert.Single(Singleton<AudioManager>.Instance.gameObject.GetComponentsInChildren<AudioSource>(), a => a.name == Conf.冰元素箭蓄力.name);
         }
 
-        // Issue 16, 14: the traveller's wind skill takes up the element of the first burning monster it hits.
+        // The traveller's wind skill takes up the element of the first burning monster it hits.
         [Fact]
         public void WindSkillTakesUpTheElementItHits()
         {
@@ -444,7 +436,7 @@ namespace Tests
             Assert.Same(wind.火, wind.GetComponent<SpriteRenderer>().sprite);
         }
 
-        // Issue 16, 15: a buff applied again runs from its new time on one countdown.
+        // A buff applied again runs from its new time on one countdown.
         [Fact]
         public void ABuffAppliedAgainLastsItsNewTime()
         {
@@ -459,7 +451,7 @@ namespace Tests
             Assert.False(paimon.buffs.ContainsKey("test"));
         }
 
-        // Issue 16, 25: 战意汹涌 gives its bonus to a character placed at full health and takes it back on the first hurt.
+        // 战意汹涌 gives its bonus to a character placed at full health and takes it back on the first hurt.
         [Fact]
         public void FullHealthBonusComesWithPlacing()
         {
@@ -471,7 +463,7 @@ namespace Tests
             Assert.Equal(1f, amber.atkBonus, 3);
         }
 
-        // Issue 16, 22: with 迟滞之水, 迪卢克·殷红终夜's third attack is its first skill stage.
+        // With 迟滞之水, 迪卢克·殷红终夜's third attack is its first skill stage.
         [Fact]
         public void SlowWaterPutsDilucsSkillOnEveryThirdAttack()
         {

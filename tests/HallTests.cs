@@ -10,7 +10,7 @@ using static Tests.Managers;
 
 namespace Tests
 {
-    /// <summary>Issue 3: the info assets, BagManager and saving, the hall's windows.</summary>
+    /// <summary>The info assets, BagManager and saving, the hall's windows.</summary>
     public class HallTests
     {
         static T Window<T>() where T : WindowBase => UIModule.Ins.GetWindow<T>();
@@ -22,7 +22,6 @@ namespace Tests
         static Transform[] ShownLevels() =>
             Window<MapWindow>().dataCompt.LevelsTransform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
 
-        // 1
         [Fact]
         public void InfoAssetsLoadIntoGameManagerWithIdsIndexingTheLists()
         {
@@ -38,7 +37,6 @@ namespace Tests
             Assert.Subset(Game.ShopInfo.ShopInfoList.Select(s => s.tpye).ToHashSet(), new[] { "角色", "武器", "命星", "道具" }.ToHashSet());
         }
 
-        // 2
         [Fact]
         public void NewGameOwnsWhatTheFirstLevelNeeds()
         {
@@ -48,7 +46,6 @@ namespace Tests
             Assert.Empty(Bag.currLevel);
         }
 
-        // 3
         [Fact]
         public void HallButtonsOpenTheirWindows()
         {
@@ -69,7 +66,6 @@ namespace Tests
             Assert.True(EngineDriver.QuitRequested);
         }
 
-        // 4
         [Fact]
         public void MapSetsDifficultyPansAndStartsTheChosenLevel()
         {
@@ -125,7 +121,6 @@ namespace Tests
             Assert.Equal("传送锚点_绝境模式", ShownLevels()[0].GetComponent<Image>().sprite.name);
         }
 
-        // 5
         [Fact]
         public void GalleryAndInstructionListWhatIsOwned()
         {
@@ -147,7 +142,7 @@ namespace Tests
             Assert.False(Visible<InstructionWindow>());
         }
 
-        // Issue 15, 24: with the first entry not owned, the details show the first entry listed.
+        // With the first entry not owned, the details show the first entry listed.
         [Fact]
         public void GalleryDetailsStartAtTheFirstOwnedEntry()
         {
@@ -157,7 +152,6 @@ namespace Tests
             Assert.Equal("安柏", Window<GalleryWindow>().dataCompt.NameText.text);
         }
 
-        // 6
         [Fact]
         public void BuyingTakesMoraAndUnlocksByTypeAndSaves()
         {
@@ -201,7 +195,6 @@ namespace Tests
             Assert.False(File.Exists(Path.Combine(game.SaveDir, "save.json")));
         }
 
-        // 7
         [Fact]
         public void OptionsApplyAndSaveEachChange()
         {
@@ -216,12 +209,11 @@ namespace Tests
             Assert.Contains("\"showHealthBar\": false", SaveFile(game));
             game.Run("click OptionWindow/CloseButton");
             Assert.False(Visible<OptionWindow>());
-            // Issue 15, 4: reopened, the slider stands on the stored difficulty's step.
+            // Reopened, the slider stands on the stored difficulty's step.
             game.Run("click HallWindow/OptionButton", "slider OptionWindow/ModeSliderSlider 3", "click OptionWindow/CloseButton", "click HallWindow/OptionButton");
             Assert.Equal((3f, "困难"), (option.ModeSliderSlider.value, option.DIfficultyNumText.text));
         }
 
-        // 8
         [Fact]
         public void OpenHallWindowOpensInstructionAndGalleryButNotShop()
         {
@@ -233,7 +225,7 @@ namespace Tests
             Assert.Equal("派蒙", Window<GalleryWindow>().dataCompt.NameText.text);
         }
 
-        // 9; rule: save and load keep every saved field
+        // Save and load keep every saved field.
         [Fact]
         public void RestartKeepsProgressMoraAndEverySavedSetting()
         {

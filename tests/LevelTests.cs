@@ -7,7 +7,7 @@ using static Tests.Managers;
 
 namespace Tests
 {
-    /// <summary>Issue 4 (entering a level, preparation, choosing the team) and issue 5 item 1 (placing characters).</summary>
+    /// <summary>Entering a level, preparation, choosing the team, placing characters.</summary>
     public class LevelTests
     {
         static List<网格> Grids => 网格管理器.Instance.GridList;
@@ -18,7 +18,6 @@ namespace Tests
         static string[] BarCards() => UI.CardBar.ChosenCards.Select(c => c.charInfoItem.Name).ToArray();
         static 角色卡片 BarCard(string name) => UI.CardBar.ChosenCards.First(c => c.charInfoItem.Name == name);
 
-        // Issue 4, 1-2
         [Fact]
         public void EnteringTheFirstLevelFromTheMapPreparesGridTravellerAndTeamPanel()
         {
@@ -37,7 +36,6 @@ namespace Tests
             Assert.Equal("1-1", UI.LVInfoPanel.levelNumText.text);
         }
 
-        // Issue 4, 3
         [Fact]
         public void ChoosingTwoCardsAndStartingBeginsTheFight()
         {
@@ -56,7 +54,6 @@ namespace Tests
             Assert.False(UI.StartButton.gameObject.activeSelf);
         }
 
-        // Issue 4, 4
         [Fact]
         public void TutorialsShowAtLevelStartAndNewEntriesOpenThemOnce()
         {
@@ -81,7 +78,6 @@ namespace Tests
             Assert.Empty(UI.gameObject.GetComponentsInChildren<教程条目>());
         }
 
-        // Issue 5, 1
         [Fact]
         public void PlacingAmberSpendsPrimogemsAndCoolsTheCardDown()
         {
@@ -101,7 +97,7 @@ namespace Tests
             Assert.Equal(CardState.NotEnoughPrimogem, card.CardState);
         }
 
-        // Issue 11, 1: card clicks in a level do the card's work with no error from the gallery's card click.
+        // Card clicks in a level do the card's work with no error from the gallery's card click.
         [Fact]
         public void CardClicksInALevelPrintNoError()
         {
@@ -112,7 +108,6 @@ namespace Tests
             Assert.Same(BarCard("派蒙"), UI.CurrCard);
         }
 
-        // Issue 5, 1
         [Fact]
         public void TravellerMovesToAClickedCellAfterBeingSelected()
         {
@@ -163,13 +158,13 @@ namespace Tests
             Assert.Equal(LevelState.Prepare, Level.CurrLVState);
             Assert.Equal(Singleton<ModeManager>.Instance.LimitionInfo["1-15"], BarCards());
             Assert.All(UI.CardBar.ChosenCards, c => Assert.True(c.isLocked));
-            // Issue 15, 2: a level that the limits do not name gives no cards.
+            // A level that the limits do not name gives no cards.
             Level.levelInfoItem = Game.LevelInfo.LevelInfoList[0];
             Assert.Empty(Singleton<ModeManager>.Instance.SetCards());
         }
 
         // Rules: no placing on the traveller, Air or disabled cells, or another character, or without primogems
-        // (also in the frame they drop, issue 11 item 7); a strengthened card only onto its basic character,
+        // (also in the frame they drop); a strengthened card only onto its basic character,
         // a bandage card onto the same character.
         [Fact]
         public void PlacementIsRefusedWhereTheCardCannotGo()

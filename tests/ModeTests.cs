@@ -5,13 +5,12 @@ using static Tests.Managers;
 
 namespace Tests
 {
-    /// <summary>Issue 7: level modes, the boss, wind-walk, endless and challenge, the spiral abyss.</summary>
+    /// <summary>Level modes, the boss, wind-walk, endless and challenge, the spiral abyss.</summary>
     public class ModeTests
     {
         static 网格 Cell(float x, float y) => 网格管理器.Instance.GetGridByWorldPos(new Vector2(x, y));
         static 角色卡片[] Belt() => UI.ConveyerBelt.gameObject.GetComponentsInChildren<角色卡片>();
 
-        // Issue 7, 1
         [Fact]
         public void ConveyorBeltBringsFreeCardsThatArePlacedLikeAnyCard()
         {
@@ -48,7 +47,7 @@ namespace Tests
             Assert.All(items, i => Assert.InRange(counts[i.cardName] / 20000f, i.weight / total - 0.015f, i.weight / total + 0.015f));
         }
 
-        // Issue 7, 2: 坚不可摧 fixes the primogems and refunds in full during preparation (the 因敌制宜 modes'
+        // 坚不可摧 fixes the primogems and refunds in full during preparation (the 因敌制宜 modes'
         // locked cards are LevelTests.TeamSlotsFollowTheMode).
         [Fact]
         public void IndestructibleFixesPrimogemsAndRefundsInFullBeforeTheFight()
@@ -64,7 +63,7 @@ namespace Tests
             Assert.Empty(Cell(-4.15f, -1.1f).currCharacter);
         }
 
-        // Issue 7, 3: the boss enters at preparation, starts the fight when its entrance ends, summons
+        // The boss enters at preparation, starts the fight when its entrance ends, summons
         // waves, and on reaching stage 3 plays the dialogue and sends cards down the belt.
         [Fact]
         public void BossLevelRunsThroughTheDragonsStages()
@@ -103,7 +102,6 @@ namespace Tests
             Assert.Equal(LevelState.Victory, Level.CurrLVState);
         }
 
-        // Issue 7, 4
         [Fact]
         public void WindWalkDropsSeedsThatLiftTheTraveller()
         {
@@ -127,7 +125,7 @@ namespace Tests
             Assert.Equal(hp, Traveller.Hp);
         }
 
-        // Issue 7, 5: the map's endless button opens the abyss screen; choosing endless plays level 1000,
+        // The map's endless button opens the abyss screen; choosing endless plays level 1000,
         // timed upwards; challenge mode multiplies enemy health by 2.5.
         [Fact]
         public void EndlessInChallengeModeCountsUpAndToughensEnemies()
@@ -144,7 +142,7 @@ namespace Tests
             Assert.Equal(akuma.akumaInfo.MaxHp * 2.5f, akuma.maxHp);
         }
 
-        // Issue 7, 6: the abyss screen → a buff before the chamber → the fight against the clock and the
+        // The abyss screen → a buff before the chamber → the fight against the clock and the
         // score → the settlement → the next chamber.
         [Fact]
         public void SpiralAbyssChamberFromBuffToSettlementAndOn()
@@ -175,7 +173,7 @@ namespace Tests
             Assert.True(UI.ChooseBuffPanel.gameObject.activeSelf);
         }
 
-        // Issue 11, 2: a won chamber ends its fight: the monsters left are cleared, and the traveller's
+        // A won chamber ends its fight: the monsters left are cleared, and the traveller's
         // death afterwards neither turns it into a defeat nor changes the score.
         [Fact]
         public void AWonChamberEndsItsFight()

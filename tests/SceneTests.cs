@@ -8,7 +8,7 @@ using static Tests.Managers;
 
 namespace Tests
 {
-    /// <summary>Issue 8: the start scene's own buttons, the scenes 地图, 图鉴 and 教程, the old shop, shortcut keys, window mode.</summary>
+    /// <summary>The start scene's own buttons, the scenes 地图, 图鉴 and 教程, the old shop, shortcut keys, window mode.</summary>
     public class SceneTests
     {
         static string Scene => SceneManager.GetActiveScene().name;
@@ -57,7 +57,7 @@ namespace Tests
             Assert.Equal("地图", Scene);
         }
 
-        // Issue 11, 4: the 地图 scene shows the cleared places (marked) and the next, and a place enters its level.
+        // The 地图 scene shows the cleared places (marked) and the next, and a place enters its level.
         [Fact]
         public void MapScenePlacesEnterTheirLevels()
         {
