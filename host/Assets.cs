@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using Newtonsoft.Json;
-using UIFrameWork;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Host
 {

@@ -43,12 +43,12 @@ namespace Host
             int hash = line.IndexOf('#');
             if (hash >= 0)
                 line = line.Substring(0, hash);
-            string[] a = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-            if (a.Length == 0)
+            string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
                 return !EngineDriver.QuitRequested;
             try
             {
-                Execute(a);
+                Execute(words);
             }
             catch (CommandError e)
             {
@@ -66,72 +66,72 @@ namespace Host
             public CommandError(string message) : base(message) { }
         }
 
-        void Execute(string[] a)
+        void Execute(string[] words)
         {
-            switch (a[0])
+            switch (words[0])
             {
                 case "wait":
-                    Args(a, 2);
-                    EngineDriver.Run(Number(a[1]));
+                    Args(words, 2);
+                    EngineDriver.Run(Number(words[1]));
                     break;
                 case "click":
-                    Args(a, 2);
-                    Click(Find(a[1]));
+                    Args(words, 2);
+                    Click(Find(words[1]));
                     EngineDriver.Step();
                     break;
                 case "slider":
-                    Args(a, 3);
-                    Need<Slider>(Find(a[1])).value = Number(a[2]);
+                    Args(words, 3);
+                    Need<Slider>(Find(words[1])).value = Number(words[2]);
                     EngineDriver.Step();
                     break;
                 case "toggle":
-                    Args(a, 3);
-                    if (a[2] != "on" && a[2] != "off")
-                        throw new CommandError("toggle takes on or off, not '" + a[2] + "'");
-                    Need<Toggle>(Find(a[1])).isOn = a[2] == "on";
+                    Args(words, 3);
+                    if (words[2] != "on" && words[2] != "off")
+                        throw new CommandError("toggle takes on or off, not '" + words[2] + "'");
+                    Need<Toggle>(Find(words[1])).isOn = words[2] == "on";
                     EngineDriver.Step();
                     break;
                 case "key":
-                    Args(a, 2);
-                    if (!Enum.TryParse(a[1], true, out KeyCode key))
-                        throw new CommandError("unknown key '" + a[1] + "'");
+                    Args(words, 2);
+                    if (!Enum.TryParse(words[1], true, out KeyCode key))
+                        throw new CommandError("unknown key '" + words[1] + "'");
                     EngineDriver.PressKey(key);
                     EngineDriver.Step();
                     break;
                 case "mouse":
-                    Args(a, 3);
-                    MoveMouse(Number(a[1]), Number(a[2]));
+                    Args(words, 3);
+                    MoveMouse(Number(words[1]), Number(words[2]));
                     break;
                 case "press":
-                    Args(a, 2);
-                    if (a[1] != "left" && a[1] != "right")
-                        throw new CommandError("press takes left or right, not '" + a[1] + "'");
-                    EngineDriver.PressMouse(a[1] == "left" ? 0 : 1);
+                    Args(words, 2);
+                    if (words[1] != "left" && words[1] != "right")
+                        throw new CommandError("press takes left or right, not '" + words[1] + "'");
+                    EngineDriver.PressMouse(words[1] == "left" ? 0 : 1);
                     EngineDriver.Step();
                     break;
                 case "drag":
-                    Args(a, 4);
-                    Drag(Find(a[1]), Number(a[2]), Number(a[3]));
+                    Args(words, 4);
+                    Drag(Find(words[1]), Number(words[2]), Number(words[3]));
                     break;
                 case "show":
-                    Show(a.Length > 1 ? Find(a[1]) : null);
+                    Show(words.Length > 1 ? Find(words[1]) : null);
                     break;
                 case "tree":
-                    foreach (GameObject go in a.Length > 1 ? new[] { Find(a[1]) } : Roots())
+                    foreach (GameObject go in words.Length > 1 ? new[] { Find(words[1]) } : Roots())
                         Tree(go, 0);
                     break;
                 case "quit":
                     Application.Quit();
                     break;
                 default:
-                    throw new CommandError("unknown command '" + a[0] + "'");
+                    throw new CommandError("unknown command '" + words[0] + "'");
             }
         }
 
-        static void Args(string[] a, int count)
+        static void Args(string[] words, int count)
         {
-            if (a.Length != count)
-                throw new CommandError(a[0] + " takes " + (count - 1) + " argument(s)");
+            if (words.Length != count)
+                throw new CommandError(words[0] + " takes " + (count - 1) + " argument(s)");
         }
 
         static float Number(string s)
