@@ -163,8 +163,6 @@ namespace Host
                         continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))
                         continue;
-                    if (f.GetCustomAttributes().Any(a => a.GetType().Name == "HideInInspector"))
-                        continue;
                     yield return f;
                 }
         }
