@@ -187,7 +187,7 @@ namespace Host
 
         static PointerEventData Pointer()
         {
-            return new PointerEventData(null);
+            return new PointerEventData();
         }
 
         /// <summary>The active scene's name, then "path: text" for each active Text or TMP text.</summary>
