@@ -84,6 +84,7 @@ namespace Tests
             Assert.Equal("迪卢克卡片", shop.Name.text);
             Assert.Contains("迪卢克", Bag.currCharacter);
             Assert.Equal(500, Bag.MoraNum.Value);
+            Assert.Equal("500", shop.MoraNum.text);
             Assert.Equal("已购买", shop.BuyButton.GetComponentInChildren<TextMeshProUGUI>().text);
             game.Run("click BuyButton", "click 商店管理器/Group/商品[4]", "click BuyButton");
             Assert.Equal(500, Bag.MoraNum.Value);

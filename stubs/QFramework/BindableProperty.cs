@@ -32,6 +32,8 @@ namespace QFramework
         }
 
         public void UnRegister(Action<T> onValueChanged) { mOnValueChanged -= onValueChanged; }
+
+        public override string ToString() => Value.ToString();
     }
 
     public class EasyEvent
